@@ -182,7 +182,9 @@ namespace QuabeTo.Common.Utils
             /// TransferType, which has no explicit values.
             /// </summary>
             FUNDS = 0,
-            TOKENS = 1
+            TOKENS = 1,
+            DailyLimit = 2,
+            Withdrawal = 3
         }
 
         [Serializable]

@@ -48,7 +48,7 @@ namespace QuabeTo.Common.Utils
             return string.Empty;
         }
 
-        public static string FormatForUSD(decimal amount)
+        public static string FormatForUSD(this decimal amount)
         {
             // N2 uses the current culture's group and decimal separators, so 1234.5 becomes
             // "$1,234.50 USD" under en-US only.
@@ -60,7 +60,7 @@ namespace QuabeTo.Common.Utils
         /// </summary>
         /// <param name="amount"></param>
         /// <returns></returns>
-        public static string FormatTokenAmount(decimal amount)
+        public static string FormatTokenAmount(this decimal amount)
         { 
             // N0 rounds instead of truncating, so 1234.6 becomes "1,235".
             return string.Format("{0:N0}", amount);

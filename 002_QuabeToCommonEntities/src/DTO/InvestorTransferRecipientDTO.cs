@@ -1,5 +1,5 @@
 using System.ComponentModel.DataAnnotations.Schema;
-using QuabeTo.Common.Utils.Enums;
+using static QuabeTo.Common.Utils.Enums;
 
 namespace QuabeTo.Common.Entities.DTO
 {
@@ -22,7 +22,7 @@ namespace QuabeTo.Common.Entities.DTO
         public string LastName { get; set; }
 
         /// <summary>
-        /// Must hold an enum name such as Email or Mobile. Any other value makes UserName empty.
+        /// Must hold an enum name such as Email or SMS. Any other value makes UserName empty.
         /// </summary>
         public string NotificationPreferenceType { get; set; }
 
@@ -34,14 +34,14 @@ namespace QuabeTo.Common.Entities.DTO
         [NotMapped]
         public string UserName
         {
-            // Email returns the email address. Mobile returns the area code followed by the
+            // Email returns the email address. SMS returns the area code followed by the
             // number, for example "1" + "5550100". If Country is not loaded, only the number is
             // returned.
             get
             {
                 if (NotificationPreferenceType == QuabeTo.Common.Utils.Enums.NotificationPreferenceType.Email.ToString())
                     return Email;
-                else if (NotificationPreferenceType == QuabeTo.Common.Utils.Enums.NotificationPreferenceType.Mobile.ToString())
+                else if (NotificationPreferenceType == QuabeTo.Common.Utils.Enums.NotificationPreferenceType.SMS.ToString())
                     return Country?.AreaCode + PhoneNumber;
                 else
                     return "";

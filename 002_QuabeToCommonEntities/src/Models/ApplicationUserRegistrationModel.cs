@@ -1,5 +1,5 @@
 using QuabeTo.Common.Utils;
-using QuabeTo.Common.Utils.Enums;
+using static QuabeTo.Common.Utils.Enums;
 
 
 namespace QuabeTo.Common.Entities.Models

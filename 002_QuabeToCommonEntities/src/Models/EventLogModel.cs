@@ -1,5 +1,5 @@
 using QuabeTo.Common.Entities.DTO;
-using QuabeTo.Common.Utils.Enums;
+using static QuabeTo.Common.Utils.Enums;
 using System;
 using System.ComponentModel.DataAnnotations.Schema;
 

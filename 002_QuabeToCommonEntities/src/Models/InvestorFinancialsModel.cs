@@ -1,5 +1,5 @@
 using QuabeTo.Common.Utils;
-using QuabeTo.Common.Utils.Enums;
+using static QuabeTo.Common.Utils.Enums;
 using System;
 using System.Linq;
 
@@ -41,8 +41,8 @@ namespace QuabeTo.Common.Entities.Models
                     // Is the context daily limit?
                     if (GetTxLimitContextTypeCode(transactionTypeCode) == TransactionContexTypeCode.DailyLimit.ToString())
                     {
-                        // Special circumstances exception for the 'TokenPurchase' transaction type.
-                        if (transactionTypeCode == TransactionTypeCodes.TokenPurchase.ToString())
+                        // Special circumstances exception for the 'BUY_TOKEN' transaction type.
+                        if (transactionTypeCode == InvestorTransactionTypeCode.BUY_TOKEN.ToString())
                         {
                             // A token purchase under a daily limit is not capped by tradable cash.
                             return maxamount;

@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using QuabeTo.Common.Entities.DTO;
-using QuabeTo.Common.Utils.ExceptionHandling;
 
 namespace QuabeTo.Common.Entities.Models
 {

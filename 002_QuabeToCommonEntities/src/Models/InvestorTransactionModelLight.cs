@@ -1,6 +1,6 @@
 using Newtonsoft.Json;
 using QuabeTo.Common.Utils;
-using QuabeTo.Common.Utils.Enums;
+using static QuabeTo.Common.Utils.Enums;
 using System;
 
 namespace QuabeTo.Common.Entities.Models
@@ -79,14 +79,14 @@ namespace QuabeTo.Common.Entities.Models
 
 
         /// <summary>
-        /// Only TokenSend and TokenReceive count as token transfers. TokenPurchase is shown as a
+        /// Only TRANSFER_TOKENS and RECEIVE_TOKENS count as token transfers. TokenPurchase is shown as a
         /// cash amount even though it has NumberOfTokens.
         /// </summary>
         public bool IsTokenTransferType
         {
             get
             {
-                return this.TransactionTypeCode == InvestorTransactionTypeCode.TokenSend.ToString() || this.TransactionTypeCode == InvestorTransactionTypeCode.TokenReceive.ToString();
+                return this.TransactionTypeCode == InvestorTransactionTypeCode.TRANSFER_TOKENS.ToString() || this.TransactionTypeCode == InvestorTransactionTypeCode.RECEIVE_TOKENS.ToString();
             }
         }
 

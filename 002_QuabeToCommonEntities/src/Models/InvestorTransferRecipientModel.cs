@@ -2,7 +2,7 @@ using Newtonsoft.Json;
 using System;
 using System.Net;
 using QuabeTo.Common.Utils;
-using QuabeTo.Common.Utils.Enums;
+using static QuabeTo.Common.Utils.Enums;
 
 namespace QuabeTo.Common.Entities.Models
 {
@@ -95,9 +95,9 @@ namespace QuabeTo.Common.Entities.Models
                 // Email preference gives the email; SMS gives area code plus number unnormalised,
                 // and reads Country without a null check; any other preference gives an empty
                 // string.
-                if (NotificationPreferenceType == NotificationPreferenceType.email)
+                if (NotificationPreferenceType == NotificationPreferenceType.Email)
                     return this.Email;
-                else if (NotificationPreferenceType == NotificationPreferenceType.sms)
+                else if (NotificationPreferenceType == NotificationPreferenceType.SMS)
                     return Country.AreaCode + this.PhoneNumber;
                 else
                     return "";

@@ -1,5 +1,5 @@
 using Newtonsoft.Json;
-using QuabeTo.Common.Utils.Enums;
+using static QuabeTo.Common.Utils.Enums;
 using System;
 
 namespace QuabeTo.Common.Entities.Models
@@ -19,9 +19,9 @@ namespace QuabeTo.Common.Entities.Models
         /// </summary>
         public bool VerifyData()
         {
-            if (NotificationPreferenceType == NotificationPreferenceType.email && String.IsNullOrEmpty(Email))
+            if (NotificationPreferenceType == NotificationPreferenceType.Email && String.IsNullOrEmpty(Email))
                 throw new Exception("Missing email value in RequestVerificationCodeModel");
-            if (NotificationPreferenceType == NotificationPreferenceType.sms && String.IsNullOrEmpty(FullPhoneNumber))
+            if (NotificationPreferenceType == NotificationPreferenceType.SMS && String.IsNullOrEmpty(FullPhoneNumber))
                 throw new Exception("Missing phone number value in RequestVerificationCodeModel");
             // Never returns false; failure is signalled only by an exception.
             return true;

@@ -1,5 +1,5 @@
 using Newtonsoft.Json;
-using QuabeTo.Common.Utils.Enums;
+using static QuabeTo.Common.Utils.Enums;
 using System;
 
 namespace QuabeTo.Common.Entities.Models
@@ -20,9 +20,9 @@ namespace QuabeTo.Common.Entities.Models
             get
             {
                 PaymentTypeCode p;
-                // A code that does not parse to the enum silently maps to CreditCard, so a typo
+                // A code that does not parse to the enum silently maps to CARD, so a typo
                 // looks like a card payment.
-                return Enum.TryParse(Code, out p) ? p : PaymentTypeCode.CreditCard;
+                return Enum.TryParse(Code, out p) ? p : PaymentTypeCode.CARD;
             }
         }
 

@@ -1,4 +1,4 @@
-using QuabeTo.Common.Utils.Enums;
+using static QuabeTo.Common.Utils.Enums;
 
 namespace QuabeTo.Common.Entities.Models
 {
@@ -23,9 +23,9 @@ namespace QuabeTo.Common.Entities.Models
         /// </summary>
         public string GetUserName()
         {
-            if (this.NotificationPreferenceType == NotificationPreferenceType.email)
+            if (this.NotificationPreferenceType == NotificationPreferenceType.Email)
                 return this.Email;
-            else if (this.NotificationPreferenceType == NotificationPreferenceType.sms)
+            else if (this.NotificationPreferenceType == NotificationPreferenceType.SMS)
                 return this.FullPhoneNumber;
             else
                 return null;

@@ -1,4 +1,4 @@
-using QuabeTo.Common.Utils.Enums;
+using static QuabeTo.Common.Utils.Enums;
 
 namespace QuabeTo.Common.Entities.Models
 {

@@ -1,6 +1,6 @@
 using Newtonsoft.Json;
 using QuabeTo.Common.Utils;
-using QuabeTo.Common.Utils.Enums;
+using static QuabeTo.Common.Utils.Enums;
 using System;
 
 namespace QuabeTo.Common.Entities.Models
@@ -29,9 +29,9 @@ namespace QuabeTo.Common.Entities.Models
         {
             get
             {
-                // Investment limits format as US dollars; other contexts as plain grouped whole
+                // Money (FUNDS) limits format as US dollars; other contexts as plain grouped whole
                 // numbers, e.g. 12345.6 shows "12,346".
-                if (this.ContexTypeCode == TransactionContexTypeCode.Investment.ToString())
+                if (this.ContexTypeCode == TransactionContexTypeCode.FUNDS.ToString())
                     return Helpers.FormatForUSD(this.MaxAmount);
                 else
                     return String.Format("{0:#,#0}", this.MaxAmount);
@@ -44,7 +44,7 @@ namespace QuabeTo.Common.Entities.Models
             get
             {
                 // Clamped at zero, so a 1200 usage on a 1000 cap shows 0, not -200.
-                if (this.ContexTypeCode == TransactionContexTypeCode.Investment.ToString())
+                if (this.ContexTypeCode == TransactionContexTypeCode.FUNDS.ToString())
                     return Helpers.FormatForUSD(Math.Max(this.RemainingAmount, 0));
                 else
                     return String.Format("{0:#,#0}", Math.Max(this.RemainingAmount, 0));
