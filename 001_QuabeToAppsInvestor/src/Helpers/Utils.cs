@@ -43,8 +43,8 @@ public class Utils
                     DeviceInfo = App.UserDeviceInfo,
                     SourceIP = App.IPNumber,
                     CountryCode = Settings.CountryCode,
-                    EventSource = Common.Utils.Enums.EventSource.Android,
-                    EventType = Common.Utils.Enums.EventType.Error,
+                    EventSource = Common.Utils.Enums.EventSource.APP,
+                    EventType = Common.Utils.Enums.EventType.ERROR,
                     AppVersion = Constants.AppVersion,
                     TimeStamp = DateTime.Now.ToUniversalTime()
                 };

@@ -1,6 +1,5 @@
 using System.Windows.Input;
 using QuabeTo.Apps.Investor.Helpers;
-using QuabeTo.Apps.Investor.View;
 using Microsoft.Maui.Controls;
 
 namespace QuabeTo.Apps.Investor.ViewModels

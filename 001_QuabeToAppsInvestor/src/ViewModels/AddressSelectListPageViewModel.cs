@@ -7,7 +7,6 @@ using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using QuabeTo.Common.Entities.Models;
 using QuabeTo.Apps.Investor.Helpers;
-using QuabeTo.Common.Entities.Types;
 using QuabeTo.Apps.Investor.Services;
 using System.Collections.ObjectModel;
 

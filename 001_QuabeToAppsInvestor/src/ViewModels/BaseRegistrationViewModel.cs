@@ -7,8 +7,7 @@ using QuabeTo.Common.Entities.Models;
 using QuabeTo.Common.Utils;
 using QuabeTo.Apps.Investor.Helpers;
 using QuabeTo.Apps.Investor.Views;
-using QuabeTo.Common.Utils.Enums;
-using QuabeTo.Apps.Investor.Converters;
+using static QuabeTo.Common.Utils.Enums;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace QuabeTo.Apps.Investor.ViewModels
@@ -1104,7 +1103,7 @@ namespace QuabeTo.Apps.Investor.ViewModels
                         Password = this.Password.Trim(),
                         ConfirmPassword = this.ConfirmPassword.Trim(),
                         LanguageCode = this.LangCode,
-                        UserRole = Roles.Investor.ToString(),
+                        UserRole = Roles.EXTERNAL_INVESTOR.ToString(),
                         PIN = this.PINCode.Trim(),
                         DeviceInfo = App.UserDeviceInfo,
                         AppVersion = Constants.AppVersion,
@@ -1131,7 +1130,7 @@ namespace QuabeTo.Apps.Investor.ViewModels
                     bRes = await BaseViewModel.CheckWebAPIResponse(operationResult.Response);
                     if (bRes)
                     {
-                        if (operationResult.ReturnedData.UserRegistrationResultCode == UserRegistrationResultCode.Success)
+                        if (operationResult.ReturnedData.UserRegistrationResultCode == UserRegistrationResultCode.OK)
                         {
                             var successMessage = LocalizationResourceManager.Instance["RegisterPagesFinalizePage_00903"].ToString();
 
@@ -1311,7 +1310,7 @@ namespace QuabeTo.Apps.Investor.ViewModels
                         UserDeviceInfo = App.UserDeviceInfo,
                         IPNumber = App.IPNumber,
                         AppVersion = Constants.AppVersion,
-                        TargetSystem = TargetSystem.Investor
+                        TargetSystem = TargetSystem.App
                     }
                 };
 

@@ -5,7 +5,7 @@ using QuabeTo.Apps.Investor.Helpers;
 using QuabeTo.Apps.Investor.Services;
 using QuabeTo.Common.Entities.Models;
 using QuabeTo.Common.Utils;
-using QuabeTo.Common.Utils.Enums;
+using static QuabeTo.Common.Utils.Enums;
 
 namespace QuabeTo.Apps.Investor.ViewModels
 {
@@ -19,7 +19,7 @@ namespace QuabeTo.Apps.Investor.ViewModels
 
         public CardDepositPageViewModel(Common.Entities.Models.InvestorFinancialsModel investorFinancialsModel,
                                         BaseViewModel baseViewModel,
-                                        PaymentTypeModel paymentTypeModel) : base(investorFinancialsModel, Common.Utils.Enums.InvestorTransactionTypeCode.Deposit)
+                                        PaymentTypeModel paymentTypeModel) : base(investorFinancialsModel, Common.Utils.Enums.InvestorTransactionTypeCode.ACC_FUNDS_DEP)
         {
             DataStore = baseViewModel.DataStore;
             Title = LocalizationResourceManager.Instance["DepositCreditCardPage_04400"].ToString();
@@ -90,7 +90,7 @@ namespace QuabeTo.Apps.Investor.ViewModels
         /// </summary>
         public async Task<TransactionStatusCode> InitiateDepositAsync(decimal amount, int cardId)
         {
-            TransactionStatusCode transactionStatusCode = TransactionStatusCode.Invalid;
+            TransactionStatusCode transactionStatusCode = TransactionStatusCode.FAILED;
             APIResult<TransactionStatusCode> operationResult;
 
             ShowBusyIndicator = true;
@@ -103,7 +103,7 @@ namespace QuabeTo.Apps.Investor.ViewModels
                     Amount = amount,
                     PaymentCardId = cardId,
                     PaymentTypeCode = PaymentTypeModel.CodeEnum,
-                    InvestorTransactionTypeCode = Common.Utils.Enums.InvestorTransactionTypeCode.Deposit,
+                    InvestorTransactionTypeCode = Common.Utils.Enums.InvestorTransactionTypeCode.ACC_FUNDS_DEP,
                     ReferenceNumber = TransactionReferenceNumber,
                     DeviceInfo = App.UserDeviceInfo,
                     AppVersion = Constants.AppVersion,

@@ -2,11 +2,9 @@ using System;
 using System.Threading.Tasks;
 using QuabeTo.Common.Entities.Models;
 using QuabeTo.Apps.Investor.Helpers;
-using QuabeTo.Common.Entities.Types;
 using QuabeTo.Apps.Investor.Services;
 using System.Diagnostics.CodeAnalysis;
 using QuabeTo.Common.Utils;
-using QuabeTo.Common.Entities.Types.WebAPIRequests;
 
 namespace QuabeTo.Apps.Investor.ViewModels
 {

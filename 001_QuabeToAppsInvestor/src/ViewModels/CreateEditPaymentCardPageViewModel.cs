@@ -532,7 +532,7 @@ namespace QuabeTo.Apps.Investor.ViewModels
                     // Defaults to required, and stays required if the rule lookup fails.
                     IsBillingAddressRequired = true;
                     // Requires the profile to carry a Country.
-                    PaymentTypeAndCountryModel ptac = new PaymentTypeAndCountryModel() { CountryId = _userInfo.Country.Id, PaymentTypeCode = Common.Utils.Enums.PaymentTypeCode.CB };
+                    PaymentTypeAndCountryModel ptac = new PaymentTypeAndCountryModel() { CountryId = _userInfo.Country.Id, PaymentTypeCode = Common.Utils.Enums.PaymentTypeCode.CARD };
 
                     var operationResult3 = await DataStore.IsBillingAddressRequired(ptac);
                     if (await BaseViewModel.CheckWebAPIResponse(operationResult3.Response))
@@ -708,7 +708,7 @@ namespace QuabeTo.Apps.Investor.ViewModels
                     CheckCardStartDigitRanges(cnTest, MasterCardStartCodeRangeStart, MasterCardStartCodeRangeEnd))
                 {   // master card
                     CardNumberMask = "0000 0000 0000 0000 0000";
-                    CardType = ListPaymentCardTypesCollection.Where(c => c.Code == Common.Utils.Enums.PaymentCardTypeCode.MASTER.ToString()).FirstOrDefault();
+                    CardType = ListPaymentCardTypesCollection.Where(c => c.Code == Common.Utils.Enums.PaymentCardTypeCode.MASTERCARD.ToString()).FirstOrDefault();
                 }
                 else if (DoesStartsWithString(cnTest, DiscoverCardStartCodes) 
                     || 
@@ -727,7 +727,7 @@ namespace QuabeTo.Apps.Investor.ViewModels
                 else if (DoesStartsWithString(cnTest, MaestroCardStartCodes))
                 {   // maestro
                     CardNumberMask = "0000 0000 0000 0000 0000";
-                    CardType = ListPaymentCardTypesCollection.Where(c => c.Code == Common.Utils.Enums.PaymentCardTypeCode.MAESTRO.ToString()).FirstOrDefault();
+                    CardType = ListPaymentCardTypesCollection.Where(c => c.Code == Common.Utils.Enums.PaymentCardTypeCode.MAESTROCARD.ToString()).FirstOrDefault();
                 }
                 else if (DoesStartsWithString(cnTest, UnionPayCardStartCodes))
                 {   //union pay
@@ -737,7 +737,7 @@ namespace QuabeTo.Apps.Investor.ViewModels
                 else if (DoesStartsWithString(cnTest, TUnionCardStartCodes))
                 {   // union pay
                     CardNumberMask = "0000 0000 0000 0000 0000";
-                    CardType = ListPaymentCardTypesCollection.Where(c => c.Code == Common.Utils.Enums.PaymentCardTypeCode.TUNIONPAY.ToString()).FirstOrDefault();
+                    CardType = ListPaymentCardTypesCollection.Where(c => c.Code == Common.Utils.Enums.PaymentCardTypeCode.TUNION.ToString()).FirstOrDefault();
                 }
                 else
                 {   // unknown
@@ -1158,7 +1158,7 @@ namespace QuabeTo.Apps.Investor.ViewModels
             {   //visa
                 subMatches = rx_Visa.Matches(sValue);
             }
-            else if (this.CardType.Code == Common.Utils.Enums.PaymentCardTypeCode.MASTER.ToString())
+            else if (this.CardType.Code == Common.Utils.Enums.PaymentCardTypeCode.MASTERCARD.ToString())
             {   //master
                 subMatches = rx_MasterCard.Matches(sValue);
             }
@@ -1174,7 +1174,7 @@ namespace QuabeTo.Apps.Investor.ViewModels
             {   //jcb
                 subMatches = rx_JCB.Matches(sValue);
             }
-            else if (this.CardType.Code == Common.Utils.Enums.PaymentCardTypeCode.MAESTRO.ToString())
+            else if (this.CardType.Code == Common.Utils.Enums.PaymentCardTypeCode.MAESTROCARD.ToString())
             {   //maestro
                 subMatches = rx_MaestroCard.Matches(sValue);
             }
@@ -1182,7 +1182,7 @@ namespace QuabeTo.Apps.Investor.ViewModels
             {   // union pay
                 subMatches = rx_UnionPayCard.Matches(sValue);
             }
-            else if (this.CardType.Code == Common.Utils.Enums.PaymentCardTypeCode.TUNIONPAY.ToString())
+            else if (this.CardType.Code == Common.Utils.Enums.PaymentCardTypeCode.TUNION.ToString())
             {   // union pay
                 subMatches = rx_TUnionCard.Matches(sValue);
             }

@@ -2,7 +2,7 @@ using System.Threading.Tasks;
 using QuabeTo.Common.Entities;
 using QuabeTo.Common.Entities.Models;
 using QuabeTo.Common.Utils;
-using QuabeTo.Common.Utils.Enums;
+using static QuabeTo.Common.Utils.Enums;
 using QuabeTo.Apps.Investor.Helpers;
 using QuabeTo.Apps.Investor.Services;
 

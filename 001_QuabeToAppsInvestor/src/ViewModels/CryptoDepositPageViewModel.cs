@@ -4,7 +4,7 @@ using Microsoft.Maui.Controls;
 using QuabeTo.Apps.Investor.Helpers;
 using QuabeTo.Apps.Investor.Services;
 using QuabeTo.Common.Entities.Models;
-using QuabeTo.Common.Utils.Enums;
+using static QuabeTo.Common.Utils.Enums;
 
 namespace QuabeTo.Apps.Investor.ViewModels
 {
@@ -23,7 +23,7 @@ namespace QuabeTo.Apps.Investor.ViewModels
         private ImageSource _QRImageFile;
 
         public CryptoDepositPageViewModel(Common.Entities.Models.InvestorFinancialsModel investorFinancialsModel, BaseViewModel baseViewModel, Common.Entities.Models.PaymentTypeModel paymentTypeModel) : 
-                                                        base(investorFinancialsModel, Common.Utils.Enums.InvestorTransactionTypeCode.Deposit)
+                                                        base(investorFinancialsModel, Common.Utils.Enums.InvestorTransactionTypeCode.ACC_FUNDS_DEP)
         {
             DataStore = baseViewModel.DataStore;            
             Title = paymentTypeModel.Name + " " + LocalizationResourceManager.Instance["DepositCryptoPage_04700"].ToString();
@@ -207,7 +207,7 @@ namespace QuabeTo.Apps.Investor.ViewModels
         /// </summary>
         public async Task<TransactionStatusCode> InitiateDepositAsync(decimal amount)
         {
-            TransactionStatusCode transactionStatusCode = TransactionStatusCode.Invalid;
+            TransactionStatusCode transactionStatusCode = TransactionStatusCode.FAILED;
             APIResult<TransactionStatusCode> operationResult;
 
             ShowBusyIndicator = true;
@@ -220,7 +220,7 @@ namespace QuabeTo.Apps.Investor.ViewModels
                     PaymentTypeCode = PaymentTypeModel.CodeEnum,
                     CryptoWalletId = CryptoWalletModel.Id,
                     CryptoAmountNeeded = CryptoAmountNeeded,
-                    InvestorTransactionTypeCode = Common.Utils.Enums.InvestorTransactionTypeCode.Deposit,
+                    InvestorTransactionTypeCode = Common.Utils.Enums.InvestorTransactionTypeCode.ACC_FUNDS_DEP,
                     ReferenceNumber = TransactionReferenceNumber,
                     DeviceInfo = App.UserDeviceInfo,
                     AppVersion = Constants.AppVersion,

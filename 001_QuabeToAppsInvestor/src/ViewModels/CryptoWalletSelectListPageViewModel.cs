@@ -11,11 +11,7 @@ using QuabeTo.Apps.Investor.Views;
 
 using QuabeTo.Apps.Investor.Helpers;
 
-using QuabeTo.Common.Entities.Extends;
 using QuabeTo.Common.Entities.Models;
-using QuabeTo.Common.Entities.Models.Requests;
-using static QuabeTo.Common.Entities.Models.CtorData;
-using QuabeTo.Apps.Investor.Views.WelcomePages;
 
 
 namespace QuabeTo.Apps.Investor.ViewModels

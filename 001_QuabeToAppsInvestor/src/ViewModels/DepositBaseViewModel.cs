@@ -1,7 +1,7 @@
 using QuabeTo.Apps.Investor.Helpers;
 using QuabeTo.Common.Entities.Models;
 using QuabeTo.Common.Utils;
-using QuabeTo.Common.Utils.Enums;
+using static QuabeTo.Common.Utils.Enums;
 using System;
 using System.Threading.Tasks;
 

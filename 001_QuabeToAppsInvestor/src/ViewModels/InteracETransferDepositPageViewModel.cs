@@ -1,7 +1,7 @@
 using QuabeTo.Apps.Investor.Helpers;
 using QuabeTo.Apps.Investor.Services;
 using QuabeTo.Common.Entities.Models;
-using QuabeTo.Common.Utils.Enums;
+using static QuabeTo.Common.Utils.Enums;
 using System;
 using System.Text;
 using System.Threading.Tasks;
@@ -17,7 +17,7 @@ namespace QuabeTo.Apps.Investor.ViewModels
         public InteracETransferAccountModel _interacETransferAccountModel { get; set; }
 
         public InteracETransferDepositPageViewModel(InvestorFinancialsModel investorFinancialsModel, BaseViewModel baseViewModel, PaymentTypeModel paymentTypeModel)
-                                     : base(investorFinancialsModel, InvestorTransactionTypeCode.Deposit)
+                                     : base(investorFinancialsModel, InvestorTransactionTypeCode.ACC_FUNDS_DEP)
         {
             DataStore = baseViewModel.DataStore;
             Title = LocalizationResourceManager.Instance["DepositInteracETransferPage_04600"].ToString();
@@ -81,7 +81,7 @@ namespace QuabeTo.Apps.Investor.ViewModels
         {
             IsBusy = true;
             ShowBusyIndicator = true;
-            TransactionStatusCode transactionStatus = TransactionStatusCode.InProgress;
+            TransactionStatusCode transactionStatus = TransactionStatusCode.PENDING;
             try
             {
                 // The reference number sent is the one from the last successful load; if no load
@@ -90,7 +90,7 @@ namespace QuabeTo.Apps.Investor.ViewModels
                 {
                     Amount = amount,
                     PaymentTypeCode = PaymentTypeModel.CodeEnum,
-                    InvestorTransactionTypeCode = InvestorTransactionTypeCode.Deposit,
+                    InvestorTransactionTypeCode = InvestorTransactionTypeCode.ACC_FUNDS_DEP,
                     ReferenceNumber = TransactionReferenceNumber,
                     DeviceInfo = App.UserDeviceInfo,
                     AppVersion = Constants.AppVersion,

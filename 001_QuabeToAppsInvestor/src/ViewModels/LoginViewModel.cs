@@ -2,7 +2,7 @@ using QuabeTo.Apps.Investor.Helpers;
 using QuabeTo.Apps.Investor.Services;
 using QuabeTo.Common.Entities.Models;
 using QuabeTo.Common.Utils;
-using QuabeTo.Common.Utils.Enums;
+using static QuabeTo.Common.Utils.Enums;
 using System.ComponentModel.DataAnnotations;
 using System.Globalization;
 
@@ -328,7 +328,7 @@ namespace QuabeTo.Apps.Investor.ViewModels
                 userLoginModel.LoginModel.UserDeviceInfo = App.UserDeviceInfo;
                 userLoginModel.LoginModel.IPNumber = App.IPNumber;
                 userLoginModel.LoginModel.AppVersion = Constants.AppVersion;
-                userLoginModel.LoginModel.TargetSystem = TargetSystem.InvestorClient;
+                userLoginModel.LoginModel.TargetSystem = TargetSystem.App;
 
 
                 APIResult<LoginResult> apiResult_LoginProcess = await DataStore.LoginAsync(userLoginModel);
@@ -425,7 +425,7 @@ namespace QuabeTo.Apps.Investor.ViewModels
             userLoginAttemptModel.LoginModel.UserDeviceInfo = App.UserDeviceInfo;
             userLoginAttemptModel.LoginModel.IPNumber = App.IPNumber;
             userLoginAttemptModel.LoginModel.AppVersion = Constants.AppVersion;
-            userLoginAttemptModel.LoginModel.TargetSystem = TargetSystem.InvestorClient;
+            userLoginAttemptModel.LoginModel.TargetSystem = TargetSystem.App;
 
             APIResult<int> apiResult_LoginProcess = await DataStore.RecordAppLoginAttemptAsync(userLoginAttemptModel);
             bRes = await CheckWebAPIResponse(apiResult_LoginProcess.Response);
@@ -588,7 +588,7 @@ namespace QuabeTo.Apps.Investor.ViewModels
 
         public async Task<ResetPasswordRequestResultCode> HandleForgotPasswordAsync()
         {
-            ResetPasswordRequestResultCode resCode = ResetPasswordRequestResultCode.RequestResult_RequestFailed;
+            ResetPasswordRequestResultCode resCode = ResetPasswordRequestResultCode.FAILED;
 
             try
             {
@@ -603,7 +603,7 @@ namespace QuabeTo.Apps.Investor.ViewModels
             catch (Exception ex)
             {
                 Utils.HandleError(ex);
-                resCode = ResetPasswordRequestResultCode.RequestResult_RequestFailed;
+                resCode = ResetPasswordRequestResultCode.FAILED;
             }
 
             ShowBusyIndicator = false;
@@ -614,7 +614,7 @@ namespace QuabeTo.Apps.Investor.ViewModels
 
         public async Task<ResetPasswordRequestResultCode> ResetPasswordAsync()
         {
-            ResetPasswordRequestResultCode resCode = ResetPasswordRequestResultCode.RequestResult_RequestFailed;
+            ResetPasswordRequestResultCode resCode = ResetPasswordRequestResultCode.FAILED;
 
             try
             {
@@ -634,7 +634,7 @@ namespace QuabeTo.Apps.Investor.ViewModels
             catch (Exception ex)
             {
                 Utils.HandleError(ex);
-                resCode = ResetPasswordRequestResultCode.RequestResult_RequestFailed;
+                resCode = ResetPasswordRequestResultCode.FAILED;
             }
 
             ShowBusyIndicator = false;

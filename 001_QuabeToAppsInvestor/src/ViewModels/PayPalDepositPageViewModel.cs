@@ -1,7 +1,7 @@
 using QuabeTo.Apps.Investor.Helpers;
 using QuabeTo.Apps.Investor.Services;
 using QuabeTo.Common.Entities.Models;
-using QuabeTo.Common.Utils.Enums;
+using static QuabeTo.Common.Utils.Enums;
 using System;
 using System.Net.Http;
 using System.Text;
@@ -18,7 +18,7 @@ namespace QuabeTo.Apps.Investor.ViewModels
         public PayPalAccountModel _payPalAccountModel { get; set; }
 
         public PayPalDepositPageViewModel(InvestorFinancialsModel investorFinancialsModel, BaseViewModel baseViewModel, PaymentTypeModel paymentTypeModel)
-                                     : base(investorFinancialsModel, InvestorTransactionTypeCode.Deposit)
+                                     : base(investorFinancialsModel, InvestorTransactionTypeCode.ACC_FUNDS_DEP)
         {
             DataStore = baseViewModel.DataStore;
             Title = LocalizationResourceManager.Instance["DepositPayPalPage_05200"].ToString();
@@ -81,7 +81,7 @@ namespace QuabeTo.Apps.Investor.ViewModels
         {
             IsBusy = true;
             ShowBusyIndicator = true;
-            TransactionStatusCode transactionStatus = TransactionStatusCode.InProgress;
+            TransactionStatusCode transactionStatus = TransactionStatusCode.PENDING;
             try
             {
                 // The reference number is the one generated during the last successful load, so
@@ -90,7 +90,7 @@ namespace QuabeTo.Apps.Investor.ViewModels
                 {
                     Amount = amount,
                     PaymentTypeCode = PaymentTypeModel.CodeEnum,
-                    InvestorTransactionTypeCode = InvestorTransactionTypeCode.Deposit,
+                    InvestorTransactionTypeCode = InvestorTransactionTypeCode.ACC_FUNDS_DEP,
                     ReferenceNumber = TransactionReferenceNumber,
                     DeviceInfo = App.UserDeviceInfo,
                     AppVersion = Constants.AppVersion,

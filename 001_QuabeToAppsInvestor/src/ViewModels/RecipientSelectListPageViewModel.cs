@@ -12,9 +12,7 @@ using Syncfusion.Maui.Popup;
 
 using QuabeTo.Common.Entities.Models;
 
-using QuabeTo.Apps.Investor.Enums;
 using QuabeTo.Apps.Investor.Helpers;
-using QuabeTo.Apps.Investor.InversifyCustoms;
 using QuabeTo.Apps.Investor.Services;
 
 namespace QuabeTo.Apps.Investor.ViewModels

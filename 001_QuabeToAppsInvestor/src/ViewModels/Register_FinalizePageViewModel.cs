@@ -1,6 +1,6 @@
 using QuabeTo.Apps.Investor.Helpers;
 using QuabeTo.Common.Entities.Models;
-using QuabeTo.Common.Utils.Enums;
+using static QuabeTo.Common.Utils.Enums;
 using Utils = QuabeTo.Apps.Investor.Helpers.Utils;
 
 namespace QuabeTo.Apps.Investor.ViewModels
@@ -140,7 +140,7 @@ namespace QuabeTo.Apps.Investor.ViewModels
                     var investorTransactionInitiateModel = new InvestorTransactionInitiateModel
                     {
                         TokenCouponCode = CouponCodeEntered.Trim().Replace(" ", ""),
-                        InvestorTransactionTypeCode = InvestorTransactionTypeCode.CouponRedeem,
+                        InvestorTransactionTypeCode = InvestorTransactionTypeCode.CLAIM_TOKEN_COUPON,
                         ReferenceNumber = referenceNumber,
                         DeviceInfo = App.UserDeviceInfo,
                         AppVersion = Constants.AppVersion,
@@ -153,7 +153,7 @@ namespace QuabeTo.Apps.Investor.ViewModels
                     {
                         switch (operationResult2.ReturnedData)
                         {
-                            case TransactionStatusCode.Confirmed:
+                            case TransactionStatusCode.SETTLED:
                                 OperationResultMessage = LocalizationResourceManager.Instance["RegisterPagesFinalizePage_00909"].ToString();
                                 CouponRedeemWasSuccessful = true;
                                 DisplayEnterCouponForm = false;
@@ -161,7 +161,7 @@ namespace QuabeTo.Apps.Investor.ViewModels
 
                             // Pending counts as success too, so the form is hidden in both the
                             // confirmed and pending cases.
-                            case TransactionStatusCode.Pending:
+                            case TransactionStatusCode.PENDING:
                                 OperationResultMessage = LocalizationResourceManager.Instance["RegisterPagesFinalizePage_00910"].ToString();
                                 CouponRedeemWasSuccessful = true;
                                 DisplayEnterCouponForm = false;

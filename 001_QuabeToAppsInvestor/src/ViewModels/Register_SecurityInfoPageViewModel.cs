@@ -1,6 +1,6 @@
 using QuabeTo.Apps.Investor.Helpers;
 using QuabeTo.Common.Entities.Models;
-using QuabeTo.Common.Utils.Enums;
+using static QuabeTo.Common.Utils.Enums;
 
 namespace QuabeTo.Apps.Investor.ViewModels
 {

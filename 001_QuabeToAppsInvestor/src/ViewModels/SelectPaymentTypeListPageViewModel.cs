@@ -5,7 +5,7 @@ using System.Threading.Tasks;
 using QuabeTo.Apps.Investor.Helpers;
 using QuabeTo.Apps.Investor.Services;
 using QuabeTo.Common.Entities.Models;
-using QuabeTo.Common.Utils.Enums;
+using static QuabeTo.Common.Utils.Enums;
 
 namespace QuabeTo.Apps.Investor.ViewModels
 {
@@ -79,7 +79,7 @@ namespace QuabeTo.Apps.Investor.ViewModels
 
                         // Computed from the server list before the names are localized; true only
                         // if at least one entry has the InteracETransfer code.
-                        IsInteracETransferAvailable = listPaymentTypes.Where(c => c.CodeEnum == PaymentTypeCode.InteracETransfer).Any();
+                        IsInteracETransferAvailable = listPaymentTypes.Where(c => c.CodeEnum == PaymentTypeCode.INTERACETRANSFER).Any();
 
                         foreach (var item in listPaymentTypes)
                         {

@@ -419,7 +419,7 @@ namespace QuabeTo.Apps.Investor.ViewModels
                                 }
 
                                 Services.APIResult<Common.Entities.Models.TransactionTypeStatusModel> operationTransactionTypeStatusModel = 
-                                    await DataStore.GetInvestorTransactionTypeEnabledAsync(Common.Utils.Enums.InvestorTransactionTypeCode.SellTokens);
+                                    await DataStore.GetInvestorTransactionTypeEnabledAsync(Common.Utils.Enums.InvestorTransactionTypeCode.SELL_TOKEN);
                                 if (await CheckWebAPIResponse(operationTransactionTypeStatusModel.Response))
                                 {
                                     if (operationTransactionTypeStatusModel.ReturnedData != null)
@@ -456,7 +456,7 @@ namespace QuabeTo.Apps.Investor.ViewModels
             {
                 if (InvestorFinancialsModel != null)
                 {
-                    Common.Utils.Enums.InvestorTransactionTypeCode tranTypeCode = Common.Utils.Enums.InvestorTransactionTypeCode.SellTokens;
+                    Common.Utils.Enums.InvestorTransactionTypeCode tranTypeCode = Common.Utils.Enums.InvestorTransactionTypeCode.SELL_TOKEN;
 
 
                     TransactionLimitControlViewModel txLimitViewModel = new();
@@ -516,7 +516,7 @@ namespace QuabeTo.Apps.Investor.ViewModels
                     CurrencyId = 1,
                     TxAmount = (decimal)NumofTokensToSell * TokenUnitSellPrice,
                     NumberOfTokens = NumofTokensToSell,
-                    TransactionTypeCode = Common.Utils.Enums.InvestorTransactionTypeCode.SellTokens
+                    TransactionTypeCode = Common.Utils.Enums.InvestorTransactionTypeCode.SELL_TOKEN
                 };
 
                 Services.APIResult<decimal> operationResult = await DataStore.GetInvestorTransactionFeeAsync(transactionFeeSelectionModel);

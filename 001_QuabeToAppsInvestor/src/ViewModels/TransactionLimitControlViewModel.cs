@@ -1,6 +1,6 @@
 using QuabeTo.Apps.Investor.Helpers;
 using QuabeTo.Common.Entities.Models;
-using QuabeTo.Common.Utils.Enums;
+using static QuabeTo.Common.Utils.Enums;
 using System;
 using System.Linq;
 
@@ -49,13 +49,13 @@ namespace QuabeTo.Apps.Investor.ViewModels
 
             // Remaining labels end with a newline so each sits above its limit label when they are
             // shown together; the limit labels get none.
-            RemainingTxLimitDayLabel = GetRemainingTxLimitLabel(transactionTypeCode.ToString(), TransactionLimitIntervalTypeCode.Day.ToString()) + " " + label + " " + remainingLabel + System.Environment.NewLine; 
-            RemainingTxLimitWeekLabel = GetRemainingTxLimitLabel(transactionTypeCode.ToString(), TransactionLimitIntervalTypeCode.Week.ToString()) + " " + label + " " + remainingLabel + System.Environment.NewLine; 
-            RemainingTxLimitMonthLabel = GetRemainingTxLimitLabel(transactionTypeCode.ToString(), TransactionLimitIntervalTypeCode.Month.ToString()) + " " + label + " " + remainingLabel + System.Environment.NewLine; 
+            RemainingTxLimitDayLabel = GetRemainingTxLimitLabel(transactionTypeCode.ToString(), TransactionLimitIntervalTypeCode.TWENTY_FOUR_HOURS.ToString()) + " " + label + " " + remainingLabel + System.Environment.NewLine; 
+            RemainingTxLimitWeekLabel = GetRemainingTxLimitLabel(transactionTypeCode.ToString(), TransactionLimitIntervalTypeCode.SEVEN_DAYS.ToString()) + " " + label + " " + remainingLabel + System.Environment.NewLine; 
+            RemainingTxLimitMonthLabel = GetRemainingTxLimitLabel(transactionTypeCode.ToString(), TransactionLimitIntervalTypeCode.THIRTY_DAYS.ToString()) + " " + label + " " + remainingLabel + System.Environment.NewLine; 
             
-            OriginalTxLimitDayLabel = GetOriginalTxLimitLabel(transactionTypeCode.ToString(), TransactionLimitIntervalTypeCode.Day.ToString()) + " " + label + " " + limitLabel;
-            OriginalTxLimitWeekLabel = GetOriginalTxLimitLabel(transactionTypeCode.ToString(), TransactionLimitIntervalTypeCode.Week.ToString()) + " " + label + " " + limitLabel;
-            OriginalTxLimitMonthLabel = GetOriginalTxLimitLabel(transactionTypeCode.ToString(), TransactionLimitIntervalTypeCode.Month.ToString()) + " " + label + " " + limitLabel;
+            OriginalTxLimitDayLabel = GetOriginalTxLimitLabel(transactionTypeCode.ToString(), TransactionLimitIntervalTypeCode.TWENTY_FOUR_HOURS.ToString()) + " " + label + " " + limitLabel;
+            OriginalTxLimitWeekLabel = GetOriginalTxLimitLabel(transactionTypeCode.ToString(), TransactionLimitIntervalTypeCode.SEVEN_DAYS.ToString()) + " " + label + " " + limitLabel;
+            OriginalTxLimitMonthLabel = GetOriginalTxLimitLabel(transactionTypeCode.ToString(), TransactionLimitIntervalTypeCode.THIRTY_DAYS.ToString()) + " " + label + " " + limitLabel;
             // True when at least one limit entry matches the type code, even if it has no entry
             // for a given interval.
             AreThereLimits = _transactionLimits.Where(c => c.TransactionTypeCode == transactionTypeCode.ToString()).Any();

@@ -2,13 +2,10 @@ using Models = QuabeTo.Common.Entities.Models;
 using QuabeTo.Common.Entities.Models;
 using Syncfusion.Maui.Buttons;
 using QuabeTo.Apps.Investor.Services;
-using QuabeTo.Apps.Investor.PageModels;
 using System.Collections.ObjectModel;
 using QuabeTo.Common.Utils;
 using static QuabeTo.Common.Utils.Enums;
 using QuabeTo.Apps.Investor.Helpers;
-using IndustryCategoryModel = QuabeTo.Common.Entities.Models.IndustryCategoryModel;
-using TokenHoldingSummaryModel = QuabeTo.Common.Entities.Models.TokenHoldingSummaryModel;
 
 namespace QuabeTo.Apps.Investor.ViewModels;
 
@@ -71,7 +68,7 @@ public class TransferPageViewModel : BaseViewModel
     {
         get
         {
-            if (TransferMode == TransferType.TokenTransfer)
+            if (TransferMode == TransferType.TOKENS)
             {
                 return LocalizationResourceManager.Instance["TransferPage_04909"].ToString().ToUpper();
             }
@@ -115,8 +112,8 @@ public class TransferPageViewModel : BaseViewModel
             // Confirm needs a recipient, a positive amount in the field that belongs to the
             // current mode, and OperationEnabled. The amount in the other mode's field is ignored.
             return SelTransferRecipient != null && (
-                ((TransferMode == TransferType.TokenTransfer) && NumofTokensToTransfer > 0) ||
-                ((TransferMode == TransferType.FundTransfer) && FundsToTransfer > decimal.Zero)
+                ((TransferMode == TransferType.TOKENS) && NumofTokensToTransfer > 0) ||
+                ((TransferMode == TransferType.FUNDS) && FundsToTransfer > decimal.Zero)
                ) && OperationEnabled
                ;
         }
@@ -361,14 +358,14 @@ public class TransferPageViewModel : BaseViewModel
                 {
                     reason = LocalizationResourceManager.Instance["General_00132"].ToString();
                 }
-                else if (TransferMode == TransferType.FundTransfer)
+                else if (TransferMode == TransferType.FUNDS)
                 {
                     if (InvestorFinancialsModel.TradableCash <= decimal.Zero)
                     {
                         reason = LocalizationResourceManager.Instance["General_00135"].ToString();
                     }
                 }
-                else if (TransferMode == TransferType.TokenTransfer)
+                else if (TransferMode == TransferType.TOKENS)
                 {
                     // Only an empty collection gives a reason. A null collection gives none.
                     if (ListTokenHoldingsCollection != null && ListTokenHoldingsCollection.Count <= 0)
@@ -413,11 +410,11 @@ public class TransferPageViewModel : BaseViewModel
     {
         get
         {
-            if (TransferMode == TransferType.TokenTransfer)
+            if (TransferMode == TransferType.TOKENS)
             {
                 return LocalizationResourceManager.Instance["TransferPage_04907"].ToString();
             }
-            else if (TransferMode == TransferType.FundTransfer)
+            else if (TransferMode == TransferType.FUNDS)
             {
                 return LocalizationResourceManager.Instance["TransferPage_04908"].ToString();
             }
@@ -430,11 +427,11 @@ public class TransferPageViewModel : BaseViewModel
     {
         get
         {
-            if (TransferMode == TransferType.TokenTransfer)
+            if (TransferMode == TransferType.TOKENS)
             {
                 return TokenTypeToTransfer?.Icon ?? "";
             }
-            else if (TransferMode == TransferType.FundTransfer)
+            else if (TransferMode == TransferType.FUNDS)
             {
                 return "money_stack_blue.png";
             }
@@ -446,11 +443,11 @@ public class TransferPageViewModel : BaseViewModel
     {
         get
         {
-            if (TransferMode == TransferType.TokenTransfer)
+            if (TransferMode == TransferType.TOKENS)
             {
                 return NumofTokensToTransferLabel;
             }
-            else if (TransferMode == TransferType.FundTransfer)
+            else if (TransferMode == TransferType.FUNDS)
             {
                 return FundsToTransferLabel;
             }
@@ -478,7 +475,7 @@ public class TransferPageViewModel : BaseViewModel
         NumofTokensToTransfer = 0;
         FundsToTransfer = decimal.Zero;
 
-        TransferMode = TransferType.TokenTransfer;
+        TransferMode = TransferType.TOKENS;
 
         TransferSuccessful = false;
     }
@@ -514,7 +511,7 @@ public class TransferPageViewModel : BaseViewModel
             bool bRes2 = false;
 
             //Check if InvestorToken Transfers are enabled
-            APIResult <TransactionTypeStatusModel> operationResult = await DataStore.GetInvestorTransactionTypeEnabledAsync(InvestorTransactionTypeCode.InvestorToInvestorTokenTransfer);
+            APIResult <TransactionTypeStatusModel> operationResult = await DataStore.GetInvestorTransactionTypeEnabledAsync(InvestorTransactionTypeCode.TRANSFER_TOKENS);
 
             // The status is stored only when the response check passes and data came back.
             // Otherwise the previous value stays.
@@ -529,7 +526,7 @@ public class TransferPageViewModel : BaseViewModel
             }
 
             //Check if InvestorFund Transfers are enabled
-            operationResult = await DataStore.GetInvestorTransactionTypeEnabledAsync(InvestorTransactionTypeCode.InvestorToInvestorFundTransfer);
+            operationResult = await DataStore.GetInvestorTransactionTypeEnabledAsync(InvestorTransactionTypeCode.TRANSFER_FUNDS);
 
             if (await CheckWebAPIResponse(operationResult.Response))
             {
@@ -569,7 +566,7 @@ public class TransferPageViewModel : BaseViewModel
             {
                 // Every mode other than TokenTransfer is treated as a fund transfer for limit
                 // purposes.
-                InvestorTransactionTypeCode investorTransactionTypeCode = (TransferMode == TransferType.TokenTransfer) ? InvestorTransactionTypeCode.InvestorToInvestorTokenTransfer : InvestorTransactionTypeCode.InvestorToInvestorFundTransfer;
+                InvestorTransactionTypeCode investorTransactionTypeCode = (TransferMode == TransferType.TOKENS) ? InvestorTransactionTypeCode.TRANSFER_TOKENS : InvestorTransactionTypeCode.TRANSFER_FUNDS;
 
                 // A new limit control is built on every call, so it always matches the current
                 // mode's transaction code.
@@ -577,7 +574,7 @@ public class TransferPageViewModel : BaseViewModel
                 transactionLimitControlViewModel.Init(investorTransactionTypeCode, InvestorFinancialsModel);
                 TransactionLimitControlViewModel = transactionLimitControlViewModel;
 
-                if (TransferMode == TransferType.TokenTransfer)
+                if (TransferMode == TransferType.TOKENS)
                 {
                     if (TokenTypeToTransfer != null) 
                     { 
@@ -628,7 +625,7 @@ public class TransferPageViewModel : BaseViewModel
                         DisplayOperationDisabledMessage = false;
                     }
                 }
-                else if (TransferMode == TransferType.FundTransfer)
+                else if (TransferMode == TransferType.FUNDS)
                 {
                     decimal maxTradableTX = InvestorFinancialsModel.GetMaxTxAmount(investorTransactionTypeCode.ToString());
                     maxTradableTX = Math.Floor(maxTradableTX);
@@ -699,7 +696,7 @@ public class TransferPageViewModel : BaseViewModel
         {
             TransactionFeeSelectionModel transactionFeeSelectionModel = null;
 
-            if (TransferMode == TransferType.TokenTransfer)
+            if (TransferMode == TransferType.TOKENS)
             {
                 // In token mode a token type must be chosen, because its industry category selects
                 // the token whose price is used.
@@ -725,19 +722,19 @@ public class TransferPageViewModel : BaseViewModel
                             CurrencyId = 1,
                             TxAmount = (NumofTokensToTransfer*token.Price.Amount),
                             NumberOfTokens = NumofTokensToTransfer,
-                            TransactionTypeCode = InvestorTransactionTypeCode.InvestorToInvestorTokenTransfer
+                            TransactionTypeCode = InvestorTransactionTypeCode.TRANSFER_TOKENS
                         };
                     }
                 }
             }
-            else if (TransferMode == TransferType.FundTransfer)
+            else if (TransferMode == TransferType.FUNDS)
             {
                 // For funds, the amount itself is the transaction value.
                 transactionFeeSelectionModel = new TransactionFeeSelectionModel()
                 {
                     CurrencyId = 1,
                     TxAmount = FundsToTransfer,
-                    TransactionTypeCode = InvestorTransactionTypeCode.InvestorToInvestorFundTransfer
+                    TransactionTypeCode = InvestorTransactionTypeCode.TRANSFER_FUNDS
                 };
             }
 

@@ -1,7 +1,7 @@
 using QuabeTo.Apps.Investor.Helpers;
 using QuabeTo.Apps.Investor.Services;
 using QuabeTo.Common.Entities.Models;
-using QuabeTo.Common.Utils.Enums;
+using static QuabeTo.Common.Utils.Enums;
 using System;
 using System.Text;
 using System.Threading.Tasks;
@@ -17,7 +17,7 @@ namespace QuabeTo.Apps.Investor.ViewModels
         public BankAccountViewModel _bankAccountViewModel { get; set; }
 
         public WireTransferDepositPageViewModel(InvestorFinancialsModel investorFinancialsModel, BaseViewModel baseViewModel, PaymentTypeModel paymentTypeModel)
-                                     : base(investorFinancialsModel, InvestorTransactionTypeCode.Deposit)
+                                     : base(investorFinancialsModel, InvestorTransactionTypeCode.ACC_FUNDS_DEP)
         {
             DataStore = baseViewModel.DataStore;
             Title = LocalizationResourceManager.Instance["DepositWireTransferPage_04500"].ToString();
@@ -79,7 +79,7 @@ namespace QuabeTo.Apps.Investor.ViewModels
         {
             IsBusy = true;
             ShowBusyIndicator = true;
-            TransactionStatusCode transactionStatus = TransactionStatusCode.InProgress;
+            TransactionStatusCode transactionStatus = TransactionStatusCode.PENDING;
             try
             {
                 // Uses the reference number from the last successful load; the payment type comes
@@ -88,7 +88,7 @@ namespace QuabeTo.Apps.Investor.ViewModels
                 {
                     Amount = amount,
                     PaymentTypeCode = PaymentTypeModel.CodeEnum,
-                    InvestorTransactionTypeCode = InvestorTransactionTypeCode.Deposit,
+                    InvestorTransactionTypeCode = InvestorTransactionTypeCode.ACC_FUNDS_DEP,
                     ReferenceNumber = TransactionReferenceNumber,
                     DeviceInfo = App.UserDeviceInfo,
                     AppVersion = Constants.AppVersion,

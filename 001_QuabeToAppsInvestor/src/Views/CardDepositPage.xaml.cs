@@ -3,7 +3,6 @@ using Microsoft.Extensions.DependencyInjection;
 using QuabeTo.Apps.Investor.ViewModels;
 using QuabeTo.Common.Utils;
 using QuabeTo.Apps.Investor.Helpers;
-using QuabeTo.Apps.Investor.Views.Formatters;
 using QuabeTo.Apps.Investor.Views.Controls;
 
 namespace QuabeTo.Apps.Investor.Views;
@@ -117,7 +116,7 @@ public partial class CardDepositPage : ContentPage
                 if (Enums.IsTxStatusFailed(txStatusCode))
                 {
                     vm.DepositSuccessful = false;
-                    if (txStatusCode == Enums.TransactionStatusCode.RejectedLimit)
+                    if (txStatusCode == Enums.TransactionStatusCode.REJECTED)
                     {
                         await Microsoft.Maui.Controls.Application.Current.MainPage.DisplayAlert("", LocalizationResourceManager.Instance["DepositGeneral_04303"].ToString(), "Ok");
 
@@ -129,14 +128,14 @@ public partial class CardDepositPage : ContentPage
                     return;
                 }
 
-                if (txStatusCode == Enums.TransactionStatusCode.Completed)
+                if (txStatusCode == Enums.TransactionStatusCode.SETTLED)
                 {
                     vm.DepositSuccessful = true;
                     popUpTransactionCompleted.IsPopupOpen = true;
                 }
                 else
                 {
-                    if (txStatusCode == Enums.TransactionStatusCode.Pending)
+                    if (txStatusCode == Enums.TransactionStatusCode.PENDING)
                     {
                         vm.DepositSuccessful = true;
                         popUpTransactionInitiated.IsPopupOpen = true;

@@ -1,6 +1,5 @@
 using CommunityToolkit.Maui.Core.Extensions;
 using Microsoft.Extensions.DependencyInjection;
-using QuabeTo.Apps.Investor.Controls;
 using QuabeTo.Apps.Investor.Helpers;
 using QuabeTo.Apps.Investor.ViewModels;
 using Syncfusion.Maui.Popup;

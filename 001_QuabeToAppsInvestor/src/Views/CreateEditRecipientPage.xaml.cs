@@ -7,7 +7,7 @@ using CommunityToolkit.Maui.Views;
 using QuabeTo.Apps.Investor.Views.Controls;
 using QuabeTo.Common.Entities.Models;
 using QuabeTo.Common.Utils;
-using QuabeTo.Common.Utils.Enums;
+using static QuabeTo.Common.Utils.Enums;
 using Utils = QuabeTo.Apps.Investor.Helpers.Utils;
 
 [XamlCompilation(XamlCompilationOptions.Compile)]

@@ -75,17 +75,17 @@ public partial class CryptoDepositPage : ContentPage
                 if (Enums.IsTxStatusFailed(stt))
                 {
                     oVM.DepositSuccessful = false;
-                    if (stt == Enums.TransactionStatusCode.DailyLimitReached)
+                    if (stt == Enums.TransactionStatusCode.REJECTED)
                         await Application.Current.MainPage.DisplayAlert("", LocalizationResourceManager.Instance["DepositGeneral_04303"].ToString(), "Ok");
                     else
                         await Application.Current.MainPage.DisplayAlert("", LocalizationResourceManager.Instance["General_00104"].ToString(), "Ok");
                 }
-                else if (stt == Enums.TransactionStatusCode.Completed)
+                else if (stt == Enums.TransactionStatusCode.SETTLED)
                 {
                     oVM.DepositSuccessful = true;
                     this.popUpTransactionCompleted.IsPopupOpen = true;
                 }
-                else if (stt == Enums.TransactionStatusCode.Pending)
+                else if (stt == Enums.TransactionStatusCode.PENDING)
                 {
                     oVM.DepositSuccessful = true;
                     // A pending deposit stays on this page until its popup closes, and closing it

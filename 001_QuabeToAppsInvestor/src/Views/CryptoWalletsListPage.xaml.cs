@@ -1,10 +1,7 @@
 using Microsoft.Extensions.DependencyInjection;
 using Newtonsoft.Json;
-using QuabeTo.Apps.Investor.DTO;
-using QuabeTo.Apps.Investor.Enums;
 using QuabeTo.Apps.Investor.Helpers;
 using QuabeTo.Apps.Investor.ViewModels;
-using QuabeTo.Common.Entities.Enums;
 using QuabeTo.Common.Entities.Models;
 using Syncfusion.Maui.ListView;
 using Color = Microsoft.Maui.Graphics.Color;

@@ -68,7 +68,7 @@ public partial class InteracETransferDepositPage : ContentPage
                 if (Enums.IsTxStatusFailed(result))
                 {
                     vm.DepositSuccessful = false;
-                    if (result == Enums.TransactionStatusCode.COUNTERPARTYLIMITEXCEEDED)
+                    if (result == Enums.TransactionStatusCode.REJECTED)
                     {
                         await Microsoft.Maui.Controls.Application.Current.MainPage.DisplayAlert("",
                             LocalizationResourceManager.Instance["DepositGeneral_04303"].ToString(), "Ok");
@@ -80,12 +80,12 @@ public partial class InteracETransferDepositPage : ContentPage
                     return;
                 }
 
-                if (result == Enums.TransactionStatusCode.COMPLETED_SUCCESSFULLY)
+                if (result == Enums.TransactionStatusCode.SETTLED)
                 {
                     vm.DepositSuccessful = true;
                     popUpTransactionCompleted.IsPopupOpen = true;
                 }
-                else if (result == Enums.TransactionStatusCode.INITIALIZED)
+                else if (result == Enums.TransactionStatusCode.PENDING)
                 {
                     vm.DepositSuccessful = true;
                     // The page stays open until this popup closes, and its Closing handler pops

@@ -1,6 +1,5 @@
-using QuabeTo.Apps.Investor.Enums;
 using QuabeTo.Apps.Investor.Helpers;
-using QuabeTo.Common.Utils.Enums;
+using static QuabeTo.Common.Utils.Enums;
 using QuabeTo.Apps.Investor.ViewModels;
 
 namespace QuabeTo.Apps.Investor.Views;
@@ -27,7 +26,7 @@ public partial class LoginPage : ContentPage
 			ResetPasswordRequestResultCode resultCode = await loginViewModel.HandleForgotPasswordAsync();
             loginViewModel.WorkingOnPasswordReset = false;
 
-			if (resultCode != ResetPasswordRequestResultCode.Success)
+			if (resultCode != ResetPasswordRequestResultCode.OK)
             {
                 // The resource key is built from the enum member name, so each non-success code
                 // needs a matching RESET_PASSWORD_RESULT_ entry.
@@ -37,7 +36,7 @@ public partial class LoginPage : ContentPage
 			return resultCode;
         }
 
-		return ResetPasswordRequestResultCode.ResetRequestSubmitFailed;
+		return ResetPasswordRequestResultCode.FAILED;
     }
 	#endregion
 }

@@ -5,7 +5,7 @@ using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.Controls;
 using QuabeTo.Apps.Investor.Helpers;
 using QuabeTo.Apps.Investor.ViewModels;
-using QuabeTo.Common.Utils.Enums;
+using static QuabeTo.Common.Utils.Enums;
 
 namespace QuabeTo.Apps.Investor.Views;
 
@@ -148,7 +148,7 @@ public partial class LoginPage : ContentPage
     {
         ResetPasswordRequestResultCode result = await RequestSecurityCodeToBeSent();
 
-        if (result == ResetPasswordRequestResultCode.Sent)
+        if (result == ResetPasswordRequestResultCode.OK)
         {
             forgotPasswordDialog.Dismiss();
             var vm = (LoginViewModel)BindingContext;
@@ -171,7 +171,7 @@ public partial class LoginPage : ContentPage
         ResetPasswordRequestResultCode result = await vm.RequestSecurityCodeAsync();
         vm.ShowBusyIndicator = false;
 
-        if (result != ResetPasswordRequestResultCode.Sent)
+        if (result != ResetPasswordRequestResultCode.OK)
         {
             string resultMessage = LocalizationResourceManager.Instance["RESET_PASSWORD_RESULT_" + result.ToString()].ToString();
             await Application.Current.MainPage.DisplayAlert("", resultMessage, "Ok");
@@ -182,7 +182,7 @@ public partial class LoginPage : ContentPage
 
     private async void btn_ConfirmUpdatePassword_Clicked(object sender, EventArgs e)
     {
-        ResetPasswordRequestResultCode result = ResetPasswordRequestResultCode.Unknown;
+        ResetPasswordRequestResultCode result = ResetPasswordRequestResultCode.NotSet;
         var vm = (LoginViewModel)BindingContext;
         vm.PasswordResetError = "";
         var passwordValidation = vm.BaseRegistrationViewModel.ValidateProperty(nameof(vm.BaseRegistrationViewModel.Password));
@@ -194,7 +194,7 @@ public partial class LoginPage : ContentPage
             result = await vm.ResetPasswordAsync();
             vm.WorkingOnPasswordReset = false;
 
-            if (result == ResetPasswordRequestResultCode.Sent)
+            if (result == ResetPasswordRequestResultCode.OK)
             {
                 resetPasswordDialog.Dismiss();
                 await Application.Current.MainPage.DisplayAlert("", LocalizationResourceManager.Instance["LoginPage_00219"].ToString(), "Ok");

@@ -76,7 +76,7 @@ public partial class PayPalDepositPage : ContentPage
                 if (Enums.IsTxStatusFailed(submitRes))
                 {
                     viewModel.DepositSuccessful = false;
-                    if (submitRes == Enums.TransactionStatusCode.DTS_Failed_DepositUnlinkedAccount)
+                    if (submitRes == Enums.TransactionStatusCode.REJECTED)
                     {
                         await Application.Current.MainPage.DisplayAlert("", LocalizationResourceManager.Instance["DepositGeneral_04303"].ToString(), "Ok");
                     }
@@ -85,12 +85,12 @@ public partial class PayPalDepositPage : ContentPage
                         await Application.Current.MainPage.DisplayAlert("", LocalizationResourceManager.Instance["General_00104"].ToString(), "Ok");
                     }
                 }
-                else if (submitRes == Enums.TransactionStatusCode.DTS_Success)
+                else if (submitRes == Enums.TransactionStatusCode.SETTLED)
                 {
                     viewModel.DepositSuccessful = true;
                     popUpTransactionCompleted.IsPopupOpen = true;
                 }
-                else if (submitRes == Enums.TransactionStatusCode.DTS_Pending_AwaitingFundsTransfer)
+                else if (submitRes == Enums.TransactionStatusCode.PENDING)
                 {
                     viewModel.DepositSuccessful = true;
                     popUpTransactionInitiated.IsPopupOpen = true;

@@ -81,7 +81,7 @@ namespace QuabeTo.Apps.Investor.Views
                 {
                     TokenId = vm.TokenModel.Id,
                     NumOfTokens = vm.NumofTokensToBuy,
-                    InvestorTransactionTypeCode = Common.Utils.Enums.InvestorTransactionTypeCode.RegisterOfInterestBuy,
+                    InvestorTransactionTypeCode = Common.Utils.Enums.InvestorTransactionTypeCode.BUY_TOKEN,
                     DeviceInfo = App.UserDeviceInfo,
                     AppVersion = QuabeTo.Apps.Investor.Constants.AppVersion,
                     IPNumber = App.IPNumber

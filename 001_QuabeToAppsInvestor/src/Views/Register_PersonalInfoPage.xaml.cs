@@ -18,7 +18,7 @@ public partial class Register_PersonalInfoPage : ContentPage
         {
             // A failed view model construction leaves BindingContext unset, so the casts in the
             // handlers below would then throw.
-            ex.HandleError();
+            Utils.HandleError(ex);
         }
     }
 

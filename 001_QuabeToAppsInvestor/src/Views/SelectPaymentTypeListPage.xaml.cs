@@ -5,7 +5,6 @@ using QuabeTo.Common.Entities.Models;
 using Syncfusion.Maui.Core;
 using Syncfusion.Maui.ListView;
 using Microsoft.Extensions.DependencyInjection;
-using QuabeTo.Common.Entities.Enums;
 
 namespace QuabeTo.Apps.Investor.Views
 {

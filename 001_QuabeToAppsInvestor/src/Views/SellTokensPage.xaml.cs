@@ -1,8 +1,7 @@
 using QuabeTo.Apps.Investor.Helpers;
 using QuabeTo.Apps.Investor.ViewModels;
 using QuabeTo.Common.Entities.Models;
-using QuabeTo.Common.Utils.Enums;
-using QuabeTo.Common.Utils.Models;
+using static QuabeTo.Common.Utils.Enums;
 using Syncfusion.Maui.Core;
 using Microsoft.Maui.Controls;
 using Microsoft.Extensions.DependencyInjection;
@@ -149,7 +148,7 @@ namespace QuabeTo.Apps.Investor.Views
                 {
                     NumOfTokens = vm.NumofTokensToSell,
                     TokenId = vm.TokenModel.Id,
-                    InvestorTransactionTypeCode = InvestorTransactionTypeCode.TokenSale,
+                    InvestorTransactionTypeCode = InvestorTransactionTypeCode.SELL_TOKEN,
                     DeviceInfo = App.UserDeviceInfo,
                     AppVersion = Constants.AppVersion,
                     IPNumber = App.IPNumber

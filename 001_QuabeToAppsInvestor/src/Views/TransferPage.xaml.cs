@@ -1,9 +1,7 @@
 using QuabeTo.Apps.Investor.Helpers;
-using QuabeTo.Apps.Investor.Resources.Styles;
-using QuabeTo.Apps.Investor.Services.SyncScoreService;
 using QuabeTo.Apps.Investor.ViewModels;
 using QuabeTo.Common.Entities.Models;
-using QuabeTo.Common.Utils.Enums;
+using static QuabeTo.Common.Utils.Enums;
 using static QuabeTo.Apps.Investor.Helpers.Utils;
 
 namespace QuabeTo.Apps.Investor.Views;
@@ -80,12 +78,12 @@ public partial class TransferPage : ContentPage
             case 0: //Token Transfer                               
                 this.TokenTransferFrame.IsVisible = true;
                 this.FundsTransferFrame.IsVisible = false;
-                vm.TransferMode = TransferType.TokenTransfer;
+                vm.TransferMode = TransferType.TOKENS;
                 break;
             case 1: //Funds Transfer
                 this.TokenTransferFrame.IsVisible = false;
                 this.FundsTransferFrame.IsVisible = true;
-                vm.TransferMode = TransferType.FundsTransfer;
+                vm.TransferMode = TransferType.FUNDS;
                 break;
             default:
                 break;
@@ -117,7 +115,7 @@ public partial class TransferPage : ContentPage
                 //Make sure we have enough money to cover TxFees
                 decimal funds_to_check = vm.TransactionFee;
 
-                if (vm.TransferMode == TransferType.FundsTransfer)
+                if (vm.TransferMode == TransferType.FUNDS)
                 {                   
                     funds_to_check= funds_to_check + vm.FundsToTransfer;
                 }
@@ -188,7 +186,7 @@ public partial class TransferPage : ContentPage
             // The popup closes before the checks and the submit, so any alert or busy indicator
             // shows over the page rather than under the popup.
             this.popUpConfirmTransfer.IsOpen = false;
-            if (vm.TransferMode == TransferType.TokenTransfer)
+            if (vm.TransferMode == TransferType.TOKENS)
             {
                 if (vm.NumofTokensToTransfer == 0)
                 {
@@ -210,7 +208,7 @@ public partial class TransferPage : ContentPage
                     TransferRecipientId = vm.SelTransferRecipient.Id,
                     NumOfTokens = vm.NumofTokensToTransfer,
                     TokenId = vm.TokenTypeToTransfer.TokenId,
-                    InvestorTransactionTypeCode = InvestorTransactionTypeCode.TokenTransfer,
+                    InvestorTransactionTypeCode = InvestorTransactionTypeCode.TRANSFER_TOKENS,
                     DeviceInfo = App.UserDeviceInfo,
                     AppVersion = Constants.AppVersion,
                     IPNumber = App.IPNumber
@@ -232,7 +230,7 @@ public partial class TransferPage : ContentPage
                     await Shell.Current.Navigation.PopAsync();
                 }
             }
-            else if (vm.TransferMode == TransferType.FundsTransfer)
+            else if (vm.TransferMode == TransferType.FUNDS)
             {
                 if (vm.FundsToTransfer == (decimal)0.0)
                 {
@@ -253,7 +251,7 @@ public partial class TransferPage : ContentPage
                     TransferRecipientId = vm.SelTransferRecipient.Id,
                     Amount = vm.FundsToTransfer,
                     CurrencyId = vm.InvestorFinancialsModel.InvestorCashOnHandModel.Currency.Id,
-                    InvestorTransactionTypeCode = InvestorTransactionTypeCode.FundTransfer,
+                    InvestorTransactionTypeCode = InvestorTransactionTypeCode.TRANSFER_FUNDS,
                     DeviceInfo = App.UserDeviceInfo,
                     AppVersion = Constants.AppVersion,
                     IPNumber = App.IPNumber

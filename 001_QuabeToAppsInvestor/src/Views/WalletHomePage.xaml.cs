@@ -132,20 +132,20 @@ namespace QuabeTo.Apps.Investor.Views
                     {
                         ProcessPaymentPage = new CryptoDepositPage(vm.InvestorFinancials, selPaymentType);
                     }
-                    else if (selPaymentType.Code == AppEnums.PaymentTypeCode.AnetCard.ToString())
+                    else if (selPaymentType.Code == AppEnums.PaymentTypeCode.CARD.ToString())
                     {
                         // Only the card deposit page receives a reference to this page.
                         ProcessPaymentPage = new CardDepositPage(vm.InvestorFinancials, selPaymentType, this);
                     }
-                    else if (selPaymentType.Code == AppEnums.PaymentTypeCode.INTERACETransfer.ToString())
+                    else if (selPaymentType.Code == AppEnums.PaymentTypeCode.INTERACETRANSFER.ToString())
                     {
                         ProcessPaymentPage = new InteracETransferDepositPage(vm.InvestorFinancials, selPaymentType);
                     }
-                    else if (selPaymentType.Code == AppEnums.PaymentTypeCode.USDWIRE.ToString())
+                    else if (selPaymentType.Code == AppEnums.PaymentTypeCode.WIRETRANSFER.ToString())
                     {
                         ProcessPaymentPage = new WireTransferDepositPage(vm.InvestorFinancials, selPaymentType);
                     }
-                    else if (selPaymentType.Code == AppEnums.PaymentTypeCode.PayPal.ToString())
+                    else if (selPaymentType.Code == AppEnums.PaymentTypeCode.PAYPAL.ToString())
                     {
                         ProcessPaymentPage = new PayPalDepositPage(vm.InvestorFinancials, selPaymentType);
                     }

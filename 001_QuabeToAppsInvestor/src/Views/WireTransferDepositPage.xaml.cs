@@ -68,7 +68,7 @@ public partial class WireTransferDepositPage : ContentPage
                 if (Enums.IsTxStatusFailed(businessRetCode))
                 {
                     vm.DepositSuccessful = false;
-                    if (businessRetCode == Enums.TransactionStatusCode.Block)
+                    if (businessRetCode == Enums.TransactionStatusCode.REJECTED)
                     {
                         await Microsoft.Maui.Controls.Application.Current.MainPage.DisplayAlert("", LocalizationResourceManager.Instance["DepositGeneral_04303"].ToString(), "Ok");
                         return;
@@ -76,12 +76,12 @@ public partial class WireTransferDepositPage : ContentPage
                     await Microsoft.Maui.Controls.Application.Current.MainPage.DisplayAlert("", LocalizationResourceManager.Instance["General_00104"].ToString(), "Ok");
                     return;
                 }
-                else if (businessRetCode == Enums.TransactionStatusCode.Completed)
+                else if (businessRetCode == Enums.TransactionStatusCode.SETTLED)
                 {
                     vm.DepositSuccessful = true;
                     popUpTransactionCompleted.IsPopupOpen = true;
                 }
-                else if (businessRetCode == Enums.TransactionStatusCode.Initiated)
+                else if (businessRetCode == Enums.TransactionStatusCode.PENDING)
                 {
                     vm.DepositSuccessful = true;
                     popUpTransactionInitiated.IsPopupOpen = true;

@@ -1,4 +1,4 @@
-using QuabeTo.Common.Utils.Enums;
+using static QuabeTo.Common.Utils.Enums;
 using System;
 namespace QuabeTo.Apps.Investor.Views.Controls;
 /// <summary>

@@ -1,4 +1,3 @@
-using QuabeTo.Common.Utils.Extensions;
 using System.Runtime.CompilerServices;
 
 namespace QuabeTo.Apps.Investor.Views.Controls;
