@@ -211,7 +211,7 @@ namespace QuabeTo.Common.Utils
         [Serializable]
         public enum UserRegistrationResultCode
         {
-            NotSet = 0, OK = 1, FAILED = 2, INTERNAL_ERROR = 3, USER_ALREADY_EXIST = 4, InvalidPIN = 5
+            NotSet = 0, OK = 1, FAILED = 2, INTERNAL_ERROR = 3, USER_ALREADY_EXIST = 4
         }
 
         /// <summary>

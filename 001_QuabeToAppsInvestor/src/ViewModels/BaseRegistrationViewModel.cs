@@ -1155,7 +1155,7 @@ namespace QuabeTo.Apps.Investor.ViewModels
                         else
                         {
                             bRes = false;
-                            if (operationResult.ReturnedData.UserRegistrationResultCode == UserRegistrationResultCode.InvalidPIN)
+                            if (operationResult.ReturnedData.UserRegistrationResultCode == UserRegistrationResultCode.USER_ALREADY_EXIST)
                             {
                                 if (_preferedSignUpMethod == NotificationPreferenceType.Email)
                                 {
