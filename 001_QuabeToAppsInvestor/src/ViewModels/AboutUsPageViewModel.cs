@@ -18,7 +18,7 @@ namespace QuabeTo.Apps.Investor.ViewModels
         public AboutUsPageViewModel(BaseViewModel baseViewModel) : base(null)
         {
             DataStore = baseViewModel.DataStore;
-            Title = LocalizationResourceManager.Instance[nameof(Strings.SetupPage_01729)].ToString();
+            Title = LocalizationResourceManager.Instance[nameof(Investor.Resources.Localization.AppResources.SetupPage_01729)].ToString();
         }
 
         public string CorpWebsiteLink

@@ -265,7 +265,7 @@ namespace QuabeTo.Apps.Investor.ViewModels
         public LoginViewModel(BaseViewModel baseViewModel) : base(null)
         {
             DataStore = baseViewModel.DataStore;
-            Title = LocalizationResourceManager.Instance[nameof(Strings.LoginPage_00200)].ToString();
+            Title = LocalizationResourceManager.Instance[nameof(Investor.Resources.Localization.AppResources.LoginPage_00200)].ToString();
 
             RememberMe = Settings.RememberMe;
 
