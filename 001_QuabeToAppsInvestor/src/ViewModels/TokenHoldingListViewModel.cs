@@ -94,6 +94,6 @@ namespace QuabeTo.Apps.Investor.ViewModels
         /// <summary>
         /// This is the same HTML fragment for every holding, meant for a label that renders HTML.
         /// </summary>
-        public string TokenIcon { get { return "<span>" + Constants.HTML_TOKEN_SYMBOL + "</span>"; } }
+        public string TokenIcon { get { return "<span>" + QuabeTo.Common.Utils.Constants.HTML_TOKEN_SYMBOL + "</span>"; } }
     }
 }
