@@ -22,10 +22,13 @@ public partial class LoginPage : ContentPage
 	private Button btnRegister;
 	private SfBusyIndicator busyindicator;
 
+#if LEFT_OUT
+	// A second copy of the constructor in LoginPage.xaml.cs, which also sets the view model.
 	public LoginPage()
 	{
 		InitializeComponent();
 	}
+#endif
 
 	/// <summary>
 	/// Looks up the page's own resources first, then the application's; the application lookup

@@ -8,6 +8,8 @@ using Syncfusion.Maui.Inputs;
 
 public partial class LoginPage : ContentPage
 {
+#if LEFT_OUT
+	// A second copy of the constructor in LoginPage.xaml.cs; LoginViewModel has no parameterless constructor.
 	public LoginPage()
 	{
         this.InitializeComponent();
@@ -15,6 +17,7 @@ public partial class LoginPage : ContentPage
         // view model.
         BindingContext = new LoginViewModel();
 	}
+#endif
 
 	/// <summary>
 	/// Builds the security-code view: heading in row 0, code box in row 1, buttons in row 3.

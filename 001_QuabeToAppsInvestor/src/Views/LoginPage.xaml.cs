@@ -168,7 +168,7 @@ public partial class LoginPage : ContentPage
     {
         var vm = (LoginViewModel)BindingContext;
         vm.ShowBusyIndicator = true;
-        ResetPasswordRequestResultCode result = await vm.RequestSecurityCodeAsync();
+        ResetPasswordRequestResultCode result = await vm.HandleForgotPasswordAsync();
         vm.ShowBusyIndicator = false;
 
         if (result != ResetPasswordRequestResultCode.OK)

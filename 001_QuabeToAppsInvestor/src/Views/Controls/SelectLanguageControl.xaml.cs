@@ -11,14 +11,14 @@ public partial class SelectLanguageControl : ContentView
     public static readonly BindableProperty IsDarkModeProperty = BindableProperty.Create(
         "IsDarkMode",
         typeof(bool),
-        typeof(AddressEditControl),
+        typeof(SelectLanguageControl),
         false,
         defaultBindingMode: BindingMode.TwoWay);
 
     public static readonly BindableProperty SelLanguageProperty = BindableProperty.Create(
         "SelLanguage",
         typeof(string),
-        typeof(AddressEditControl),
+        typeof(SelectLanguageControl),
         null,
         defaultBindingMode: BindingMode.TwoWay);
 
