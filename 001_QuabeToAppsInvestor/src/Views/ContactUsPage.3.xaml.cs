@@ -5,6 +5,8 @@ namespace QuabeTo.Apps.Investor.Views;
 
 public partial class ContactUsPage : ContentPage
 {
+#if LEFT_OUT
+	// AboutUsViewModel is found nowhere; the main file has the parameterless constructor.
 	AboutUsViewModel vm;
 
 	public ContactUsPage()
@@ -21,6 +23,8 @@ public partial class ContactUsPage : ContentPage
 	{
 		vm.ContactUsCommand.Execute(null);
 	}
+
+#endif
 
 	private DataTemplate CreateSupportRequestTemplate()
 	{

@@ -10,6 +10,8 @@ public partial class ContactUsPage
 {
     private sealed partial class SendMessageTemplate
     {
+        internal ContactUsPage root;
+
         internal object LoadDataTemplate()
         {
             var view = new Grid

@@ -13,6 +13,14 @@ using CommunityToolkit.Maui.Converters;
 /// </summary>
 public partial class ContactUsPage : global::Microsoft.Maui.Controls.ContentPage
 {
+	private global::Syncfusion.Maui.Popup.SfPopup contactUsDialog;
+	private ScrollView mainScroll;
+	private global::Syncfusion.Maui.Buttons.SfButton btn_CallUs;
+	private global::Syncfusion.Maui.Buttons.SfButton btn_EmailUs;
+	private global::Syncfusion.Maui.Buttons.SfButton btn_Support;
+	private global::Syncfusion.Maui.Buttons.SfButton btn_SupportRequest;
+	private global::Syncfusion.Maui.Buttons.SfButton btnClose;
+	private global::Syncfusion.Maui.Core.SfBusyIndicator busyindicator;
 
 	/// <summary>
 	/// Builds the page in code. Named elements are registered in the page's name scope and copied
@@ -131,6 +139,9 @@ public partial class ContactUsPage : global::Microsoft.Maui.Controls.ContentPage
 		popup.SetValue(global::Syncfusion.Maui.Popup.SfPopup.ShowFooterProperty, true);
 		popup.SetValue(global::Syncfusion.Maui.Popup.SfPopup.FooterHeightProperty, 50d);
 		popup.SetDynamicResource(VisualElement.StyleProperty, "SfPopupStyle");
+		popup.HeaderTemplate = CreatePopupHeaderTemplate();
+		popup.ContentTemplate = CreateSupportRequestTemplate();
+		popup.FooterTemplate = new DataTemplate(new SendMessageTemplate { root = this }.LoadDataTemplate);
 		popupStack.Children.Add(popup);
 		pageGrid.Children.Add(popupStack);
 

@@ -7,10 +7,9 @@ using QuabeTo.Apps.Investor.ViewModels;
 
 namespace QuabeTo.Apps.Investor.Views;
 
-[XamlCompilation(XamlCompilationOptions.Compile)]
 public partial class Register_FinalizePage : ContentPage
 {
-	public Register_FinalizePage(Register_FinalizeViewModel thisVM)
+	public Register_FinalizePage(Register_FinalizePageViewModel thisVM)
 	{
 		InitializeComponent();
 

@@ -1,6 +1,5 @@
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Maui.Controls.PlatformConfiguration;
-using Microsoft.Maui.Controls.PlatformConfiguration.iOSSpecific;
 using QuabeTo.Apps.Investor.ViewModels;
 
 namespace QuabeTo.Apps.Investor.Views;
@@ -10,6 +9,8 @@ public partial class Register_FinalizePage : ContentPage
     public Register_FinalizePage()
     {
         InitializeComponent();
+        popUpEnterCoupon.HeaderTemplate = CreatePopupHeaderTemplate();
+        popUpEnterCoupon.ContentTemplate = CreateCouponEntryTemplate();
 
         BindingContext = new Register_FinalizePageViewModel(App.ServiceProvider.GetService<BaseViewModel>());
         NavigationPage.SetHasNavigationBar(this, false);

@@ -9,6 +9,13 @@ using Syncfusion.Maui.Popup;
 
 public partial class SecurityPage : ContentPage
 {
+    private SfPopup forgotPasswordDialog;
+    private ScrollView mainScroll;
+    private Button btn_ForgotPassword;
+    private Button btnCancel;
+    private Button btnConfirm;
+    private SfBusyIndicator busyindicator;
+
     /// <summary>
     /// Builds the page in code. Content and button rows hide while ShowBusyIndicator is true, and
     /// the shimmer shows instead. Confirm-password input stays disabled while the new password has
@@ -28,7 +35,7 @@ public partial class SecurityPage : ContentPage
         {
             __nameScopeResult1 = new global::Microsoft.Maui.Controls.Internals.NameScope();
         }
-        var nameScope = (global::Microsoft.Maui.Controls.Internals.NameScope)__nameScopeResult1;
+        var nameScope = (global::Microsoft.Maui.Controls.Internals.INameScope)__nameScopeResult1;
 
         global::Microsoft.Maui.Controls.Internals.NameScope.SetNameScope(this, nameScope);
         nameScope.RegisterName("forgotPasswordDialog", forgotPasswordDialog = new global::Syncfusion.Maui.Popup.SfPopup());
@@ -61,9 +68,9 @@ public partial class SecurityPage : ContentPage
         forgotPasswordDialog.SetBinding(SfPopup.IsOpenProperty, new Binding("ForgotPasswordPopupOpen"));
         forgotPasswordDialog.ShowFooter = true;
         forgotPasswordDialog.Style = (Style)FindStaticResource("SfPopupStyle");
-        forgotPasswordDialog.HeaderTemplate = new DataTemplate(new gs { root = this }.LoadDataTemplate);
-        forgotPasswordDialog.ContentTemplate = new DataTemplate(new gt { root = this }.LoadDataTemplate);
-        forgotPasswordDialog.FooterTemplate = new DataTemplate(new gu { root = this }.LoadDataTemplate);
+        forgotPasswordDialog.HeaderTemplate = CreatePopupHeaderTemplate();
+        forgotPasswordDialog.ContentTemplate = new DataTemplate(new NoteTemplate().LoadDataTemplate);
+        forgotPasswordDialog.FooterTemplate = CreateConfirmResetPasswordTemplate();
         rootGrid.Children.Add(forgotPasswordDialog);
 
         var contentLayout = new StackLayout

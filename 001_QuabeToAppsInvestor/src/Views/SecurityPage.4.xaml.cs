@@ -6,10 +6,13 @@ namespace QuabeTo.Apps.Investor.Views;
 
 public partial class SecurityPage : ContentPage
 {
+#if LEFT_OUT
+	// A second parameterless constructor: the main file's sets the view model.
 	public SecurityPage()
 	{
 		InitializeComponent();
     }
+#endif
 
 	private sealed class NoteTemplate
 	{

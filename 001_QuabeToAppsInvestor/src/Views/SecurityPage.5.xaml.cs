@@ -1,4 +1,7 @@
+#if LEFT_OUT
+// ViewModels.Interface (ISecurity) is found nowhere in this project.
 using QuabeTo.Apps.Investor.ViewModels.Interface;
+#endif
 using Syncfusion.Maui.Buttons;
 using Syncfusion.Maui.Inputs;
 
@@ -6,6 +9,8 @@ namespace QuabeTo.Apps.Investor.Views;
 
 public partial class SecurityPage : ContentPage
 {
+#if LEFT_OUT
+	// ISecurity, AppConstants, IApiService, EntryExtensions, ErrorAlert are found nowhere; the main file has both members.
 	ISecurity? customViewModel;
 
 	public SecurityPage()
@@ -57,6 +62,8 @@ public partial class SecurityPage : ContentPage
         else
             await this.ErrorAlert(AppConstants.ServiceProvider?.GetService<IApiService>().LocalizationResourceManager["LOGIN_USER_PASS_WRONG"]?.ToString() ?? string.Empty);
     }
+
+#endif
 
     private DataTemplate CreateConfirmResetPasswordTemplate() => new DataTemplate(() =>
     {

@@ -64,7 +64,7 @@ public partial class AddressViewControl : ContentView
     /// </summary>
     public static readonly BindableProperty EditButtonVisibleProperty =
             BindableProperty.Create(nameof(EditButtonVisible),
-            typeof(bool), typeof(PaymentCardViewControl), false);
+            typeof(bool), typeof(AddressViewControl), false);
 
     public bool EditButtonVisible
     {
