@@ -970,7 +970,7 @@ namespace QuabeTo.Apps.Investor.ViewModels
                     {
                         var data = operationResult.ReturnedData;
                         data.Countries.ForEach(c => { c.Name = LocalizationResourceManager.Instance[c.Code].ToString(); });
-                        this._countries = new ObservableCollection<CountryModel>(data.Countries);
+                        this.Countries = new ObservableCollection<CountryModel>(data.Countries);
                         OnPropertyChanged("Country");
                         if (this.Country != null)
                         {
