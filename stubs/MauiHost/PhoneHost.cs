@@ -48,6 +48,7 @@ public sealed class PhoneHost : IDisposable
         SetInternal(typeof(PhoneDialer), "SetDefault", new PhoneCallDialer(this));
         SetInternal(typeof(Email), "SetDefault", new PhoneEmail(this));
         SetInternal(typeof(Connectivity), "SetCurrent", new PhoneConnectivity());
+        DependencyService.RegisterSingleton<Microsoft.Maui.Controls.Internals.IFontNamedSizeService>(new PhoneFontNamedSizes());
         _httpListener = new ActivityListener
         {
             ShouldListenTo = source => source.Name == "System.Net.Http",

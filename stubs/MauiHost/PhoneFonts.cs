@@ -1,0 +1,21 @@
+// Stand-in for the phone platform's named font sizes (FontSize="Medium" and the like in XAML):
+// the sizes a phone gives each NamedSize, in device-independent units; nothing is drawn with them.
+using Microsoft.Maui.Controls.Internals;
+
+namespace MauiHost;
+
+sealed class PhoneFontNamedSizes : IFontNamedSizeService
+{
+    public double GetNamedSize(NamedSize size, Type targetElementType, bool useOldSizes) => size switch
+    {
+        NamedSize.Micro => 10,
+        NamedSize.Medium => 17,
+        NamedSize.Large => 22,
+        NamedSize.Body => 16,
+        NamedSize.Header => 96,
+        NamedSize.Title => 24,
+        NamedSize.Subtitle => 16,
+        NamedSize.Caption => 12,
+        _ => 14
+    };
+}
