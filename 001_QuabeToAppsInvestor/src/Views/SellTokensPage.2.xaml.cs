@@ -12,9 +12,12 @@ using System;
 namespace QuabeTo.Apps.Investor.Views
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
+#if LEFT_OUT
+// Name SliderCurrentValue and BudgetRangeSliderStepFrequency, found nowhere, and the left-out InvestmentData.
     [QueryProperty(nameof(SliderCurrentValue), nameof(SliderCurrentValue))]
     [QueryProperty(nameof(InvestmentData), nameof(InvestmentData))]
     [QueryProperty(nameof(BudgetRangeSliderStepFrequency), nameof(BudgetRangeSliderStepFrequency))]
+#endif
     public partial class SellTokensPage : ContentPage
     {
         /******************************
@@ -45,6 +48,8 @@ namespace QuabeTo.Apps.Investor.Views
         // navigation parameters
         // ------------------------
        
+#if LEFT_OUT
+// TransactionInitiatedViewModel exists nowhere in this project.
 
         /// <summary>
         /// TransactionInitiatedViewModel to pass as navigation parameter
@@ -57,6 +62,7 @@ namespace QuabeTo.Apps.Investor.Views
             set => investmentData = value;
         }
         private TransactionInitiatedViewModel investmentData;
+#endif
 
         #endregion
 
@@ -68,12 +74,15 @@ namespace QuabeTo.Apps.Investor.Views
 
         #region public methods
 
+#if LEFT_OUT
+// Repeats .3's constructor and calls InitPage, found nowhere.
         public SellTokensPage()
         {
             // This must run before InitPage so that the controls stored in the fields exist.
             InitializeComponent();
             this.InitPage();
         }
+#endif
 
         #endregion
 
@@ -85,6 +94,8 @@ namespace QuabeTo.Apps.Investor.Views
 
         #region event handlers
 
+#if LEFT_OUT
+// Repeat the main file's handlers with NavigationService and LoggingService, found nowhere.
         // -------------------------------------
         // navigation handling
         // -------------------------------------
@@ -155,6 +166,7 @@ namespace QuabeTo.Apps.Investor.Views
                 }
             });
         }
+#endif
 
         #endregion
 
@@ -499,6 +511,24 @@ namespace QuabeTo.Apps.Investor.Views
             rootGrid.Children.Add(busyindicator);
 
             this.Content = rootGrid;
+        }
+
+
+        /// <summary>
+        /// the sale confirmation popup's header: .3's title
+        /// </summary>
+        private object LoadConfirmTokensSaleHeaderTemplate()
+        {
+            return this.CreatePopupHeaderTemplate().CreateContent();
+        }
+
+
+        /// <summary>
+        /// the sale confirmation popup's content: .4's confirmation view
+        /// </summary>
+        private object LoadConfirmTokensSaleContentTemplate()
+        {
+            return this.CreateSaleConfirmationView();
         }
 
 

@@ -6,9 +6,14 @@ using CommunityToolkit.Maui.Extensions;
 
 namespace QuabeTo.Apps.Investor.Views;
 
+#if LEFT_OUT
+// A second XamlCompilation attribute of the class.
 [XamlCompilation(XamlCompilationOptions.Compile)]
+#endif
 public partial class SellTokensPage : ContentPage
 {
+#if LEFT_OUT
+// Repeat the main file's constructor and handlers with SellTokensPageVM and EnterPasswordPopup, found nowhere.
     public SellTokensPage(long _idInvestor)
 	{
 		InitializeComponent();
@@ -50,6 +55,7 @@ public partial class SellTokensPage : ContentPage
 
         ((Button)sender).IsEnabled = true;
     }
+#endif
 
     /// <summary>
     /// Page resources are searched first, then the application's. Returns null if the key is absent

@@ -1,8 +1,11 @@
 using CommunityToolkit.Maui.Alerts;
 using CommunityToolkit.Maui.Core;
 using QuabeTo.Apps.Investor.Views;
+#if LEFT_OUT
+// Namespaces of the left-out tail below, found nowhere in this project.
 using QuabeTo.Common.Entities.Constants;
 using QuabeTo.ViewModels;
+#endif
 using Syncfusion.Maui.Inputs;
 using Syncfusion.Maui.Popup;
 using QuabeTo.Apps.Investor.Views.Controls;
@@ -34,14 +37,19 @@ public partial class TransferPage : ContentPage
     public TransferPage()
 	{
 		InitializeComponent();
+		InitializePageLayout();
 	}
 
-    private void InitializeComponent()
+    /// <summary>
+    /// Builds the page; called after the XAML's InitializeComponent, whose confirmation panel
+    /// (layout) it replaces as the page's content and which the confirmation popup then shows.
+    /// </summary>
+    private void InitializePageLayout()
     {
         Resources = new ResourceDictionary();
         Resources.Add("inverter", new InverseBoolConverter());
         Shell.SetNavBarIsVisible(this, true);
-        SetBinding(TitleProperty, "Title");
+        this.SetBinding(TitleProperty, "Title");
 
         var rootGrid = new Grid { VerticalOptions = LayoutOptions.FillAndExpand };
 
@@ -514,6 +522,61 @@ public partial class TransferPage : ContentPage
         return new Binding($"LocalizationResourceManager[{key}]", BindingMode.OneWay);
     }
 
+    private sealed class ConfirmTransferHeaderTemplate
+    {
+        internal TransferPage root;
+
+        // The confirmation popup's header: .3's title.
+        internal object LoadDataTemplate() => root.LoadDataTemplate().CreateContent();
+    }
+
+    private sealed class ConfirmTransferContentTemplate
+    {
+        internal TransferPage root;
+
+        // The confirmation popup's content: the XAML's confirmation panel.
+        internal object LoadDataTemplate() => root.layout;
+    }
+
+    private sealed class TokenItemTemplate
+    {
+        internal TransferPage root;
+
+        // A token of the token picker: its icon and its category's name.
+        internal object LoadDataTemplate()
+        {
+            var grid = new Grid
+            {
+                ColumnDefinitions =
+                {
+                    new ColumnDefinition(GridLength.Auto),
+                    new ColumnDefinition(GridLength.Star)
+                }
+            };
+
+            var icon = new Image
+            {
+                HeightRequest = 30,
+                Margin = new Thickness(5, 0, 10, 0),
+                VerticalOptions = LayoutOptions.Center
+            };
+            icon.SetBinding(Image.SourceProperty, "Icon");
+            grid.Children.Add(icon);
+
+            var name = new Label
+            {
+                Style = root.FindResource<Style>("NormalPageTexStyle"),
+                VerticalOptions = LayoutOptions.Center
+            };
+            Grid.SetColumn(name, 1);
+            name.SetBinding(Label.TextProperty, "IndustryName");
+            grid.Children.Add(name);
+            return grid;
+        }
+    }
+
+#if LEFT_OUT
+// Repeat the main file's handlers and need TokenHoldingItem, DebugLog, ChooseTransferRecipientsPage and view model members found nowhere.
 	public void Init()
     {
         try
@@ -635,4 +698,5 @@ public partial class TransferPage : ContentPage
         // under the type check.
         viewModel.SetAllRecipientsSelectedToFalse();
     }
+#endif
 }

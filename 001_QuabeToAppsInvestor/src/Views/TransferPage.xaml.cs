@@ -13,6 +13,7 @@ public partial class TransferPage : ContentPage
     public TransferPage(TokenHoldingListViewModel[] listTokenHoldingsCollection, InvestorFinancialsModel investorFinancialsModel)
 	{	        
         InitializeComponent();
+        InitializePageLayout();
 		BindingContext = new TransferPageViewModel( listTokenHoldingsCollection, investorFinancialsModel, App.ServiceProvider.GetService<BaseViewModel>());
         LoadData();
     }

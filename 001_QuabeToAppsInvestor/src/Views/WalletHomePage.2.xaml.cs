@@ -11,9 +11,12 @@ using QuabeTo.Apps.Investor.Services;
 using Syncfusion.Maui.DataSource.Extensions;
 using Syncfusion.Maui.ListView;
 using Syncfusion.Maui.Buttons;
+#if LEFT_OUT
+// Namespaces of the left-out constructor and handlers below, found nowhere in this project.
 using PELREMEX.Common.Utils;
 using QuabeTo.Apps.Investor.Views.Finances;
 using QuabeTo.Apps.Investor.Views.Contracting;
+#endif
 using Syncfusion.Maui.Charts;
 using QuabeTo.Apps.Investor.Models;
 using QuabeTo.Apps.Investor.Views.Controls;
@@ -35,6 +38,8 @@ namespace QuabeTo.Apps.Investor.Views
         private Syncfusion.Maui.Core.SfBusyIndicator busyindicator;
 
         #region Public Methods
+#if LEFT_OUT
+// Repeat the main file's constructor and handlers: WalletHomeViewModel, LogException, routes to pages found nowhere.
         private readonly ILogger<WalletHomePage> logger;
        
         /// <summary>
@@ -64,10 +69,13 @@ namespace QuabeTo.Apps.Investor.Views
                 }
             });
         }
+#endif
         public void PullToRefresh_Refreshing()
         {
         }
         #endregion
+#if LEFT_OUT
+// Repeat the main file's handlers: LogException, TokenHolding, routes to pages found nowhere.
         private void DepositButton_Clicked(object sender, EventArgs e)
         {
             // The same pattern is used by each action button: navigate by route name off the UI
@@ -140,6 +148,7 @@ namespace QuabeTo.Apps.Investor.Views
                 }
             });
         }
+#endif
 
         /// <summary>
         /// Looks in the page's own resources first, then the application's. A missing key gives
@@ -154,6 +163,175 @@ namespace QuabeTo.Apps.Investor.Views
                 return (T)value;
             }
             return default;
+        }
+
+        /// <summary>
+        /// A slice's label in the holdings chart: its asset type and its share in percent.
+        /// </summary>
+        private View CreateLabelTemplate()
+        {
+            Label label = new Label { Style = GetStaticResource<Style>("SubTexStyle") };
+            FormattedString text = new FormattedString();
+            Span assetType = new Span();
+            assetType.SetBinding(Span.TextProperty, "Item.AssetType");
+            text.Spans.Add(assetType);
+            text.Spans.Add(new Span { Text = ": " });
+            Span percent = new Span();
+            percent.SetBinding(Span.TextProperty, new Binding("Item.PercentHolding", stringFormat: "{0:N1} %"));
+            text.Spans.Add(percent);
+            label.FormattedText = text;
+            return label;
+        }
+
+        /// <summary>
+        /// The title of a popup, in the manner of the other pages' popup headers.
+        /// </summary>
+        private View CreatePopupTitle(BindingBase titleBinding)
+        {
+            Grid grid = new Grid { Margin = new Thickness(0) };
+            Label titleLabel = new Label
+            {
+                LineBreakMode = LineBreakMode.WordWrap,
+                HorizontalOptions = LayoutOptions.Center,
+                VerticalOptions = LayoutOptions.Center,
+                HorizontalTextAlignment = Microsoft.Maui.TextAlignment.Center,
+                TextColor = Colors.WhiteSmoke,
+                FontSize = GetStaticResource<double>("PopUpTitleFontSize")
+            };
+            titleLabel.SetBinding(Label.TextProperty, titleBinding);
+            grid.Children.Add(titleLabel);
+            return grid;
+        }
+
+        private View CreateBuyTokensHeader()
+        {
+            return CreatePopupTitle(new Binding("LocalizationResourceManager[PurchaseTokensPage_04000]", BindingMode.OneWay));
+        }
+
+        /// <summary>
+        /// The categories whose tokens can be bought; tapping one opens the purchase page for it.
+        /// </summary>
+        private View CreateBuyTokensContent()
+        {
+            SfListView categoryList = new SfListView
+            {
+                SelectionBackground = Brush.Transparent,
+                ItemSize = 50,
+                ItemTemplate = new DataTemplate(() =>
+                {
+                    Grid row = new Grid { Margin = new Thickness(5), ColumnSpacing = 10 };
+                    row.ColumnDefinitions.Add(new ColumnDefinition(new GridLength(40)));
+                    row.ColumnDefinitions.Add(new ColumnDefinition(GridLength.Star));
+                    row.ColumnDefinitions.Add(new ColumnDefinition(GridLength.Auto));
+
+                    Image icon = new Image { VerticalOptions = LayoutOptions.Center };
+                    icon.SetBinding(Image.SourceProperty, "Icon");
+                    row.Children.Add(icon);
+
+                    Label name = new Label { Style = GetStaticResource<Style>("NormalPageTexStyle"), FontAttributes = FontAttributes.Bold, VerticalOptions = LayoutOptions.Center };
+                    Grid.SetColumn(name, 1);
+                    name.SetBinding(Label.TextProperty, "TitleLabel");
+                    row.Children.Add(name);
+
+                    Label price = new Label { TextType = TextType.Html, VerticalOptions = LayoutOptions.Center };
+                    Grid.SetColumn(price, 2);
+                    price.SetBinding(Label.TextProperty, "TokenUnitPriceLabel");
+                    row.Children.Add(price);
+                    return row;
+                })
+            };
+            categoryList.SetBinding(SfListView.ItemsSourceProperty, "ListCategoriesCollection");
+            categoryList.ItemTapped += Handle_BuyCategoryItemTapped;
+            return categoryList;
+        }
+
+        private View CreateSelectTradeTypeHeader()
+        {
+            return CreatePopupTitle(new Binding("SelectedTokenHoldingModel.IndustryName"));
+        }
+
+        /// <summary>
+        /// Buy more of the chosen holding, or sell some of it.
+        /// </summary>
+        private View CreateSelectTradeTypeContent()
+        {
+            Grid buttonsGrid = new Grid { Margin = new Thickness(10), ColumnSpacing = 10 };
+            buttonsGrid.ColumnDefinitions.Add(new ColumnDefinition(GridLength.Star));
+            buttonsGrid.ColumnDefinitions.Add(new ColumnDefinition(GridLength.Star));
+
+            Button buyButton = new Button { Style = GetStaticResource<Style>("MainButtonStyle"), ImageSource = ImageSource.FromFile("buy_icon.png") };
+            buyButton.SetBinding(Button.TextProperty, new Binding("LocalizationResourceManager[PurchaseTokensPage_04000]", BindingMode.OneWay));
+            buyButton.Clicked += btnBuy_Clicked;
+            buttonsGrid.Children.Add(buyButton);
+
+            Button sellButton = new Button { Style = GetStaticResource<Style>("MainButtonStyle"), ImageSource = ImageSource.FromFile("sell_token_yellow.png") };
+            Grid.SetColumn(sellButton, 1);
+            sellButton.SetBinding(Button.TextProperty, new Binding("LocalizationResourceManager[SellTokensPage_04100]", BindingMode.OneWay));
+            sellButton.Clicked += btnSell_Clicked;
+            buttonsGrid.Children.Add(sellButton);
+            return buttonsGrid;
+        }
+
+        /// <summary>
+        /// The holdings list's header: its caption and the button that buys tokens of a category.
+        /// </summary>
+        private View CreateTokenListHeader()
+        {
+            Grid header = new Grid { Padding = new Thickness(10, 0, 5, 0), BackgroundColor = Colors.White };
+            header.ColumnDefinitions.Add(new ColumnDefinition(GridLength.Star));
+            header.ColumnDefinitions.Add(new ColumnDefinition(GridLength.Auto));
+
+            Label caption = new Label { Style = GetStaticResource<Style>("SectionHeadingStyle"), VerticalOptions = LayoutOptions.Center };
+            caption.SetBinding(Label.TextProperty, new Binding("LocalizationResourceManager[General_00125]", BindingMode.OneWay, GetStaticResource<IValueConverter>("TextCaseConverter")));
+            header.Children.Add(caption);
+
+            SfButton buyTokenButton = new SfButton
+            {
+                Style = GetStaticResource<Style>("SfMainButtonStyle"),
+                ImageSource = ImageSource.FromFile("ic_buy_small_blue_icon.png"),
+                ShowIcon = true,
+                VerticalOptions = LayoutOptions.Center
+            };
+            Grid.SetColumn(buyTokenButton, 1);
+            buyTokenButton.SetBinding(SfButton.TextProperty, new Binding("LocalizationResourceManager[PurchaseTokensPage_04000]", BindingMode.OneWay));
+            buyTokenButton.Clicked += btnBuyToken_Clicked;
+            header.Children.Add(buyTokenButton);
+            return header;
+        }
+
+        /// <summary>
+        /// A holding: the category's icon and name, and how many tokens are held.
+        /// </summary>
+        private View CreateTokenListItem()
+        {
+            Border border = new Border { Style = GetStaticResource<Style>("BottonBorderStyle") };
+            Grid row = new Grid { Margin = new Thickness(5), ColumnSpacing = 10 };
+            row.ColumnDefinitions.Add(new ColumnDefinition(new GridLength(40)));
+            row.ColumnDefinitions.Add(new ColumnDefinition(GridLength.Star));
+            row.ColumnDefinitions.Add(new ColumnDefinition(GridLength.Auto));
+            row.ColumnDefinitions.Add(new ColumnDefinition(GridLength.Auto));
+
+            Image icon = new Image { VerticalOptions = LayoutOptions.Center };
+            icon.SetBinding(Image.SourceProperty, "Icon");
+            row.Children.Add(icon);
+
+            Label name = new Label { Style = GetStaticResource<Style>("NormalPageTexStyle"), FontAttributes = FontAttributes.Bold, VerticalOptions = LayoutOptions.Center };
+            Grid.SetColumn(name, 1);
+            name.SetBinding(Label.TextProperty, "IndustryName");
+            row.Children.Add(name);
+
+            Label tokensHeld = new Label { Style = GetStaticResource<Style>("NormalPageTexStyle"), VerticalOptions = LayoutOptions.Center };
+            Grid.SetColumn(tokensHeld, 2);
+            tokensHeld.SetBinding(Label.TextProperty, "NumberOfTokensHeldLabel");
+            row.Children.Add(tokensHeld);
+
+            Label tokenIcon = new Label { TextType = TextType.Html, TextColor = GetStaticResource<Color>("HTMLTokenSymbolColor"), VerticalOptions = LayoutOptions.Center };
+            Grid.SetColumn(tokenIcon, 3);
+            tokenIcon.SetBinding(Label.TextProperty, "TokenIcon");
+            row.Children.Add(tokenIcon);
+
+            border.Content = row;
+            return border;
         }
 
         /// <summary>

@@ -5,22 +5,18 @@ namespace QuabeTo.Apps.Investor.Views.Controls;
 
 public partial class RecipientCompactViewControl : ContentView
 {
-    /// <summary>
-    /// Registered with PaymentCardCompactViewControl as the declaring type, so binding and styling
-    /// resolve this property against that class, not this control.
-    /// </summary>
     public static readonly BindableProperty NameAndEmailLabelProperty
-        = BindableProperty.Create(nameof(NameAndEmailLabel), typeof(string), typeof(PaymentCardCompactViewControl), default(string));
+        = BindableProperty.Create(nameof(NameAndEmailLabel), typeof(string), typeof(RecipientCompactViewControl), default(string));
 
     public static readonly BindableProperty CountryIconFileNameProperty
-        = BindableProperty.Create(nameof(CountryIconFileName), typeof(string), typeof(PaymentCardCompactViewControl), default(string));
+        = BindableProperty.Create(nameof(CountryIconFileName), typeof(string), typeof(RecipientCompactViewControl), default(string));
 
     /// <summary>
     /// TwoWay lets a change made here flow back to the bound source; the arrow stays hidden unless
     /// set true.
     /// </summary>
     public static readonly BindableProperty RightArrowVisibleProperty
-        = BindableProperty.Create(nameof(RightArrowVisible), typeof(bool), typeof(AddressCompactViewControl), false, BindingMode.TwoWay);
+        = BindableProperty.Create(nameof(RightArrowVisible), typeof(bool), typeof(RecipientCompactViewControl), false, BindingMode.TwoWay);
 
     /// <summary>
     /// An empty default handler means raising the event never needs a null check.

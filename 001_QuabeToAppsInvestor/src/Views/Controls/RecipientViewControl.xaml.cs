@@ -8,7 +8,7 @@ public partial class RecipientViewControl : ContentView
 	BindableProperty.Create(
 		  nameof(DataItem),
 		  typeof(InvestorTransferRecipientModel),
-		  typeof(BankAccountViewControl),
+		  typeof(RecipientViewControl),
 		  default(InvestorTransferRecipientModel),
 		  BindingMode.TwoWay);
 
@@ -52,7 +52,7 @@ public partial class RecipientViewControl : ContentView
                 BindableProperty.Create(
                       nameof(EditButtonVisible),
                      typeof(bool),
-                      typeof(PaymentCardViewControl),
+                      typeof(RecipientViewControl),
                       false,
                       BindingMode.TwoWay);
 
