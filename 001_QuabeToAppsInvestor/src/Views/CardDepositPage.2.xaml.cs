@@ -7,6 +7,14 @@ namespace QuabeTo.Apps.Investor.Views
 {
 	public partial class CardDepositPage : ContentPage
 	{
+		private Controls.TransactionInitiatedPopupViewControl popUpTransactionInitiated;
+		private Controls.TransactionCompletedPopupViewControl popUpTransactionCompleted;
+		private Controls.GeneralSelectViewControl selectCardViewControl;
+		private Controls.PaymentCardCompactViewControl paymentCardViewControl;
+		private Controls.RangeSliderControl AmountSlider;
+		private Controls.TransactionLimitControl transactionLimitControl;
+		private global::Syncfusion.Maui.Core.SfBusyIndicator busyindicator;
+
 		/// <summary>
 		/// Builds the whole page in code; the local FindResource checks page resources before
 		/// application resources, so page resources must be assigned before any lookup of

@@ -1,13 +1,16 @@
 using System.Collections.ObjectModel;
 using CommunityToolkit.Mvvm.Messaging;
+#if LEFT_OUT
+// Namespaces found nowhere in this project; only the constructor and handlers left out below use them.
 using QuabeTo.Apps.Investor.Common.Constants;
 using QuabeTo.Apps.Investor.Common.Enums;
 using QuabeTo.Apps.Investor.Messages;
-using QuabeTo.Apps.Investor.ViewModels;
 using QuabeTo.Apps.Investor.ViewModels.Wallet.Withdrawal;
-using QuabeTo.Apps.Investor.Views.Controls;
 using QuabeTo.Module.Entities.Address;
 using QuabeTo.Module.Entities.Profile;
+#endif
+using QuabeTo.Apps.Investor.ViewModels;
+using QuabeTo.Apps.Investor.Views.Controls;
 using Syncfusion.Maui.Core;
 
 namespace QuabeTo.Apps.Investor.Views;
@@ -19,6 +22,8 @@ public partial class CreateEditBankAccountPage : ContentPage
     private GeneralSelectViewControl selectReceivingBankAddressControl;
     private SfBusyIndicator busyindicator;
 
+#if LEFT_OUT
+    // CreateEditBankAccountPageViewModel, StringLiteral and Address exist nowhere; the main file holds this page's constructor.
     /// <inheritdoc />
     public CreateEditBankAccountPage()
     {
@@ -54,6 +59,7 @@ public partial class CreateEditBankAccountPage : ContentPage
             selectReceivingBankAddressControl.SelectedAddress = allAddress.FirstOrDefault();
         }
     }
+#endif
 
     private void InitializeComponent()
     {
@@ -61,7 +67,7 @@ public partial class CreateEditBankAccountPage : ContentPage
         Resources = new ResourceDictionary { { "inverter", inverter } };
 
         Shell.SetNavBarIsVisible(this, true);
-        SetBinding(TitleProperty, "Title");
+        this.SetBinding(TitleProperty, "Title");
 
         Grid formGrid = new Grid
         {
@@ -331,6 +337,8 @@ public partial class CreateEditBankAccountPage : ContentPage
         return addressView;
     }
 
+#if LEFT_OUT
+    // Repeat the main file's handlers; FocusedEntryUnfocus, SelectAddressMessage and AddressKindEnum exist nowhere.
     private void SelectBeneficiaryAddressControl_ItemTapped(object sender, EventArgs e)
     {
         // Unfocusing first dismisses the keyboard before the address picker opens.
@@ -362,4 +370,5 @@ public partial class CreateEditBankAccountPage : ContentPage
     {
         this.FocusedEntryUnfocus(mainScroll);
     }
+#endif
 }

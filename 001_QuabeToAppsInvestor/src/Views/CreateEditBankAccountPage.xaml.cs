@@ -148,7 +148,7 @@ public partial class CreateEditBankAccountPage : ContentPage
             selectReceivingBankAddressControl.DisplayErrorMode = (vm.SelReceivingBankAddress == null);
             IEnumerable? s1 = vm.ValidateProperty(nameof(vm.BeneficiaryAccountNumber));
             object? s2 = vm.ValidateProperty(nameof(vm.BeneficiaryIBANNumber));
-            object? s3 = vm.ValidateProperty(nameof(vm.ReceivingBankFullName));
+            object? s3 = vm.ValidateProperty(nameof(vm.ReceivingBankName));
             object? s4 = vm.ValidateProperty(nameof(vm.ReceivingBankBICCode));
             object? s5 = vm.ValidateProperty(nameof(vm.ReceivingBankABARoutingNumber));
             object? s6 = vm.ValidateProperty(nameof(vm.ReceivingBankSWIFTCode));
