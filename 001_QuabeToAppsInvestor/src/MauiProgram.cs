@@ -1,3 +1,4 @@
+using CommunityToolkit.Maui;
 using QuabeTo.Apps.Investor.Services;
 using QuabeTo.Apps.Investor.ViewModels;
 
@@ -12,7 +13,7 @@ public static class MauiProgram
     public static MauiApp CreateMauiApp()
     {
         var builder = MauiApp.CreateBuilder();
-        builder.UseMauiApp<App>();
+        builder.UseMauiApp<App>().UseMauiCommunityToolkit();
 
         builder.Services.AddSingleton<ITokenProvider, TokenProvider>();
         builder.Services.AddSingleton<IHttpClientHandlerService, HttpClientHandlerService>();

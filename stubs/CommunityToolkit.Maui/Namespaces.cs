@@ -1,10 +1,15 @@
 // Stand-in for the CommunityToolkit.Maui namespaces that the app imports but takes nothing from
-// (CommunityToolkit.Maui, .Core, .Core.Extensions, .Alerts): these hold no members and only make the
-// namespaces exist.
+// (.Core, .Core.Extensions, .Alerts): these hold no members and only make the namespaces exist; and
+// the toolkit's UseMauiCommunityToolkit, which an app calls at its start so that the toolkit's XAML
+// namespace is known when its pages load.
 namespace CommunityToolkit.Maui
 {
-    internal static class NamespaceMarker
+    public static class AppBuilderExtensions
     {
+        public static Microsoft.Maui.Hosting.MauiAppBuilder UseMauiCommunityToolkit(this Microsoft.Maui.Hosting.MauiAppBuilder builder)
+        {
+            return builder;
+        }
     }
 }
 

@@ -1,7 +1,5 @@
 // Stand-in for the phone platform's named font sizes, which Device.GetNamedSize asks the
 // DependencyService for (a platform registers its own); the sizes are Android's.
-// Stand-in for the phone platform's named font sizes (FontSize="Medium" and the like in XAML):
-// the sizes a phone gives each NamedSize, in device-independent units; nothing is drawn with them.
 using Microsoft.Maui.Controls.Internals;
 
 namespace MauiHost;
@@ -20,13 +18,5 @@ sealed class PhoneFontNamedSizes : IFontNamedSizeService
         NamedSize.Title => 24,
         NamedSize.Subtitle => 16,
         _ => 14,
-        NamedSize.Medium => 17,
-        NamedSize.Large => 22,
-        NamedSize.Body => 16,
-        NamedSize.Header => 96,
-        NamedSize.Title => 24,
-        NamedSize.Subtitle => 16,
-        NamedSize.Caption => 12,
-        _ => 14
     };
 }
