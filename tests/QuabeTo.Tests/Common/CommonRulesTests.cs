@@ -141,28 +141,34 @@ public class CommonRulesTests
     [Fact]
     public void DisplayLabelsOfSharedModels()
     {
-        var canada = new CountryModel { Name = "Canada", AreaCode = "1", Code = "CA", CultureInfo = "en-CA" };
-        Assert.Equal("Canada   (+1)", canada.DisplayName);
-        var price = new TokenPriceModel { Amount = 12.5m, Currency = new CurrencyModel { Country = new CountryModel { CultureInfo = "en-US" } } };
-        Assert.Equal("$12.50", price.PriceLabel);
+        var saved = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = CultureInfo.GetCultureInfo("en-US");
+        try
+        {
+            var canada = new CountryModel { Name = "Canada", AreaCode = "1", Code = "CA", CultureInfo = "en-CA" };
+            Assert.Equal("Canada   (+1)", canada.DisplayName);
+            var price = new TokenPriceModel { Amount = 12.5m, Currency = new CurrencyModel { Country = new CountryModel { CultureInfo = "en-US" } } };
+            Assert.Equal("$12.50", price.PriceLabel);
 
-        var recipient = new InvestorTransferRecipientModel { FirstName = "Jane", LastName = "Doe", Country = canada, PhoneNumber = "4165550100", NotificationPreferenceType = NotificationPreferenceType.SMS };
-        Assert.Equal("14165550100", recipient.UserName);
-        Assert.Equal("JD", recipient.NameInitials);
-        Assert.Equal("<span><b>Jane Doe</b><br>14165550100</span>", recipient.NameAndEmailLabel);
-        recipient.NotificationPreferenceType = NotificationPreferenceType.NotSet;
-        Assert.Equal("", recipient.UserName);
+            var recipient = new InvestorTransferRecipientModel { FirstName = "Jane", LastName = "Doe", Country = canada, PhoneNumber = "4165550100", NotificationPreferenceType = NotificationPreferenceType.SMS };
+            Assert.Equal("14165550100", recipient.UserName);
+            Assert.Equal("JD", recipient.NameInitials);
+            Assert.Equal("<span><b>Jane Doe</b><br>14165550100</span>", recipient.NameAndEmailLabel);
+            recipient.NotificationPreferenceType = NotificationPreferenceType.NotSet;
+            Assert.Equal("", recipient.UserName);
 
-        var card = new PaymentCardModel { CardNumber = "4111111111111111", PaymentCardType = new PaymentCardTypeModel { Code = "VISA" }, ExpMonth = 3, ExpYear = 2027 };
-        Assert.Equal("VISA  ***4111111111", card.CardDisplayLabel);
-        Assert.Equal("3/2027", card.ExpDateLabel);
+            var card = new PaymentCardModel { CardNumber = "4111111111111111", PaymentCardType = new PaymentCardTypeModel { Code = "VISA" }, ExpMonth = 3, ExpYear = 2027 };
+            Assert.Equal("VISA  ***4111111111", card.CardDisplayLabel);
+            Assert.Equal("3/2027", card.ExpDateLabel);
 
-        var transfer = new InvestorTransactionModelLight { TransactionTypeCode = "TRANSFER_TOKENS", NumberOfTokens = -1234.7m, TransactionAmount = 99 };
-        Assert.True(transfer.IsTokenTransferType);
-        Assert.Equal("1,235", transfer.TransactionAmountLabel);
-        Assert.Equal("-", transfer.TransactionAmountLabelSign);
-        var deposit = new InvestorTransactionModelLight { TransactionTypeCode = "ACC_FUNDS_DEP", TransactionAmount = -1234.5m };
-        Assert.Equal("-", deposit.TransactionAmountLabelSign);
-        Assert.Equal("$", deposit.TransactionAmountLabelSymbolIcon);
+            var transfer = new InvestorTransactionModelLight { TransactionTypeCode = "TRANSFER_TOKENS", NumberOfTokens = -1234.7m, TransactionAmount = 99 };
+            Assert.True(transfer.IsTokenTransferType);
+            Assert.Equal("1,235", transfer.TransactionAmountLabel);
+            Assert.Equal("-", transfer.TransactionAmountLabelSign);
+            var deposit = new InvestorTransactionModelLight { TransactionTypeCode = "ACC_FUNDS_DEP", TransactionAmount = -1234.5m };
+            Assert.Equal("-", deposit.TransactionAmountLabelSign);
+            Assert.Equal("$", deposit.TransactionAmountLabelSymbolIcon);
+        }
+        finally { CultureInfo.CurrentCulture = saved; }
     }
 }
