@@ -143,5 +143,7 @@ public sealed class ApiServerHost : IAsyncDisposable
         // minimum supported version (body: AppSettingsModel; IsServicePaused and, if given,
         // MinimumSupportedVersion are set).
         Route<AppSettingsModel>("POST", "test/appsettings", (u, m, c) => b.SetAppSettings(m ?? new AppSettingsModel()), anonymous: true);
+        // TEST-ONLY: the support requests the backend stored, which its API never reads back.
+        Get("test/supportrequests", (u, c) => Backend.Ok(b.SupportRequests), anonymous: true);
     }
 }

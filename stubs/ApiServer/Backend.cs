@@ -31,6 +31,9 @@ public sealed partial class Backend
     /// <summary>What the backend would have e-mailed or texted, oldest first.</summary>
     public List<OutboxMessage> Outbox { get; } = new();
 
+    /// <summary>The support requests received ("user: message"), oldest first.</summary>
+    public IReadOnlyList<string> SupportRequests => _supportRequests;
+
     public Backend(Seed seed)
     {
         _seed = seed;
