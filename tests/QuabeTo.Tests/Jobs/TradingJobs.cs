@@ -1,0 +1,234 @@
+using System.Reflection;
+using QuabeTo.Apps.Investor.ViewModels;
+using QuabeTo.Apps.Investor.Views;
+using QuabeTo.Apps.Investor.Views.Controls;
+using QuabeTo.Common.Entities.Models;
+using QuabeTo.Tests.Backend;
+using Syncfusion.Maui.Buttons;
+using Syncfusion.Maui.Charts;
+using Syncfusion.Maui.ListView;
+using Syncfusion.Maui.Maps;
+using Syncfusion.Maui.Popup;
+using Syncfusion.Maui.PullToRefresh;
+using Syncfusion.Maui.Sliders;
+using static QuabeTo.Common.Utils.Enums;
+
+namespace QuabeTo.Tests.Jobs;
+
+/// <summary>The home tab and its tabs, browsing categories and listings, the wallet, buying and selling tokens.</summary>
+[Collection(BackendCollection.Name)]
+public class TradingJobs
+{
+    private const int Agriculture = 1, RealEstate = 2, Transport = 4;     // seed industries: 2.50, 10.00, 1.25 a token
+    private const int AgricultureToken = 101, RealEstateToken = 102;
+
+    [Fact]
+    public async Task HomeTabOpensAfterLoginAndEachTabOpensItsPage()
+    {
+        using var app = await AppSession.StartLoggedInAsync();
+
+        await OpenTab<DiscoverPage>(app, "DiscoverPage");
+        await OpenTab<WalletHomePage>(app, "WalletPage");
+        await OpenTab<SettingsPage>(app, "SettingsPage");
+        await OpenTab<MorePage>(app, "MorePage");
+        await OpenTab<HomePage>(app, "HomePage");
+    }
+
+    [Fact]
+    public async Task DiscoverShowsCategoriesAndAPullReloads()
+    {
+        using var app = await AppSession.StartLoggedInAsync();
+        await OpenTab<DiscoverPage>(app, "DiscoverPage");
+        await app.Find<Label>(l => l.Text == "Agriculture");
+        await app.Find<Label>(l => l.Text == "$2.50");
+
+        var (list, transport) = await Row(app, Transport);
+        await app.Do(() => list.TapItem(transport));
+        Assert.Equal(AppSession.Text("DiscoverPage_01615"), app.LastAlert);
+        await app.Tap(await BuyButton(app, Agriculture));
+        Assert.Equal(AppSession.Text("PurchaseTokensPage_04016"), app.LastAlert);
+
+        await BackendFixture.DepositByCardAsync(app.Api, 100);
+        await Pull(app);
+        await app.Tap(await BuyButton(app, Agriculture));
+        await app.OnPage<PurchaseTokensPage>();
+        await app.Find<Label>(l => l.Text == "$97.50 USD");        // cash left after one token
+    }
+
+    [Fact]
+    public async Task ACategoryShowsItsListingsOnListAndMapAndAListingsDetails()
+    {
+        using var app = await AppSession.StartLoggedInAsync(100);
+        await OpenTab<DiscoverPage>(app, "DiscoverPage");
+        var (list, agriculture) = await Row(app, Agriculture);
+        await app.Do(() => list.TapItem(agriculture));
+
+        await app.OnPage<InventoryListingPage>();
+        Assert.Equal(2, (await app.Elements()).OfType<InventoryItemView>().Count());
+        var map = await app.Named<Frame>("MapFrame");
+        Assert.False(map.IsVisible);
+        var mode = await app.Named<SfSegmentedControl>("inventoryListingMode");
+        await app.Do(() => mode.SelectedIndex = 1);
+        Assert.True(map.IsVisible);
+        Assert.Equal(2, (await app.Named<SfMaps>("WorldMap")).Layer.Markers.Count());
+
+        var listings = await app.Named<SfListView>("listView");
+        await app.Do(() => listings.TapItem(listings.ItemsSource.Cast<InventoryItemViewModel>().First()));
+        Assert.True((await app.Named<SfPopup>("itemDetailDialog")).IsOpen);
+        await app.Find<Label>(l => l.Text == "Prairie grain farm, Canada");
+
+        await app.Tap(await app.Named<SfButton>("btnBuy"));
+        await app.OnPage<PurchaseTokensPage>();
+        await app.Find<Label>(l => l.Text == "$97.50 USD");
+    }
+
+    [Fact]
+    public async Task BuyTokensFromTheWalletMovesCashAndHoldings()
+    {
+        using var app = await AppSession.StartLoggedInAsync(100);
+        await OpenTab<WalletHomePage>(app, "WalletPage");
+        await app.Find<Label>(l => l.Text == "$100.00");
+
+        await app.Tap("PurchaseTokensPage_04000");
+        var categories = (await app.Find<SfListView>(l => l.ItemsSource is IEnumerable<CategoryListModel>));
+        await app.Do(() => categories.TapItem(categories.ItemsSource.Cast<CategoryListModel>().Single(c => c.CategoryId == RealEstate)));
+        await app.OnPage<PurchaseTokensPage>();
+        var plus = (ImageButton)(await app.Named<RangeSliderControl>("BudgetRangeSlider")).FindByName("plusButton");
+        await app.Do(() => plus.SendClicked());
+        await app.Do(() => plus.SendClicked());                      // 3 tokens
+        await app.Find<Label>(l => l.Text == "$30.00 USD");
+        await app.Tap("General_00113");
+
+        await app.Find<Label>(l => l.Text == AppSession.Text("WalletPage_01559"));
+        await app.Tap("General_00110");
+        await app.OnPage<WalletHomePage>();
+        await app.Find<Label>(l => l.Text == "$69.00");                // 100 - 3 × 10.00 - fee 1.00
+        await app.Find<Label>(l => l.Text == "Real estate");
+        var financials = await BackendFixture.FinancialsAsync(app.Api);
+        Assert.Equal(69m, financials.InvestorCashOnHandModel.CashOnHand);
+        Assert.Equal(3m, financials.Tokens.Single(t => t.Token.Id == RealEstateToken).NumberOfTokensHeld);
+    }
+
+    [Fact]
+    public async Task BuyingWhileBuyingIsLockedShowsTheLockMessage()
+    {
+        using var app = await AppSession.StartLoggedInAsync(100);
+        for (var i = 0; i < 3; i++)       // three refused purchases lock buying for an hour
+            await app.Api.BuySellTokenSync(new InvestorTransactionInitiateModel { InvestorTransactionTypeCode = InvestorTransactionTypeCode.BUY_TOKEN, TokenId = AgricultureToken });
+        await OpenTab<DiscoverPage>(app, "DiscoverPage");
+        await app.Tap(await BuyButton(app, Agriculture));
+        await app.OnPage<PurchaseTokensPage>();
+
+        await app.Tap("General_00113");
+        Assert.Equal(AppSession.Text("General_00131").Replace("[hours]", "0").Replace("[minutes]", "59"), app.LastAlert);
+        Assert.Null((await BackendFixture.FinancialsAsync(app.Api)).Tokens.SingleOrDefault());
+    }
+
+    [Fact]
+    public async Task WalletShowsCashAndHoldingsAndReloadsOnPullAndOnAppearing()
+    {
+        using var app = await AppSession.StartLoggedInAsync(100);
+        await BuyAsync(app, AgricultureToken, 10);                   // 100 - 25 - 1
+        await OpenTab<WalletHomePage>(app, "WalletPage");
+        await app.Find<Label>(l => l.Text == "$74.00");
+        await app.Find<Label>(l => l.Text == "10");
+        await Spans(app, "$25.00 USD");                               // market value
+        var chart = await app.Named<PieSeries>("pieSeries");
+
+        await BuyAsync(app, RealEstateToken, 2);                      // 74 - 20 - 1
+        await Pull(app);
+        await app.Find<Label>(l => l.Text == "$53.00");
+        await app.Find<Label>(l => l.Text == "12");
+        Assert.Equal(new[] { 55.6m, 44.4m }, ((List<ChartHoldingPercentModel>)chart.ItemsSource).Select(p => Math.Round(p.PercentHolding, 1)));
+
+        await BackendFixture.DepositByCardAsync(app.Api, 10);
+        await OpenTab<HomePage>(app, "HomePage");
+        await OpenTab<WalletHomePage>(app, "WalletPage");
+        await app.Find<Label>(l => l.Text == "$63.00");
+    }
+
+    [Fact]
+    public async Task AHoldingsBuyOpensThePurchaseWithItsLimitsLeft()
+    {
+        using var app = await AppSession.StartLoggedInAsync(100);
+        await BuyAsync(app, AgricultureToken, 10);
+        await OpenTab<WalletHomePage>(app, "WalletPage");
+        var holdings = await app.Named<SfListView>("TokenList");
+        await app.Do(() => holdings.TapItem(holdings.ItemsSource.Cast<TokenHoldingListViewModel>().Single()));
+        // the trade-type popup's buy button (the holdings list header's is an SfButton)
+        await app.Tap(await app.Find<Button>(b => b.Text == AppSession.Text("PurchaseTokensPage_04000") && b is not SfButton));
+
+        await app.OnPage<PurchaseTokensPage>();
+        await app.Find<Label>(l => l.Text == "$71.50 USD");           // 74 less one token
+        var limits = await app.Named<TransactionLimitControl>("transactionLimitControl");
+        await app.Do(() => Tap(limits));
+        await Spans(app, "9,990 ");                                   // left of the day's 10,000 tokens
+    }
+
+    [Fact]
+    public async Task SellTokensFromAHoldingMovesHoldingsAndCash()
+    {
+        using var app = await AppSession.StartLoggedInAsync(100);
+        await BuyAsync(app, AgricultureToken, 10);                   // cash 74
+        await OpenTab<WalletHomePage>(app, "WalletPage");
+        var holdings = await app.Named<SfListView>("TokenList");
+        await app.Do(() => holdings.TapItem(holdings.ItemsSource.Cast<TokenHoldingListViewModel>().Single()));
+        await app.Tap("SellTokensPage_04100");
+
+        await app.OnPage<SellTokensPage>();
+        var slider = await app.Named<RangeSliderControl>("BudgetRangeSlider");
+        await app.Do(() => ((SfSlider)slider.FindByName("rangeSlider")).Value = 4);
+        await app.Tap("General_00127");
+        await Spans(app, "$1.00 USD");              // the fee
+        await app.Tap("General_00113");
+
+        await app.Find<Label>(l => l.Text == AppSession.Text("SellTokensPage_04110"));
+        await app.Tap("General_00110");
+        await app.OnPage<WalletHomePage>();
+        await app.Find<Label>(l => l.Text == "$83.00");                // 74 + 4 × 2.50 - 1
+        await app.Find<Label>(l => l.Text == "6");
+        var financials = await BackendFixture.FinancialsAsync(app.Api);
+        Assert.Equal(83m, financials.InvestorCashOnHandModel.CashOnHand);
+        Assert.Equal(6m, financials.Tokens.Single().NumberOfTokensHeld);
+    }
+
+    /// <summary>Taps a tab of the shell's tab bar, as the platform does: the tab becomes the current one.</summary>
+    private static async Task<T> OpenTab<T>(AppSession app, string route) where T : Page
+    {
+        await app.Do(() => Shell.Current.CurrentItem.CurrentItem = Shell.Current.CurrentItem.Items.Single(tab => tab.CurrentItem.Route == route));
+        return await app.OnPage<T>();
+    }
+
+    private static async Task<(SfListView list, CategoryListModel item)> Row(AppSession app, int categoryId)
+    {
+        var list = await app.Named<SfListView>("MainList");
+        await app.Phone.WaitUntil(() => list.ItemsSource.Cast<CategoryListModel>().Any());
+        return (list, await app.Phone.Run(() => list.ItemsSource.Cast<CategoryListModel>().Single(c => c.CategoryId == categoryId)));
+    }
+
+    private static async Task Pull(AppSession app)
+    {
+        var pull = await app.Named<SfPullToRefresh>("pullToRefresh");
+        await app.Do(() => pull.Pull());
+    }
+
+    /// <summary>A label of several spans that shows the text.</summary>
+    private static Task<Label> Spans(AppSession app, string text) => app.Find<Label>(l => l.FormattedText?.ToString().Contains(text) == true);
+
+    private static Task<SfButton> BuyButton(AppSession app, int categoryId) => app.Find<SfButton>(b => b.ClassId == categoryId.ToString());
+
+    /// <summary>A tap on the view's tap gesture, as the platform sends it.</summary>
+    private static void Tap(View view)
+    {
+        var target = AppSession.Descendants(view).OfType<View>().First(v => v.GestureRecognizers.OfType<TapGestureRecognizer>().Any());
+        var tap = target.GestureRecognizers.OfType<TapGestureRecognizer>().First();
+        typeof(TapGestureRecognizer).GetMethod("SendTapped", BindingFlags.Instance | BindingFlags.NonPublic)!.Invoke(tap, new object[] { target, null });
+    }
+
+    /// <summary>Setup through the backend: buys tokens for the user.</summary>
+    private static async Task BuyAsync(AppSession app, int tokenId, int tokens) =>
+        Assert.NotNull((await app.Api.BuySellTokenSync(new InvestorTransactionInitiateModel
+        {
+            InvestorTransactionTypeCode = InvestorTransactionTypeCode.BUY_TOKEN, TokenId = tokenId, NumOfTokens = tokens
+        })).ReturnedData);
+}
