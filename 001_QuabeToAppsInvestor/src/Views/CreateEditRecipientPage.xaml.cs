@@ -43,6 +43,8 @@ public partial class CreateEditRecipientPage : ContentPage
 			vm.ShowBusyIndicator = true;
 
 			await vm.LoadRESTDataAsync();
+			// The control opens on e-mail; it shows the phone number that the view model presets.
+			userNameEntryControl.FindByName<Syncfusion.Maui.Buttons.SfRadioButton>("rbPhoneNumber").IsChecked = true;
 			
 			vm.ShowBusyIndicator = false;
 		}
