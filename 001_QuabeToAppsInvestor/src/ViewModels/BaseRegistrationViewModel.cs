@@ -1320,6 +1320,7 @@ namespace QuabeTo.Apps.Investor.ViewModels
                 {
                     Settings.Password = "";
                     Settings.AccessToken = "";
+                    App.AccessToken = "";
                 }
             }
             catch (Exception ex)
