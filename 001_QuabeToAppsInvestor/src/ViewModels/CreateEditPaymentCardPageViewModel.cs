@@ -559,7 +559,7 @@ namespace QuabeTo.Apps.Investor.ViewModels
                         // Assigned before SecCode, so the security-code length rule sees the brand
                         // detected from this number.
                         CardNumber = _paymentCardBeingEdited.CardNumber;
-                        ExpDate = _paymentCardBeingEdited.ExpDateLabel;
+                        ExpDate = _paymentCardBeingEdited.ExpMonth.ToString("00") + "/" + (_paymentCardBeingEdited.ExpYear % 100).ToString("00");
                         SecCode = _paymentCardBeingEdited.SecurityCode;
                     }
                 }
