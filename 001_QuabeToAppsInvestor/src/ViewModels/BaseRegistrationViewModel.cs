@@ -952,6 +952,11 @@ namespace QuabeTo.Apps.Investor.ViewModels
             get { return this.FullPhoneNumber; }
         }
 
+        public string NotificationMethodValue
+        {
+            get { return _preferedSignUpMethod == NotificationPreferenceType.SMS ? this.PhoneNumberLabel : this.Email; }
+        }
+
         public BaseRegistrationViewModel(RestAPIService? store = null)
         {
             this.DataStore = store;

@@ -24,7 +24,14 @@ namespace QuabeTo.Apps.Investor.ViewModels
             DataStore = baseRegistrationViewModel.DataStore;
 
             Title = LocalizationResourceManager.Instance["RegisterPagesAcceptTerms_00705"].ToString();
+
+            TapCommand = new Command<string>(async link =>
+            {
+                await Browser.OpenAsync(link, BrowserLaunchMode.SystemPreferred);
+            });
         }
+
+        public Command<string> TapCommand { get; }
 
         public string TermsAndConditionsLink
         {
