@@ -1,4 +1,3 @@
-using System.Reflection;
 using QuabeTo.Apps.Investor.Views;
 using QuabeTo.Apps.Investor.Views.Controls;
 using QuabeTo.Common.Entities.Models;
@@ -118,7 +117,7 @@ public class DepositJobs
         await OpenNewCardFormAsync(app);
 
         await FillCardAsync(app, "5555 5555 5555 4444", "12/30", "321");
-        await TapOn(app, await app.Named<AddressCompactViewControl>("billingAddressViewControl"));
+        await app.TapGesture(await app.Named<AddressCompactViewControl>("billingAddressViewControl"));
         await app.OnPage<AddressSelectListPage>();
         await app.Tap(await Within<Button>(app, await app.Find<AddNewButtonControl>()));
         await AddAddressInOttawaAsync(app);
@@ -158,8 +157,8 @@ public class DepositJobs
         {
             PaymentCardTypeId = 2, CardNumber = "4111 1111 1111 1111", NameOnCard = "Ann Lee", ExpMonth = 3, ExpYear = 30, SecurityCode = "123", BillingAddressId = address.Id
         });
-        await OpenTabAsync(app, "SettingsPage");
-        await TapOn(app, await app.Find<Label>(l => l.Text == AppSession.Text("WalletPage_01551")));
+        await app.OpenTab<SettingsPage>("SettingsPage");
+        await app.TapGesture(await app.Find<Label>(l => l.Text == AppSession.Text("WalletPage_01551")));
         await app.OnPage<PaymentCardsListPage>();
         await app.Tap(await Within<Button>(app, await app.Find<PaymentCardViewControl>()));
         await app.OnPage<CreateEditPaymentCardPage>();
@@ -172,14 +171,10 @@ public class DepositJobs
         Assert.Equal("Ann B. Lee", (await app.Api.GetUserPaymentCardsAsync()).ReturnedData.Single().NameOnCard);
     }
 
-    private static async Task OpenTabAsync(AppSession app, string route) =>
-        await app.Do(() => Shell.Current.CurrentItem.CurrentItem = Shell.Current.CurrentItem.Items.First(s => s.CurrentItem.Route == route));
-
     /// <summary>Opens the wallet tab, presses "deposit" and taps the method on the list; returns the codes listed.</summary>
     private static async Task<List<string>> ChooseMethodAsync(AppSession app, PaymentTypeCode code)
     {
-        await OpenTabAsync(app, "WalletPage");
-        await app.OnPage<WalletHomePage>();
+        await app.OpenTab<WalletHomePage>("WalletPage");
         await app.Tap(await app.Find<Button>(b => string.Equals(b.Text, AppSession.Text("WalletPage_01505"), StringComparison.OrdinalIgnoreCase)));
         await app.OnPage<SelectPaymentTypeListPage>();
         var list = await app.Named<SfListView>("listViewPaymentTypes");
@@ -192,7 +187,7 @@ public class DepositJobs
     /// <summary>On the card deposit page: taps "select a card", taps the user's card and presses "select".</summary>
     private static async Task PickTheCardAsync(AppSession app)
     {
-        await TapOn(app, await app.Named<GeneralSelectViewControl>("selectCardViewControl"));
+        await app.TapGesture(await app.Named<GeneralSelectViewControl>("selectCardViewControl"));
         await app.OnPage<PaymentCardSelectListPage>();
         var list = await app.Named<SfListView>("listViewPaymentCards");
         await app.Do(() => list.TapItem(list.ItemsSource.Cast<PaymentCardModel>().Single()));
@@ -205,7 +200,7 @@ public class DepositJobs
     {
         await ChooseMethodAsync(app, PaymentTypeCode.CARD);
         await app.OnPage<CardDepositPage>();
-        await TapOn(app, await app.Named<GeneralSelectViewControl>("selectCardViewControl"));
+        await app.TapGesture(await app.Named<GeneralSelectViewControl>("selectCardViewControl"));
         await app.OnPage<PaymentCardSelectListPage>();
         await app.Tap(await Within<Button>(app, await app.Find<AddNewButtonControl>()));
         await app.OnPage<CreateEditPaymentCardPage>();
@@ -248,16 +243,4 @@ public class DepositJobs
 
     private static Task<T> Within<T>(AppSession app, Element root) where T : Element =>
         app.Phone.Run(() => AppSession.Descendants(root).OfType<T>().First());
-
-    /// <summary>The user taps the view: the tap reaches the tap gesture of the view, of a view inside it or around it.</summary>
-    private static Task TapOn(AppSession app, Element element) => app.Do(() =>
-    {
-        var around = new List<Element>();
-        for (var e = element.Parent; e != null; e = e.Parent)
-            around.Add(e);
-        var view = AppSession.Descendants(element).Prepend(element).Concat(around).OfType<View>()
-            .First(v => v.GestureRecognizers.OfType<TapGestureRecognizer>().Any());
-        typeof(TapGestureRecognizer).GetMethod("SendTapped", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
-            .Invoke(view.GestureRecognizers.OfType<TapGestureRecognizer>().First(), [view, null]);
-    });
 }

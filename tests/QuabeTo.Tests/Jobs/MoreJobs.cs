@@ -1,4 +1,3 @@
-using System.Reflection;
 using Newtonsoft.Json;
 using QuabeTo.Apps.Investor.ViewModels;
 using QuabeTo.Apps.Investor.Views;
@@ -37,8 +36,7 @@ public class MoreJobs
     public async Task TheLimitsContactButtonOpensContactUs()
     {
         using var app = await AppSession.StartLoggedInAsync();
-        await OpenTab(app, "WalletPage");
-        await app.OnPage<WalletHomePage>();
+        await app.OpenTab<WalletHomePage>("WalletPage");
         await app.Tap(await app.Find<SfButton>(b => b.Text == AppSession.Text("WalletPage_01505").ToUpper()));
         await app.OnPage<SelectPaymentTypeListPage>();
         var list = await app.Named<SfListView>("listViewPaymentTypes");
@@ -46,7 +44,7 @@ public class MoreJobs
         await app.Do(() => list.TapItem(wire.BindingContext));
         await app.OnPage<WireTransferDepositPage>();
         var limits = await app.Find<TransactionLimitControl>(c => c.BindingContext is TransactionLimitControlViewModel { AreThereLimits: true });
-        await TapGesture(app, AppSession.Descendants(limits).OfType<View>().First(v => v.GestureRecognizers.Count > 0));
+        await app.TapGesture(limits);
         await app.Tap("SetupPage_01706");
 
         await app.OnPage<ContactUsPage>();
@@ -123,22 +121,8 @@ public class MoreJobs
     /// <summary>Opens the More tab and taps the row that shows the key's text.</summary>
     private static async Task OpenMoreRow(AppSession app, string textKey)
     {
-        await OpenTab(app, "MorePage");
-        await app.OnPage<MorePage>();
-        await TapGesture(app, await app.Find<View>(v => v.GestureRecognizers.Count > 0
+        await app.OpenTab<MorePage>("MorePage");
+        await app.TapGesture(await app.Find<View>(v => v.GestureRecognizers.Count > 0
             && AppSession.Descendants(v).OfType<Label>().Any(l => l.Text == AppSession.Text(textKey))));
     }
-
-    /// <summary>A tap on the shell's tab with the route, as the tab bar proposes it.</summary>
-    private static Task OpenTab(AppSession app, string route) => app.Do(() =>
-    {
-        var tabs = ((Shell)app.Phone.Window.Page).CurrentItem;
-        ((IShellItemController)tabs).ProposeSection(tabs.Items.Single(s => s.CurrentItem.Route == route));
-    });
-
-    /// <summary>A tap on a view with a tap gesture: the platform reports it through the recognizer's
-    /// internal SendTapped.</summary>
-    private static Task TapGesture(AppSession app, View view) => app.Do(() =>
-        typeof(TapGestureRecognizer).GetMethod("SendTapped", BindingFlags.Instance | BindingFlags.NonPublic)!
-            .Invoke(view.GestureRecognizers.OfType<TapGestureRecognizer>().Single(), [view, null]));
 }

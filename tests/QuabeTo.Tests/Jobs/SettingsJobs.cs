@@ -1,5 +1,4 @@
 using System.Globalization;
-using System.Reflection;
 using QuabeTo.Apps.Investor.Helpers;
 using QuabeTo.Apps.Investor.Services;
 using QuabeTo.Apps.Investor.Views;
@@ -22,7 +21,7 @@ public class SettingsJobs
     public async Task SettingsShowsTheUserAndEachRowOpensItsPage()
     {
         using var app = await AppSession.StartLoggedInAsync();
-        await OpenSettingsAsync(app);
+        await app.OpenTab<SettingsPage>("SettingsPage");
 
         Assert.Equal("AL", (await app.Find<SfAvatarView>()).AvatarName);
         await app.Find<Label>(l => l.Text == "Ann Lee");
@@ -127,7 +126,7 @@ public class SettingsJobs
     public async Task ChosenLanguageIsTheAppsAndTheUsers()
     {
         using var app = await AppSession.StartLoggedInAsync();
-        await OpenSettingsAsync(app);
+        await app.OpenTab<SettingsPage>("SettingsPage");
         await TapRow(app, "SetupPage_01704");
         await app.OnPage<LanguagePage>();
 
@@ -146,7 +145,7 @@ public class SettingsJobs
         using var app = await AppSession.StartLoggedInAsync();
         var free = await AddAddressAsync(app.Api, "2 Free St");
         await AddCardAsync(app.Api, (await AddAddressAsync(app.Api, "3 Used St")).Id);
-        await OpenSettingsAsync(app);
+        await app.OpenTab<SettingsPage>("SettingsPage");
         await TapRow(app, "SetupPage_01739");
         await app.OnPage<AddressesListPage>();
         var list = await app.Named<SfListView>("addressesList");
@@ -199,7 +198,7 @@ public class SettingsJobs
         var primary = (await app.Api.GetInvestorAddressesAsync()).ReturnedData.Single().Id;
         var card = await AddCardAsync(app.Api, primary);
         await AddCardAsync(app.Api, primary);
-        await OpenSettingsAsync(app);
+        await app.OpenTab<SettingsPage>("SettingsPage");
         await TapRow(app, "WalletPage_01551");
 
         await app.OnPage<PaymentCardsListPage>();
@@ -213,7 +212,7 @@ public class SettingsJobs
         using var app = await AppSession.StartLoggedInAsync();
         var recipient = await AddRecipientAsync(app.Api, "Tom");
         await AddRecipientAsync(app.Api, "Eva");
-        await OpenSettingsAsync(app);
+        await app.OpenTab<SettingsPage>("SettingsPage");
         await TapRow(app, "SetupPage_01737");
 
         await app.OnPage<RecipientsListPage>();
@@ -237,24 +236,13 @@ public class SettingsJobs
         Assert.Single(list.ItemsSource.Cast<T>());
     }
 
-    private static async Task OpenSettingsAsync(AppSession app)
-    {
-        await app.Do(() => Shell.Current.GoToAsync("//SettingsPage"));
-        await app.OnPage<SettingsPage>();
-    }
-
     /// <summary>Taps the Settings row that shows the resource key's text.</summary>
     private static async Task TapRow(AppSession app, string textKey)
     {
         var row = await app.Find<ContentView>(f => f.GestureRecognizers.OfType<TapGestureRecognizer>().Any()
                                              && AppSession.Descendants(f).OfType<Label>().Any(l => l.Text == AppSession.Text(textKey)));
-        await app.Do(() => Tap(row));
+        await app.TapGesture(row);
     }
-
-    /// <summary>A tap on a view with a TapGestureRecognizer, as the platform sends it.</summary>
-    private static void Tap(View view) =>
-        typeof(TapGestureRecognizer).GetMethod("SendTapped", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
-            .Invoke(view.GestureRecognizers.OfType<TapGestureRecognizer>().First(), [view, null]);
 
     private static async Task<Entry> Field(AppSession app, string hintKey) =>
         (Entry)(await app.Find<SfTextInputLayout>(l => l.Hint == AppSession.Text(hintKey))).Content;
@@ -262,7 +250,7 @@ public class SettingsJobs
     /// <summary>Opens the profile from Settings and waits until it is filled from the backend.</summary>
     private static async Task<AddressEditControl> OpenProfileAsync(AppSession app)
     {
-        await OpenSettingsAsync(app);
+        await app.OpenTab<SettingsPage>("SettingsPage");
         await TapRow(app, "SetupPage_01703");
         await app.OnPage<ProfilePage>();
         var confirm = await app.Named<Button>("btnConfirm");
@@ -272,7 +260,7 @@ public class SettingsJobs
 
     private static async Task OpenSecurityAsync(AppSession app)
     {
-        await OpenSettingsAsync(app);
+        await app.OpenTab<SettingsPage>("SettingsPage");
         await TapRow(app, "SetupPage_01705");
         await app.OnPage<SecurityPage>();
         var confirm = await app.Named<Button>("btnConfirm");
@@ -293,12 +281,12 @@ public class SettingsJobs
     private static async Task<AddressEditControl> OpenNewAddressPageAsync(AppSession app)
     {
         await AddCardAsync(app.Api, (await app.Api.GetInvestorAddressesAsync()).ReturnedData.Single().Id);
-        await OpenSettingsAsync(app);
+        await app.OpenTab<SettingsPage>("SettingsPage");
         await TapRow(app, "WalletPage_01551");
         await app.OnPage<PaymentCardsListPage>();
         await app.Tap(await app.Find<Button>(b => b.StyleId == "btnEdit"));
         await app.OnPage<CreateEditPaymentCardPage>();
-        await app.Do(() => Tap(app.Phone.CurrentPage.FindByName<AddressCompactViewControl>("billingAddressViewControl").Content));
+        await app.TapGesture((await app.Named<AddressCompactViewControl>("billingAddressViewControl")).Content);
         await app.OnPage<AddressSelectListPage>();
         await app.Tap("General_00118");
         await app.OnPage<CreateEditAddressPage>();

@@ -196,7 +196,7 @@ public class StartAndLoginJobs
         {
             dataFolder = app.DataFolder;
             await LogInRememberedAsync(app);
-            await OpenTabAsync<MorePage>(app, "MorePage");
+            await app.OpenTab<MorePage>("MorePage");
             await app.Tap("SetupPage_01700");
 
             await app.OnPage<LoginPage>();
@@ -213,7 +213,7 @@ public class StartAndLoginJobs
     public async Task ExitAndTheBackButtonQuitOnlyOnYes()
     {
         using var app = await StartLoggedInAsync();
-        await OpenTabAsync<MorePage>(app, "MorePage");
+        await app.OpenTab<MorePage>("MorePage");
 
         app.Phone.QueueAnswer(false);
         await app.Tap("General_00147");
@@ -242,12 +242,6 @@ public class StartAndLoginJobs
     }
 
     /// <summary>Taps the shell's tab whose content has the route.</summary>
-    private static async Task OpenTabAsync<T>(AppSession app, string route) where T : Page
-    {
-        await app.Do(() => Shell.Current.CurrentItem.CurrentItem = Shell.Current.CurrentItem.Items.First(s => s.CurrentItem.Route == route));
-        await app.OnPage<T>();
-    }
-
     /// <summary>"Forgot password", the user name, "confirm": the reset popup opens.</summary>
     private static async Task OpenPasswordResetAsync(AppSession app, string email)
     {

@@ -1,4 +1,3 @@
-using System.Reflection;
 using QuabeTo.Apps.Investor.ViewModels;
 using QuabeTo.Apps.Investor.Views;
 using QuabeTo.Apps.Investor.Views.Controls;
@@ -27,18 +26,18 @@ public class TradingJobs
     {
         using var app = await AppSession.StartLoggedInAsync();
 
-        await OpenTab<DiscoverPage>(app, "DiscoverPage");
-        await OpenTab<WalletHomePage>(app, "WalletPage");
-        await OpenTab<SettingsPage>(app, "SettingsPage");
-        await OpenTab<MorePage>(app, "MorePage");
-        await OpenTab<HomePage>(app, "HomePage");
+        await app.OpenTab<DiscoverPage>("DiscoverPage");
+        await app.OpenTab<WalletHomePage>("WalletPage");
+        await app.OpenTab<SettingsPage>("SettingsPage");
+        await app.OpenTab<MorePage>("MorePage");
+        await app.OpenTab<HomePage>("HomePage");
     }
 
     [Fact]
     public async Task DiscoverShowsCategoriesAndAPullReloads()
     {
         using var app = await AppSession.StartLoggedInAsync();
-        await OpenTab<DiscoverPage>(app, "DiscoverPage");
+        await app.OpenTab<DiscoverPage>("DiscoverPage");
         await app.Find<Label>(l => l.Text == "Agriculture");
         await app.Find<Label>(l => l.Text == "$2.50");
 
@@ -59,7 +58,7 @@ public class TradingJobs
     public async Task ACategoryShowsItsListingsOnListAndMapAndAListingsDetails()
     {
         using var app = await AppSession.StartLoggedInAsync(100);
-        await OpenTab<DiscoverPage>(app, "DiscoverPage");
+        await app.OpenTab<DiscoverPage>("DiscoverPage");
         var (list, agriculture) = await Row(app, Agriculture);
         await app.Do(() => list.TapItem(agriculture));
 
@@ -86,7 +85,7 @@ public class TradingJobs
     public async Task BuyTokensFromTheWalletMovesCashAndHoldings()
     {
         using var app = await AppSession.StartLoggedInAsync(100);
-        await OpenTab<WalletHomePage>(app, "WalletPage");
+        await app.OpenTab<WalletHomePage>("WalletPage");
         await app.Find<Label>(l => l.Text == "$100.00");
 
         await app.Tap("PurchaseTokensPage_04000");
@@ -115,7 +114,7 @@ public class TradingJobs
         using var app = await AppSession.StartLoggedInAsync(100);
         for (var i = 0; i < 3; i++)       // three refused purchases lock buying for an hour
             await app.Api.BuySellTokenSync(new InvestorTransactionInitiateModel { InvestorTransactionTypeCode = InvestorTransactionTypeCode.BUY_TOKEN, TokenId = AgricultureToken });
-        await OpenTab<DiscoverPage>(app, "DiscoverPage");
+        await app.OpenTab<DiscoverPage>("DiscoverPage");
         await app.Tap(await BuyButton(app, Agriculture));
         await app.OnPage<PurchaseTokensPage>();
 
@@ -129,7 +128,7 @@ public class TradingJobs
     {
         using var app = await AppSession.StartLoggedInAsync(100);
         await BuyAsync(app, AgricultureToken, 10);                   // 100 - 25 - 1
-        await OpenTab<WalletHomePage>(app, "WalletPage");
+        await app.OpenTab<WalletHomePage>("WalletPage");
         await app.Find<Label>(l => l.Text == "$74.00");
         await app.Find<Label>(l => l.Text == "10");
         await Spans(app, "$25.00 USD");                               // market value
@@ -142,8 +141,8 @@ public class TradingJobs
         Assert.Equal(new[] { 55.6m, 44.4m }, ((List<ChartHoldingPercentModel>)chart.ItemsSource).Select(p => Math.Round(p.PercentHolding, 1)));
 
         await BackendFixture.DepositByCardAsync(app.Api, 10);
-        await OpenTab<HomePage>(app, "HomePage");
-        await OpenTab<WalletHomePage>(app, "WalletPage");
+        await app.OpenTab<HomePage>("HomePage");
+        await app.OpenTab<WalletHomePage>("WalletPage");
         await app.Find<Label>(l => l.Text == "$63.00");
     }
 
@@ -152,7 +151,7 @@ public class TradingJobs
     {
         using var app = await AppSession.StartLoggedInAsync(100);
         await BuyAsync(app, AgricultureToken, 10);
-        await OpenTab<WalletHomePage>(app, "WalletPage");
+        await app.OpenTab<WalletHomePage>("WalletPage");
         var holdings = await app.Named<SfListView>("TokenList");
         await app.Do(() => holdings.TapItem(holdings.ItemsSource.Cast<TokenHoldingListViewModel>().Single()));
         // the trade-type popup's buy button (the holdings list header's is an SfButton)
@@ -161,7 +160,7 @@ public class TradingJobs
         await app.OnPage<PurchaseTokensPage>();
         await app.Find<Label>(l => l.Text == "$71.50 USD");           // 74 less one token
         var limits = await app.Named<TransactionLimitControl>("transactionLimitControl");
-        await app.Do(() => Tap(limits));
+        await app.TapGesture(limits);
         await Spans(app, "9,990 ");                                   // left of the day's 10,000 tokens
     }
 
@@ -170,7 +169,7 @@ public class TradingJobs
     {
         using var app = await AppSession.StartLoggedInAsync(100);
         await BuyAsync(app, AgricultureToken, 10);                   // cash 74
-        await OpenTab<WalletHomePage>(app, "WalletPage");
+        await app.OpenTab<WalletHomePage>("WalletPage");
         var holdings = await app.Named<SfListView>("TokenList");
         await app.Do(() => holdings.TapItem(holdings.ItemsSource.Cast<TokenHoldingListViewModel>().Single()));
         await app.Tap("SellTokensPage_04100");
@@ -193,12 +192,6 @@ public class TradingJobs
     }
 
     /// <summary>Taps a tab of the shell's tab bar, as the platform does: the tab becomes the current one.</summary>
-    private static async Task<T> OpenTab<T>(AppSession app, string route) where T : Page
-    {
-        await app.Do(() => Shell.Current.CurrentItem.CurrentItem = Shell.Current.CurrentItem.Items.Single(tab => tab.CurrentItem.Route == route));
-        return await app.OnPage<T>();
-    }
-
     private static async Task<(SfListView list, CategoryListModel item)> Row(AppSession app, int categoryId)
     {
         var list = await app.Named<SfListView>("MainList");
@@ -218,13 +211,6 @@ public class TradingJobs
     private static Task<SfButton> BuyButton(AppSession app, int categoryId) => app.Find<SfButton>(b => b.ClassId == categoryId.ToString());
 
     /// <summary>A tap on the view's tap gesture, as the platform sends it.</summary>
-    private static void Tap(View view)
-    {
-        var target = AppSession.Descendants(view).OfType<View>().First(v => v.GestureRecognizers.OfType<TapGestureRecognizer>().Any());
-        var tap = target.GestureRecognizers.OfType<TapGestureRecognizer>().First();
-        typeof(TapGestureRecognizer).GetMethod("SendTapped", BindingFlags.Instance | BindingFlags.NonPublic)!.Invoke(tap, new object[] { target, null });
-    }
-
     /// <summary>Setup through the backend: buys tokens for the user.</summary>
     private static async Task BuyAsync(AppSession app, int tokenId, int tokens) =>
         Assert.NotNull((await app.Api.BuySellTokenSync(new InvestorTransactionInitiateModel

@@ -1,4 +1,3 @@
-using System.Reflection;
 using QuabeTo.Apps.Investor.Services;
 using QuabeTo.Apps.Investor.ViewModels;
 using QuabeTo.Apps.Investor.Views;
@@ -129,7 +128,7 @@ public class TransferJobs
     /// <summary>Taps the transfer page's recipient box and picks the recipient from the list.</summary>
     private static async Task PickRecipientAsync(AppSession app, string email)
     {
-        await TapGesture(app, await app.Named<GeneralSelectViewControl>("selectRecipentControl"));
+        await app.TapGesture(await app.Named<GeneralSelectViewControl>("selectRecipentControl"));
         await app.OnPage<RecipientSelectListPage>();
         var list = await app.Named<SfListView>("listViewRecipients");
         await app.Do(() => list.TapItem(list.ItemsSource.Cast<InvestorTransferRecipientModel>().Single(r => r.Email == email)));
@@ -152,7 +151,7 @@ public class TransferJobs
     private static async Task OpenNewRecipientPageAsync(AppSession app)
     {
         await OpenTransferPageAsync(app);
-        await TapGesture(app, await app.Named<GeneralSelectViewControl>("selectRecipentControl"));
+        await app.TapGesture(await app.Named<GeneralSelectViewControl>("selectRecipentControl"));
         await app.OnPage<RecipientSelectListPage>();
         await app.Tap("General_00118");
         var page = await app.OnPage<CreateEditRecipientPage>();
@@ -173,12 +172,6 @@ public class TransferJobs
     }
 
     /// <summary>A tap on the view's tap gesture, as the phone's platform sends it.</summary>
-    private static Task TapGesture(AppSession app, View view) => app.Do(() =>
-    {
-        var tap = AppSession.Descendants(view).OfType<View>().SelectMany(v => v.GestureRecognizers).OfType<TapGestureRecognizer>().First();
-        typeof(TapGestureRecognizer).GetMethod("SendTapped", BindingFlags.Instance | BindingFlags.NonPublic)!.Invoke(tap, new object[] { view, null });
-    });
-
     /// <summary>An e-mail address within the 40 characters that the recipient page takes.</summary>
     private static string ShortEmail() => $"r{Guid.NewGuid():N}"[..16] + "@example.com";
 

@@ -1,4 +1,3 @@
-using System.Reflection;
 using QuabeTo.Apps.Investor.Services;
 using QuabeTo.Apps.Investor.Views;
 using QuabeTo.Apps.Investor.Views.Controls;
@@ -23,7 +22,7 @@ public class WithdrawalJobs
         var account = await NewBankAccountAsync(app.Api);
         await OpenWithdrawalAsync(app);
 
-        await TapOn(app, await app.Named<GeneralSelectViewControl>("selectBankAccountViewControl"));
+        await app.TapGesture(await app.Named<GeneralSelectViewControl>("selectBankAccountViewControl"));
         await TapListItem<BankAccountModel>(app, "listViewBankAccounts", b => b.Id == account.Id);
         await app.Tap("General_00117");
         await app.OnPage<WithdrawalPage>();
@@ -200,8 +199,7 @@ public class WithdrawalJobs
     /// <summary>The wallet tab, then its "withdraw" button.</summary>
     private static async Task OpenWithdrawalAsync(AppSession app)
     {
-        await OpenTab(app, "WalletPage");
-        await app.OnPage<WalletHomePage>();
+        await app.OpenTab<WalletHomePage>("WalletPage");
         var withdraw = AppSession.Text("WalletPage_01506").ToUpperInvariant();
         await app.Tap(await app.Find<Button>(b => b.Text == withdraw));
         await app.OnPage<WithdrawalPage>();
@@ -211,7 +209,7 @@ public class WithdrawalJobs
     private static async Task OpenNewBankAccountAsync(AppSession app)
     {
         await OpenWithdrawalAsync(app);
-        await TapOn(app, await app.Named<GeneralSelectViewControl>("selectBankAccountViewControl"));
+        await app.TapGesture(await app.Named<GeneralSelectViewControl>("selectBankAccountViewControl"));
         await app.OnPage<BankAccountSelectListPage>();
         await app.Tap("General_00118");
         await app.OnPage<CreateEditBankAccountPage>();
@@ -223,7 +221,7 @@ public class WithdrawalJobs
         await OpenWithdrawalAsync(app);
         var kind = await app.Find<SfSegmentedControl>();
         await app.Do(() => kind.SelectedIndex = 1);
-        await TapOn(app, await app.Named<GeneralSelectViewControl>("selectCryptoWalletViewControl"));
+        await app.TapGesture(await app.Named<GeneralSelectViewControl>("selectCryptoWalletViewControl"));
         await app.OnPage<CryptoWalletSelectListPage>();
         await app.Tap("General_00118");
         await app.OnPage<CreateCryptoWalletPage>();
@@ -241,7 +239,7 @@ public class WithdrawalJobs
     /// <summary>Taps an address selector of the bank account page and chooses the user's primary address.</summary>
     private static async Task ChooseAddressAsync(AppSession app, string selector)
     {
-        await TapOn(app, await app.Named<GeneralSelectViewControl>(selector));
+        await app.TapGesture(await app.Named<GeneralSelectViewControl>(selector));
         await app.OnPage<AddressSelectListPage>();
         await TapListItem<AddressModel>(app, "listViewAddresses", a => a.IsUserPrimaryAddress);
         await app.Tap("General_00113");
@@ -261,33 +259,10 @@ public class WithdrawalJobs
     /// <summary>The settings tab, then the entry showing the key's text.</summary>
     private static async Task OpenSettingsEntryAsync(AppSession app, string textKey)
     {
-        await OpenTab(app, "SettingsPage");
-        await app.OnPage<SettingsPage>();
-        await TapOn(app, await app.Find<Label>(l => l.Text == AppSession.Text(textKey)));
+        await app.OpenTab<SettingsPage>("SettingsPage");
+        await app.TapGesture(await app.Find<Label>(l => l.Text == AppSession.Text(textKey)));
     }
 
-    /// <summary>The user taps a tab of the shell's tab bar.</summary>
-    private static Task OpenTab(AppSession app, string route) => app.Do(() =>
-    {
-        var tabBar = Shell.Current.CurrentItem;
-        tabBar.CurrentItem = tabBar.Items.First(s => s.Items.Any(c => c.Route == route));
-    });
-
-    /// <summary>The user taps a view: the tap gesture of the view, of what it shows or of what holds it
-    /// fires, as a phone's gesture handler fires it (SendTapped is internal to MAUI).</summary>
-    private static Task TapOn(AppSession app, View view) => app.Do(() =>
-    {
-        static bool Tappable(Element e) => e is View v && v.GestureRecognizers.OfType<TapGestureRecognizer>().Any();
-        var target = (View)(AppSession.Descendants(view).Prepend(view).FirstOrDefault(Tappable) ?? Ancestors(view).First(Tappable));
-        typeof(TapGestureRecognizer).GetMethod("SendTapped", BindingFlags.Instance | BindingFlags.NonPublic)!
-            .Invoke(target.GestureRecognizers.OfType<TapGestureRecognizer>().First(), [target, null]);
-    });
-
-    private static IEnumerable<Element> Ancestors(Element e)
-    {
-        for (var parent = e.Parent; parent != null; parent = parent.Parent)
-            yield return parent;
-    }
 
     /// <summary>Setup through the backend: a bank account with the primary address for both addresses.</summary>
     private static async Task<BankAccountModel> NewBankAccountAsync(RestAPIService api)
