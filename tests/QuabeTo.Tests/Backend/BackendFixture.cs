@@ -1,3 +1,4 @@
+using Newtonsoft.Json;
 using QuabeTo.Apps.Investor.Services;
 using QuabeTo.Common.Entities.Models;
 using QuabeTo.Stubs.ApiServer;
@@ -66,6 +67,24 @@ public sealed class BackendFixture : IAsyncLifetime
     }
 
     public static async Task<InvestorFinancialsModel> FinancialsAsync(RestAPIService api) => (await api.GetInvestorFinancialsAsync()).ReturnedData;
+
+    /// <summary>The server itself: its outbox and its test-only routes.</summary>
+    public static HttpClient Server() => new() { BaseAddress = new Uri(Environment.GetEnvironmentVariable("QUABETO_API_URL")) };
+
+    /// <summary>The codes the backend sent to the address (each message ends with its code), oldest first.</summary>
+    public static async Task<List<string>> CodesSentToAsync(string to)
+    {
+        using var server = Server();
+        var outbox = JsonConvert.DeserializeObject<List<OutboxMessage>>(await server.GetStringAsync("outbox"));
+        return outbox.Where(m => m.To == to).Select(m => m.Text.Split(' ').Last()).ToList();
+    }
+
+    /// <summary>The server's test-only switch: pauses the service or raises the minimum app version.</summary>
+    public static async Task SetAppSettingsAsync(AppSettingsModel settings)
+    {
+        using var server = Server();
+        (await server.PostAsync("test/appsettings", new StringContent(JsonConvert.SerializeObject(settings)))).EnsureSuccessStatusCode();
+    }
 
     private sealed class FixedToken(string token) : ITokenProvider
     {

@@ -114,7 +114,7 @@ public class MoreJobs
     /// <summary>The support requests the backend stored.</summary>
     private static async Task<List<string>> SupportRequestsAsync()
     {
-        using var http = new HttpClient { BaseAddress = new Uri(Environment.GetEnvironmentVariable("QUABETO_API_URL")) };
+        using var http = BackendFixture.Server();
         return JsonConvert.DeserializeObject<List<string>>(await http.GetStringAsync("test/supportrequests"));
     }
 

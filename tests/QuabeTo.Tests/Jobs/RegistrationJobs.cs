@@ -1,5 +1,3 @@
-using System.Net.Http.Json;
-using System.Text.RegularExpressions;
 using QuabeTo.Apps.Investor.Views;
 using QuabeTo.Apps.Investor.Views.Controls;
 using QuabeTo.Common.Entities.Models;
@@ -45,14 +43,14 @@ public class RegistrationJobs
     {
         using var app = await StartAsync();
         await app.OnPage<LoginPage>();
-        await PauseServiceAsync(true);
+        await BackendFixture.SetAppSettingsAsync(new AppSettingsModel { IsServicePaused = true });
         try
         {
             await app.Tap("LoginPage_00206");
         }
         finally
         {
-            await PauseServiceAsync(false);
+            await BackendFixture.SetAppSettingsAsync(new AppSettingsModel());
         }
         Assert.Equal((Text("General_00142"), Text("General_00143")), (app.LastDialog.Title, app.LastDialog.Message));
         Assert.IsType<LoginPage>(await app.Page());
@@ -81,12 +79,12 @@ public class RegistrationJobs
         var next = await app.Named<Button>("btnNext");
         await app.Tap(next);
         Assert.Equal(Text("RegisterPagesValidationErrors_00603"), app.LastAlert);
-        await app.Type(await app.Named<SfMaskedEntry>("verificationCodeEdit"), (await CodesSentTo(email)).Last() == "00000" ? "11111" : "00000");
+        await app.Type(await app.Named<SfMaskedEntry>("verificationCodeEdit"), (await BackendFixture.CodesSentToAsync(email)).Last() == "00000" ? "11111" : "00000");
         Assert.False(next.IsEnabled);
 
         await app.Tap("RegisterPagesConfirmCodeCommon_00802");
         Assert.Equal(Text("General_00106"), app.LastAlert);
-        Assert.Equal(2, (await CodesSentTo(email)).Count);
+        Assert.Equal(2, (await BackendFixture.CodesSentToAsync(email)).Count);
         await ConfirmCodeAsync(app, email);
         await app.OnPage<Register_SelectPINPage>();
     }
@@ -167,12 +165,6 @@ public class RegistrationJobs
     private static async Task<Apps.Investor.Services.RestAPIService> ClientAsync(string email) =>
         BackendFixture.Client((await BackendFixture.LoginAsync(email, BackendFixture.Password)).ReturnedData.AccessToken);
 
-    private static async Task PauseServiceAsync(bool paused)
-    {
-        using var http = new HttpClient { BaseAddress = new Uri(Environment.GetEnvironmentVariable("QUABETO_API_URL")) };
-        (await http.PostAsJsonAsync("test/appsettings", new { IsServicePaused = paused })).EnsureSuccessStatusCode();
-    }
-
     /// <summary>Runs the wizard from the login page to the security page (Canada, with an address).</summary>
     private static async Task ToSecurityPageAsync(AppSession app, string phone = null)
     {
@@ -214,7 +206,7 @@ public class RegistrationJobs
     private static async Task ConfirmCodeAsync(AppSession app, string sentTo)
     {
         await app.OnPage<Register_ConfirmRegistrationCodeCodePage>();
-        await app.Type(await app.Named<SfMaskedEntry>("verificationCodeEdit"), (await CodesSentTo(sentTo)).Last());
+        await app.Type(await app.Named<SfMaskedEntry>("verificationCodeEdit"), (await BackendFixture.CodesSentToAsync(sentTo)).Last());
         await app.Tap("General_00100");
     }
 
@@ -243,14 +235,4 @@ public class RegistrationJobs
     /// <summary>The entry inside the input layout whose hint is the key's text.</summary>
     private static async Task<InputView> Field(AppSession app, string hintKey) =>
         (InputView)(await app.Find<SfTextInputLayout>(l => l.Hint == Text(hintKey))).Content;
-
-    /// <summary>The codes the backend sent to the address (its outbox), oldest first.</summary>
-    private static async Task<List<string>> CodesSentTo(string to)
-    {
-        using var http = new HttpClient { BaseAddress = new Uri(Environment.GetEnvironmentVariable("QUABETO_API_URL")) };
-        var sent = await http.GetFromJsonAsync<List<OutboxMessage>>("outbox");
-        return sent.Where(m => m.To == to).Select(m => Regex.Match(m.Text, @"\d{5}").Value).ToList();
-    }
-
-    private sealed record OutboxMessage(string To, string Text);
 }

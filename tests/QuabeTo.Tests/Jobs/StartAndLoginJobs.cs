@@ -1,8 +1,6 @@
-using Newtonsoft.Json;
 using QuabeTo.Apps.Investor.Helpers;
 using QuabeTo.Apps.Investor.Views;
 using QuabeTo.Common.Entities.Models;
-using QuabeTo.Stubs.ApiServer;
 using QuabeTo.Tests.Backend;
 using Syncfusion.Maui.Buttons;
 using Syncfusion.Maui.Core;
@@ -82,7 +80,7 @@ public class StartAndLoginJobs
         await app.LogInAsync(email, BackendFixture.Password);
         Assert.Equal(Text("General_00141"), app.LastAlert);
 
-        await SetAppSettingsAsync(new AppSettingsModel { IsServicePaused = true });
+        await BackendFixture.SetAppSettingsAsync(new AppSettingsModel { IsServicePaused = true });
         try
         {
             await app.LogInAsync(email, BackendFixture.Password);
@@ -90,7 +88,7 @@ public class StartAndLoginJobs
         }
         finally
         {
-            await SetAppSettingsAsync(new AppSettingsModel());
+            await BackendFixture.SetAppSettingsAsync(new AppSettingsModel());
         }
         await app.OnPage<LoginPage>();
     }
@@ -103,7 +101,7 @@ public class StartAndLoginJobs
         var api = await BackendFixture.NewUserAsync(email);
 
         await app.LogInAsync(email, BackendFixture.Password);
-        await app.Type(await app.Find<SfMaskedEntry>(), await LastCodeSentToAsync(email));
+        await app.Type(await app.Find<SfMaskedEntry>(), (await BackendFixture.CodesSentToAsync(email)).Last());
         await app.Tap("General_00113");
 
         await app.OnPage<HomePage>();
@@ -120,7 +118,7 @@ public class StartAndLoginJobs
         await app.Do(() => rememberMe.IsOn = true);
 
         await app.LogInAsync(email, BackendFixture.Password);
-        var code = await LastCodeSentToAsync(email);
+        var code = (await BackendFixture.CodesSentToAsync(email)).Last();
         await app.Type(await app.Find<SfMaskedEntry>(), (code[0] == '9' ? "0" : "9") + code[1..]);
         await app.Tap("General_00113");
 
@@ -138,8 +136,8 @@ public class StartAndLoginJobs
         await OpenPasswordResetAsync(app, email);
 
         await app.Tap("RegisterPagesConfirmCodeCommon_00802");
-        Assert.Equal(2, (await OutboxAsync()).Count(m => m.To == email));
-        await FillPasswordResetAsync(app, await LastCodeSentToAsync(email));
+        Assert.Equal(2, (await BackendFixture.CodesSentToAsync(email)).Count);
+        await FillPasswordResetAsync(app, (await BackendFixture.CodesSentToAsync(email)).Last());
 
         Assert.Equal(Text("LoginPage_00219"), app.LastAlert);
         Assert.False((await BackendFixture.LoginAsync(email, BackendFixture.Password)).ReturnedData.IsSuccessfullLogon);
@@ -160,7 +158,7 @@ public class StartAndLoginJobs
         Assert.True(((SfTextInputLayout)codeEntry.Parent).HasError);
         Assert.Equal("", error.Text);
 
-        var code = await LastCodeSentToAsync(email);
+        var code = (await BackendFixture.CodesSentToAsync(email)).Last();
         await FillPasswordResetAsync(app, (code[0] == '9' ? "0" : "9") + code[1..]);
         Assert.Equal(Text("RESET_PASSWORD_RESULT_INVALID_CODE"), error.Text);
         Assert.True((await BackendFixture.LoginAsync(email, BackendFixture.Password)).ReturnedData.IsSuccessfullLogon);
@@ -169,7 +167,7 @@ public class StartAndLoginJobs
     [Fact]
     public async Task AnOutdatedAppOffersTheDownloadLinksAndExits()
     {
-        await SetAppSettingsAsync(new AppSettingsModel { MinimumSupportedVersion = "2.0" });
+        await BackendFixture.SetAppSettingsAsync(new AppSettingsModel { MinimumSupportedVersion = "2.0" });
         try
         {
             using var app = await StartAsync();
@@ -184,7 +182,7 @@ public class StartAndLoginJobs
         }
         finally
         {
-            await SetAppSettingsAsync(new AppSettingsModel { MinimumSupportedVersion = "1.0" });
+            await BackendFixture.SetAppSettingsAsync(new AppSettingsModel { MinimumSupportedVersion = "1.0" });
         }
     }
 
@@ -259,23 +257,5 @@ public class StartAndLoginJobs
         await app.Type(await app.Find<Entry>(e => e.StyleId == "confirmPassword"), NewPassword);
         await app.Tap("LoginPage_00207");
         return codeEntry;
-    }
-
-    private static HttpClient Server() => new() { BaseAddress = new Uri(Environment.GetEnvironmentVariable("QUABETO_API_URL")) };
-
-    private static async Task<List<OutboxMessage>> OutboxAsync()
-    {
-        using var server = Server();
-        return JsonConvert.DeserializeObject<List<OutboxMessage>>(await server.GetStringAsync("outbox"));
-    }
-
-    private static async Task<string> LastCodeSentToAsync(string email) =>
-        (await OutboxAsync()).Last(m => m.To == email).Text.Split(' ').Last();
-
-    /// <summary>The server's test-only switch: pauses the service or raises the minimum app version.</summary>
-    private static async Task SetAppSettingsAsync(AppSettingsModel settings)
-    {
-        using var server = Server();
-        (await server.PostAsync("test/appsettings", new StringContent(JsonConvert.SerializeObject(settings)))).EnsureSuccessStatusCode();
     }
 }
