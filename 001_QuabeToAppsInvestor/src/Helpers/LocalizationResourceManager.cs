@@ -32,11 +32,12 @@ public class LocalizationResourceManager : INotifyPropertyChanged
     public void SetLanguage(string code)
     {
         var culture = new CultureInfo(code);
+        var formatCulture = CultureInfo.CreateSpecificCulture(code);
 
         CultureInfo.CurrentUICulture = culture;
-        CultureInfo.CurrentCulture = culture;
+        CultureInfo.CurrentCulture = formatCulture;
         CultureInfo.DefaultThreadCurrentUICulture = culture;
-        CultureInfo.DefaultThreadCurrentCulture = culture;
+        CultureInfo.DefaultThreadCurrentCulture = formatCulture;
         AppResources.Culture = culture;
 
         Settings.LangCode = code;

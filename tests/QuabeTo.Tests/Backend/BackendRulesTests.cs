@@ -74,7 +74,7 @@ public class TradingAndTransferRules
         var api = await NewUserAsync();
         await DepositByCardAsync(api, 100m);
 
-        var buy = await api.BuySellTokenSync(Trade(InvestorTransactionTypeCode.BUY_TOKEN, 50));   // 125 + 1.25 fee
+        var buy = await api.BuySellTokenSync(Trade(InvestorTransactionTypeCode.BUY_TOKEN, 50));   // 125
 
         Assert.False(buy.Response.IsSuccessStatusCode);
         var financials = await FinancialsAsync(api);
@@ -87,13 +87,13 @@ public class TradingAndTransferRules
     {
         var api = await NewUserAsync();
         await DepositByCardAsync(api, 100m);
-        Assert.True((await api.BuySellTokenSync(Trade(InvestorTransactionTypeCode.BUY_TOKEN, 30))).Response.IsSuccessStatusCode);   // 75 + 1 fee
+        Assert.True((await api.BuySellTokenSync(Trade(InvestorTransactionTypeCode.BUY_TOKEN, 30))).Response.IsSuccessStatusCode);   // 75
 
         var sell = await api.BuySellTokenSync(Trade(InvestorTransactionTypeCode.SELL_TOKEN, 31));
 
         Assert.False(sell.Response.IsSuccessStatusCode);
         var financials = await FinancialsAsync(api);
-        Assert.Equal(24m, financials.InvestorCashOnHandModel.CashOnHand);
+        Assert.Equal(25m, financials.InvestorCashOnHandModel.CashOnHand);
         Assert.Equal(30m, financials.GetTradableTokens(101));
     }
 

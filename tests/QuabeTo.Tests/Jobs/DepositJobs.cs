@@ -89,6 +89,8 @@ public class DepositJobs
         await app.Phone.WaitForIdle();
 
         await Shows(app, receivingAccount);
+        if (code == PaymentTypeCode.USDCETH)
+            await Shows(app, AppSession.Text("DepositCryptoPage_04702") + ": $1.00");   // the exchange rate, in English's own culture
         await Shows(app, AppSession.Text("DepositGeneral_04312") + ": TX");     // the reference number the backend gave
         await SetAmountAsync(app, 250);
         await app.Tap("General_00113");

@@ -82,30 +82,31 @@ public class TradingJobs
     }
 
     [Fact]
-    public async Task BuyTokensFromTheWalletMovesCashAndHoldings()
+    public async Task BuyTheMostTokensThePageOffersFromTheWalletMovesCashAndHoldings()
     {
-        using var app = await AppSession.StartLoggedInAsync(100);
+        using var app = await AppSession.StartLoggedInAsync(8);
         await app.OpenTab<WalletHomePage>("WalletPage");
-        await app.Find<Label>(l => l.Text == "$100.00");
+        await app.Find<Label>(l => l.Text == "$8.00");
 
         await app.Tap("PurchaseTokensPage_04000");
         var categories = (await app.Find<SfListView>(l => l.ItemsSource is IEnumerable<CategoryListModel>));
-        await app.Do(() => categories.TapItem(categories.ItemsSource.Cast<CategoryListModel>().Single(c => c.CategoryId == RealEstate)));
+        await app.Do(() => categories.TapItem(categories.ItemsSource.Cast<CategoryListModel>().Single(c => c.CategoryId == Agriculture)));
         await app.OnPage<PurchaseTokensPage>();
         var plus = (ImageButton)(await app.Named<RangeSliderControl>("BudgetRangeSlider")).FindByName("plusButton");
-        await app.Do(() => plus.SendClicked());
-        await app.Do(() => plus.SendClicked());                      // 3 tokens
-        await app.Find<Label>(l => l.Text == "$30.00 USD");
+        for (var i = 0; i < 3; i++)
+            await app.Do(() => plus.SendClicked());                  // stops at 3 tokens, the most $8.00 buys
+        await app.Find<Label>(l => l.Text == "$7.50 USD");           // 3 × 2.50
+        await app.Find<Label>(l => l.Text == "$0.50 USD");           // left in the wallet
         await app.Tap("General_00113");
 
         await app.Find<Label>(l => l.Text == AppSession.Text("WalletPage_01559"));
         await app.Tap("General_00110");
         await app.OnPage<WalletHomePage>();
-        await app.Find<Label>(l => l.Text == "$69.00");                // 100 - 3 × 10.00 - fee 1.00
-        await app.Find<Label>(l => l.Text == "Real estate");
+        await app.Find<Label>(l => l.Text == "$0.50");
+        await app.Find<Label>(l => l.Text == "Agriculture");
         var financials = await BackendFixture.FinancialsAsync(app.Api);
-        Assert.Equal(69m, financials.InvestorCashOnHandModel.CashOnHand);
-        Assert.Equal(3m, financials.Tokens.Single(t => t.Token.Id == RealEstateToken).NumberOfTokensHeld);
+        Assert.Equal(0.50m, financials.InvestorCashOnHandModel.CashOnHand);
+        Assert.Equal(3m, financials.Tokens.Single(t => t.Token.Id == AgricultureToken).NumberOfTokensHeld);
     }
 
     [Fact]
@@ -127,23 +128,23 @@ public class TradingJobs
     public async Task WalletShowsCashAndHoldingsAndReloadsOnPullAndOnAppearing()
     {
         using var app = await AppSession.StartLoggedInAsync(100);
-        await BuyAsync(app, AgricultureToken, 10);                   // 100 - 25 - 1
+        await BuyAsync(app, AgricultureToken, 10);                   // 100 - 25
         await app.OpenTab<WalletHomePage>("WalletPage");
-        await app.Find<Label>(l => l.Text == "$74.00");
+        await app.Find<Label>(l => l.Text == "$75.00");
         await app.Find<Label>(l => l.Text == "10");
         await Spans(app, "$25.00 USD");                               // market value
         var chart = await app.Named<PieSeries>("pieSeries");
 
-        await BuyAsync(app, RealEstateToken, 2);                      // 74 - 20 - 1
+        await BuyAsync(app, RealEstateToken, 2);                      // 75 - 20
         await Pull(app);
-        await app.Find<Label>(l => l.Text == "$53.00");
+        await app.Find<Label>(l => l.Text == "$55.00");
         await app.Find<Label>(l => l.Text == "12");
         Assert.Equal(new[] { 55.6m, 44.4m }, ((List<ChartHoldingPercentModel>)chart.ItemsSource).Select(p => Math.Round(p.PercentHolding, 1)));
 
         await BackendFixture.DepositByCardAsync(app.Api, 10);
         await app.OpenTab<HomePage>("HomePage");
         await app.OpenTab<WalletHomePage>("WalletPage");
-        await app.Find<Label>(l => l.Text == "$63.00");
+        await app.Find<Label>(l => l.Text == "$65.00");
     }
 
     [Fact]
@@ -158,7 +159,7 @@ public class TradingJobs
         await app.Tap(await app.Find<Button>(b => b.Text == AppSession.Text("PurchaseTokensPage_04000") && b is not SfButton));
 
         await app.OnPage<PurchaseTokensPage>();
-        await app.Find<Label>(l => l.Text == "$71.50 USD");           // 74 less one token
+        await app.Find<Label>(l => l.Text == "$72.50 USD");           // 75 less one token
         var limits = await app.Named<TransactionLimitControl>("transactionLimitControl");
         await app.TapGesture(limits);
         await Spans(app, "9,990 ");                                   // left of the day's 10,000 tokens
@@ -168,7 +169,7 @@ public class TradingJobs
     public async Task SellTokensFromAHoldingMovesHoldingsAndCash()
     {
         using var app = await AppSession.StartLoggedInAsync(100);
-        await BuyAsync(app, AgricultureToken, 10);                   // cash 74
+        await BuyAsync(app, AgricultureToken, 10);                   // cash 75
         await app.OpenTab<WalletHomePage>("WalletPage");
         var holdings = await app.Named<SfListView>("TokenList");
         await app.Do(() => holdings.TapItem(holdings.ItemsSource.Cast<TokenHoldingListViewModel>().Single()));
@@ -184,10 +185,10 @@ public class TradingJobs
         await app.Find<Label>(l => l.Text == AppSession.Text("SellTokensPage_04110"));
         await app.Tap("General_00110");
         await app.OnPage<WalletHomePage>();
-        await app.Find<Label>(l => l.Text == "$83.00");                // 74 + 4 × 2.50 - 1
+        await app.Find<Label>(l => l.Text == "$84.00");                // 75 + 4 × 2.50 - 1
         await app.Find<Label>(l => l.Text == "6");
         var financials = await BackendFixture.FinancialsAsync(app.Api);
-        Assert.Equal(83m, financials.InvestorCashOnHandModel.CashOnHand);
+        Assert.Equal(84m, financials.InvestorCashOnHandModel.CashOnHand);
         Assert.Equal(6m, financials.Tokens.Single().NumberOfTokensHeld);
     }
 
@@ -210,7 +211,6 @@ public class TradingJobs
 
     private static Task<SfButton> BuyButton(AppSession app, int categoryId) => app.Find<SfButton>(b => b.ClassId == categoryId.ToString());
 
-    /// <summary>A tap on the view's tap gesture, as the platform sends it.</summary>
     /// <summary>Setup through the backend: buys tokens for the user.</summary>
     private static async Task BuyAsync(AppSession app, int tokenId, int tokens) =>
         Assert.NotNull((await app.Api.BuySellTokenSync(new InvestorTransactionInitiateModel

@@ -19,7 +19,7 @@ public class TransferJobs
     public async Task TransferTokensToARegisteredUserMovesThemAtOnce()
     {
         using var app = await AppSession.StartLoggedInAsync(cash: 100);
-        await BuyAsync(app.Api, tokenId: 101, tokens: 10);               // 25.00 and a fee of 1.00
+        await BuyAsync(app.Api, tokenId: 101, tokens: 10);               // 25.00
         var receiverEmail = BackendFixture.NewEmail();
         var receiver = await BackendFixture.NewUserAsync(receiverEmail);
         await AddRecipientAsync(app.Api, receiverEmail);
@@ -33,7 +33,7 @@ public class TransferJobs
         await ContinueAndConfirmAsync(app, fee: "$0.50 USD");
 
         var sender = await BackendFixture.FinancialsAsync(app.Api);
-        Assert.Equal((8m, 73.50m), (sender.Tokens.Single().NumberOfTokensHeld, sender.InvestorCashOnHandModel.CashOnHand));
+        Assert.Equal((8m, 74.50m), (sender.Tokens.Single().NumberOfTokensHeld, sender.InvestorCashOnHandModel.CashOnHand));
         Assert.Equal(2m, (await BackendFixture.FinancialsAsync(receiver)).Tokens.Single().NumberOfTokensHeld);
     }
 
