@@ -42,6 +42,7 @@ namespace QuabeTo.Apps.Investor.ViewModels
             try
             {
                 await this.BaseRegistrationViewModel.LoadRESTDataAsync();
+                bRes = true;
             }
             catch (Exception ex)
             {
