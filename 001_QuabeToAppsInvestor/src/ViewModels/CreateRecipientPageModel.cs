@@ -48,6 +48,8 @@ namespace QuabeTo.Apps.Investor.ViewModels
 
                 //Assume that the user wants to be contacted by SMS first
                 this.BaseRegistrationViewModel.PreferedSignUpMethod = NotificationPreferenceType.SMS;
+
+                bRes = true;
             }
             catch (System.Exception exc)
             {
