@@ -167,14 +167,6 @@ namespace QuabeTo.Apps.Investor.ViewModels
                 {
                     CryptoWalletModel = operationResult1.ReturnedData;
 
-                    // Without a rate no amount can be converted, so the deposit is switched off
-                    // and the reason shown.
-                    if (CryptoWalletModel.CryptoType.ExchangeRate == 0m)
-                    {
-                        OperationEnabled = false;
-                        DisplayOperationDisabledMessage = true;
-                    }
-
                     
                     // Icon file name is built from the lower-cased coin code, so each supported
                     // coin needs a matching image.
@@ -189,6 +181,14 @@ namespace QuabeTo.Apps.Investor.ViewModels
                     // Must run after CryptoWalletModel is set: the base resets DepositAmount, and
                     // the conversion in the setter needs the wallet.
                     bResultOK = await base.LoadRESTDataAsync();
+
+                    // Without a rate no amount can be converted, so the deposit is switched off
+                    // and the reason shown. This follows the base load, which sets both from the limits.
+                    if (CryptoWalletModel.CryptoType.ExchangeRate == 0m)
+                    {
+                        OperationEnabled = false;
+                        DisplayOperationDisabledMessage = true;
+                    }
 
                     bRes = bResultOK;
 
