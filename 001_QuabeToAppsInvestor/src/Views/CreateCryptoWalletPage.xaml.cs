@@ -68,6 +68,7 @@ public partial class CreateCryptoWalletPage : ContentPage
                 if (newCryptoWallet is null)
                 {
                     await Application.Current!.MainPage!.DisplayAlert("", LocalizationResourceManager.Instance["General_00104"].ToString(), "Ok");
+                    return;
                 }
                 vm.NewCryptoWallet = newCryptoWallet;
                 await Shell.Current.Navigation.PopAsync();
