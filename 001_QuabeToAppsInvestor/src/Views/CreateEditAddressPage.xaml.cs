@@ -67,7 +67,7 @@ public partial class CreateEditAddressPage : ContentPage
             var unitErrors = vm.BaseRegistrationViewModel.ValidateProperty(nameof(BaseRegistrationViewModel.UnitNumber));
             var zipErrors = vm.BaseRegistrationViewModel.ValidateProperty(nameof(BaseRegistrationViewModel.ZipCode));
 
-            if (countryErrors != null || stateErrors != null || cityErrors != null || streetErrors != null || zipErrors != null)
+            if (countryErrors != null || stateErrors != null || cityErrors != null || streetErrors != null || unitErrors != null || zipErrors != null)
             {
                 await Application.Current.MainPage.DisplayAlert("", LocalizationResourceManager.Instance["General_00103"].ToString(), "Ok");
             }
@@ -79,10 +79,12 @@ public partial class CreateEditAddressPage : ContentPage
                 {
                     await Application.Current.MainPage.DisplayAlert("", LocalizationResourceManager.Instance["General_00104"].ToString(), "Ok");
                 }
+                else
+                {
+                    vm.NewAddress = address;
 
-                vm.NewAddress = address;
-
-                await Shell.Current.Navigation.PopAsync();
+                    await Shell.Current.Navigation.PopAsync();
+                }
             }
         }
         catch (Exception ex)
