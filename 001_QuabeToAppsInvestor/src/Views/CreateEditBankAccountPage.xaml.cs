@@ -176,6 +176,7 @@ public partial class CreateEditBankAccountPage : ContentPage
                     if (bankAccountModel == null)
                     {
                         await Application.Current!.MainPage!.DisplayAlert("", LocalizationResourceManager.Instance["General_00104"].ToString(), "Ok");
+                        return;
                     }
 
                     // Kept on the view model so the result of the create is available after this
