@@ -117,10 +117,11 @@ public partial class CreateEditPaymentCardPage : ContentPage
                 if (newPaymentCard == null)
                 {
                     await Application.Current.MainPage.DisplayAlert("", LocalizationResourceManager.Instance["General_00104"].ToString(), "Ok");
+                    return;
                 }
 
-                // A null result still reaches this line: the alert is shown, NewCard becomes null,
-                // and the page still closes.
+                // A null result does not reach this line: the alert is shown and the page stays
+                // open.
                 vm.NewCard = newPaymentCard;
             }
             else
