@@ -86,15 +86,16 @@ public partial class CreateEditRecipientPage : ContentPage
             else
             {
                 var recipientModel = await vm.CreateRecipientAsync();
-                // After this alert the flow continues, so NewRecipient becomes null and the page
-                // still closes.
+                // After this alert the page stays open so the form input is kept.
                 if (recipientModel==null){
 		            await Application.Current.MainPage.DisplayAlert("", LocalizationResourceManager.Instance["General_00104"].ToString(), "Ok");
                 }							
+                else
+                {
+                    vm.NewRecipient = recipientModel;	
 
-                vm.NewRecipient = recipientModel;	
-
-                await Shell.Current.Navigation.PopAsync();
+                    await Shell.Current.Navigation.PopAsync();
+                }
             }
 
 		}

@@ -105,6 +105,21 @@ public class TransferJobs
         Assert.Empty((await app.Api.GetInvestorTransferRecipientsAsync()).ReturnedData);
     }
 
+    [Fact]
+    public async Task ARecipientTheServerRefusesKeepsTheFormOpen()
+    {
+        using var app = await AppSession.StartLoggedInAsync();
+        await OpenNewRecipientPageAsync(app);
+
+        await FillRecipientAsync(app, "jane.doe@example", "Jane", "Doe");
+        await app.Tap("General_00113");
+
+        Assert.Equal(AppSession.Text("General_00104"), app.LastAlert);
+        await app.OnPage<CreateEditRecipientPage>();
+        Assert.Equal("Jane", (await app.Elements()).OfType<Entry>().First(e => e.Keyboard == Keyboard.Text).Text);
+        Assert.Empty((await app.Api.GetInvestorTransferRecipientsAsync()).ReturnedData);
+    }
+
     /// <summary>The wallet tab, then its transfer button.</summary>
     private static async Task OpenTransferPageAsync(AppSession app)
     {
