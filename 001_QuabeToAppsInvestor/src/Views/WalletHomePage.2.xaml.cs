@@ -55,17 +55,22 @@ namespace QuabeTo.Apps.Investor.Views
         {
             // The refresh runs on a thread-pool task so the Refreshing event returns at once.
             // Exceptions are caught inside the task, because nothing awaits it.
+            WalletHomeViewModel boundVm = BindingContext as WalletHomeViewModel;
             Task.Run(async () =>
             {
                 try
                 {
-                    // This view model is built fresh on each refresh from the page's logger.
-                    WalletHomeViewModel vm = new WalletHomeViewModel(logger);
+                    // The page's bound view model is refreshed; one is built from the page's logger only when none is bound.
+                    WalletHomeViewModel vm = boundVm ?? new WalletHomeViewModel(logger);
                     await vm.OnPullToRefreshingInternalAsync();
                 }
                 catch (Exception ex)
                 {
                     logger.LogException("WalletHomePage", ex);
+                }
+                finally
+                {
+                    this.Dispatcher.Dispatch(() => pullToRefresh.IsRefreshing = false);
                 }
             });
         }
@@ -78,9 +83,9 @@ namespace QuabeTo.Apps.Investor.Views
 // Repeat the main file's handlers: LogException, TokenHolding, routes to pages found nowhere.
         private void DepositButton_Clicked(object sender, EventArgs e)
         {
-            // The same pattern is used by each action button: navigate by route name off the UI
+            // The same pattern is used by each action button: navigate by route name on the UI
             // thread and log any failure under the target page's name.
-            Task.Run(async () =>
+            this.Dispatcher.Dispatch(async () =>
             {
                 try
                 {
@@ -95,7 +100,7 @@ namespace QuabeTo.Apps.Investor.Views
 
         private void TransferButton_Clicked(object sender, EventArgs e)
         {
-            Task.Run(async () =>
+            this.Dispatcher.Dispatch(async () =>
             {
                 try
                 {
@@ -110,7 +115,7 @@ namespace QuabeTo.Apps.Investor.Views
 
         private void WithdrawalButton_Clicked(object sender, EventArgs e)
         {
-            Task.Run(async () =>
+            this.Dispatcher.Dispatch(async () =>
             {
                 try
                 {
