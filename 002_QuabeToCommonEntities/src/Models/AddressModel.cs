@@ -1,5 +1,6 @@
 using Newtonsoft.Json;
 using System;
+using System.Net;
 
 namespace QuabeTo.Common.Entities.Models
 {
@@ -70,8 +71,8 @@ namespace QuabeTo.Common.Entities.Models
                 // Requires Country to be loaded, because Country.Name is read without a null
                 // check. State is optional and is skipped with its comma when absent. A missing
                 // UnitNumber adds nothing, but the space after StreetAddress is always written.
-                return "<span>" + this.StreetAddress + (" ") + (string.IsNullOrEmpty(this.UnitNumber) ? "" : this.UnitNumber)
-                                + "<br>" + this.City + ", " + (this.State != null ? this.State.Name + ", " : "") + this.ZipCode + " " + this.Country.Name + "</span>";
+                return "<span>" + WebUtility.HtmlEncode(this.StreetAddress) + (" ") + (string.IsNullOrEmpty(this.UnitNumber) ? "" : WebUtility.HtmlEncode(this.UnitNumber))
+                                + "<br>" + WebUtility.HtmlEncode(this.City) + ", " + (this.State != null ? this.State.Name + ", " : "") + WebUtility.HtmlEncode(this.ZipCode) + " " + this.Country.Name + "</span>";
             }
         }
 
@@ -84,8 +85,8 @@ namespace QuabeTo.Common.Entities.Models
                 // ToUpper called on it. When State is null, the null-conditional yields null,
                 // which concatenates as empty text. The result then reads "CITY,  ZIP" with the
                 // comma and both spaces kept.
-                return this.StreetAddress.ToUpper() + "<br />" + this.City.ToUpper()
-                        + ", " + this.State?.LocalizedName.ToUpper() + " " + this.ZipCode.ToUpper() + "<br />" + this.Country.LocalizedName.ToUpper()
+                return WebUtility.HtmlEncode(this.StreetAddress.ToUpper()) + "<br />" + WebUtility.HtmlEncode(this.City.ToUpper())
+                        + ", " + this.State?.LocalizedName.ToUpper() + " " + WebUtility.HtmlEncode(this.ZipCode.ToUpper()) + "<br />" + this.Country.LocalizedName.ToUpper()
                         ;
             }
         }
@@ -97,8 +98,8 @@ namespace QuabeTo.Common.Entities.Models
             {
                 // This is the same as AddressLabel2 without the country line, so Country may be
                 // null here. StreetAddress, City and ZipCode must still be non-null.
-                return this.StreetAddress.ToUpper() + "<br />" + this.City.ToUpper()
-                        + ", " + this.State?.LocalizedName.ToUpper() + " " + this.ZipCode.ToUpper()
+                return WebUtility.HtmlEncode(this.StreetAddress.ToUpper()) + "<br />" + WebUtility.HtmlEncode(this.City.ToUpper())
+                        + ", " + this.State?.LocalizedName.ToUpper() + " " + WebUtility.HtmlEncode(this.ZipCode.ToUpper())
                         ;
             }
         }
