@@ -1,5 +1,6 @@
 using Newtonsoft.Json;
 using System;
+using System.Net;
 
 namespace QuabeTo.Common.Entities.Models
 {
@@ -57,7 +58,7 @@ namespace QuabeTo.Common.Entities.Models
                 // loaded, its Country must also be set, because Country.Name is read directly.
                 if (this.ReceivingBankAddress != null)
                 {
-                    return "<span><b>" + this.ReceivingBankName + "</b>   " + this.BeneficiaryAccountNumber + "  -  " + this.ReceivingBankAddress.Country.Name + "</span>";
+                    return "<span><b>" + WebUtility.HtmlEncode(this.ReceivingBankName) + "</b>   " + WebUtility.HtmlEncode(this.BeneficiaryAccountNumber) + "  -  " + this.ReceivingBankAddress.Country.Name + "</span>";
                 };
                 return "";
             }
