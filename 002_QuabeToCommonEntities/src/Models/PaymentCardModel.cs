@@ -37,10 +37,10 @@ namespace QuabeTo.Common.Entities.Models
         {
             get
             {
-                // Shows at most the first ten characters of the stored number after the asterisks;
+                // Shows at most the last four characters of the stored number after the asterisks;
                 // a missing type or number gives an empty label.
                 if (this.PaymentCardType != null && this.CardNumber!=null)
-                    return this.PaymentCardType.Code + (this.IsDebit ? " DEBIT " : " ") + " ***" + (this.CardNumber.Length <= 10 ? this.CardNumber : CardNumber.Substring(0, 10));
+                    return this.PaymentCardType.Code + (this.IsDebit ? " DEBIT " : " ") + " ***" + (this.CardNumber.Length <= 4 ? this.CardNumber : CardNumber.Substring(CardNumber.Length - 4));
                 else
                     return "";
             }

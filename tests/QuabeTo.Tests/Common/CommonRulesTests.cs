@@ -158,7 +158,7 @@ public class CommonRulesTests
             Assert.Equal("", recipient.UserName);
 
             var card = new PaymentCardModel { CardNumber = "4111111111111111", PaymentCardType = new PaymentCardTypeModel { Code = "VISA" }, ExpMonth = 3, ExpYear = 2027 };
-            Assert.Equal("VISA  ***4111111111", card.CardDisplayLabel);
+            Assert.Equal("VISA  ***1111", card.CardDisplayLabel);
             Assert.Equal("3/2027", card.ExpDateLabel);
 
             var transfer = new InvestorTransactionModelLight { TransactionTypeCode = "TRANSFER_TOKENS", NumberOfTokens = -1234.7m, TransactionAmount = 99 };
