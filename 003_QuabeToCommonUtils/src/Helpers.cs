@@ -117,7 +117,7 @@ namespace QuabeTo.Common.Utils
             // Allows 10 to 15 digits with an optional leading plus and a non-zero first digit; raw
             // input with spaces or dashes fails unless CleanPhoneNumber runs first.
             string pattern = @"^\+?[1-9]\d{9,14}$";
-            return Regex.IsMatch(phoneNumber, pattern);
+            return phoneNumber != null && Regex.IsMatch(phoneNumber, pattern);
         }
     }
 }
