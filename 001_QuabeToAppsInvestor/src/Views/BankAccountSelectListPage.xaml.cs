@@ -35,7 +35,7 @@ namespace QuabeTo.Apps.Investor.Views
             try
             {
                 vm.ShowBusyIndicator = true;
-                await vm.LoadRESTDataAsync();
+                bRet = await vm.LoadRESTDataAsync();
                 vm.ShowBusyIndicator = false;
             }
             catch (Exception ex)

@@ -30,7 +30,7 @@ public partial class CreateEditAddressPage : ContentPage
         {
             vm.ShowBusyIndicator = true;
 
-            await vm.LoadRESTDataAsync();
+            bRet = await vm.LoadRESTDataAsync();
 
             vm.ShowBusyIndicator = false;
         }

@@ -42,7 +42,7 @@ public partial class CreateEditRecipientPage : ContentPage
 		{
 			vm.ShowBusyIndicator = true;
 
-			await vm.LoadRESTDataAsync();
+			bRet = await vm.LoadRESTDataAsync();
 			// The control opens on e-mail; it shows the phone number that the view model presets.
 			userNameEntryControl.FindByName<Syncfusion.Maui.Buttons.SfRadioButton>("rbPhoneNumber").IsChecked = true;
 			

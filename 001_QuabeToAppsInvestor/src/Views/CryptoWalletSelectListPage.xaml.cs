@@ -46,7 +46,7 @@ public partial class CryptoWalletSelectListPage : ContentPage
         {
             vm.ShowBusyIndicator = true;
 
-            await vm.LoadRESTDataAsync();
+            bRet = await vm.LoadRESTDataAsync();
 
             vm.ShowBusyIndicator = false;
         }

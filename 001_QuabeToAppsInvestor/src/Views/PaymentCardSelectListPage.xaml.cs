@@ -34,7 +34,7 @@ public partial class PaymentCardSelectListPage : ContentPage
         try
         {
             vm.ShowBusyIndicator = true;
-            await vm.LoadRESTDataAsync(bIsDebit);
+            bRet = await vm.LoadRESTDataAsync(bIsDebit);
             vm.ShowBusyIndicator = false;
         } 
         catch (Exception ex) 
