@@ -4,7 +4,7 @@ using Syncfusion.Maui.Core;
 namespace QuabeTo.Apps.Investor.Views;
 
 /// <summary>
-/// The templates of the login page's popups (LoginPage.2): forgot password, reset password, update
+/// The templates of the login page's popups (LoginPage.Layout.cs): forgot password, reset password, update
 /// needed, and the security code of a new device. Their views bind to the page's LoginViewModel.
 /// </summary>
 public partial class LoginPage

@@ -526,7 +526,7 @@ public partial class TransferPage : ContentPage
     {
         internal TransferPage root;
 
-        // The confirmation popup's header: .3's title.
+        // The confirmation popup's header: TransferPage.ConfirmTransferHeader.cs's title.
         internal object LoadDataTemplate() => root.LoadDataTemplate().CreateContent();
     }
 

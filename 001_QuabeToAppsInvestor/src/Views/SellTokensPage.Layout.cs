@@ -75,7 +75,7 @@ namespace QuabeTo.Apps.Investor.Views
         #region public methods
 
 #if LEFT_OUT
-// Repeats .3's constructor and calls InitPage, found nowhere.
+// Repeats SellTokensPage.PopupHeader.cs's constructor and calls InitPage, found nowhere.
         public SellTokensPage()
         {
             // This must run before InitPage so that the controls stored in the fields exist.
@@ -515,7 +515,7 @@ namespace QuabeTo.Apps.Investor.Views
 
 
         /// <summary>
-        /// the sale confirmation popup's header: .3's title
+        /// the sale confirmation popup's header: SellTokensPage.PopupHeader.cs's title
         /// </summary>
         private object LoadConfirmTokensSaleHeaderTemplate()
         {
@@ -524,7 +524,7 @@ namespace QuabeTo.Apps.Investor.Views
 
 
         /// <summary>
-        /// the sale confirmation popup's content: .4's confirmation view
+        /// the sale confirmation popup's content: SellTokensPage.SaleConfirmation.cs's confirmation view
         /// </summary>
         private object LoadConfirmTokensSaleContentTemplate()
         {
