@@ -6,7 +6,7 @@ namespace QuabeTo.Apps.Investor.Views;
 
 public partial class InventoryListingPage : ContentPage
 {
-    internal sealed partial class ci
+    internal sealed partial class InventoryItemTemplate
     {
         /// <summary>
         /// Builds one row cell for the inventory list and returns it as object so it can serve as a

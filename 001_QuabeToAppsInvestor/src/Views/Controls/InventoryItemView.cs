@@ -1,13 +1,13 @@
 namespace QuabeTo.Apps.Investor.Views.Controls;
 
 /// <summary>
-/// A listing's row in InventoryListingPage's list: the view that the page's row template (ci)
+/// A listing's row in InventoryListingPage's list: the view that the page's row template (InventoryItemTemplate)
 /// builds, shown for the listing that is this view's BindingContext.
 /// </summary>
 public class InventoryItemView : ContentView
 {
     public InventoryItemView()
     {
-        Content = ((ViewCell)new InventoryListingPage.ci().LoadDataTemplate()).View;
+        Content = ((ViewCell)new InventoryListingPage.InventoryItemTemplate().LoadDataTemplate()).View;
     }
 }
