@@ -230,11 +230,11 @@ namespace QuabeTo.Apps.Investor.ViewModels
                 // Values 0 and 1 take the singular resource text, and 2 or more take the plural.
                 if (NumofTokensToSell < 2)
                 {
-                    return $"{Common.Utils.Helpers.FormatTokenAmount((decimal)NumofTokensToSell)} {Helpers.LocalizationResourceManager.Instance["General_00124"]}";
+                    return $"{Common.Utils.Helpers.FormatTokenAmount(NumofTokensToSell)} {Helpers.LocalizationResourceManager.Instance["General_00124"]}";
                 }
                 else
                 {
-                    return $"{Common.Utils.Helpers.FormatTokenAmount((decimal)NumofTokensToSell)} {Helpers.LocalizationResourceManager.Instance["General_00125"]}";
+                    return $"{Common.Utils.Helpers.FormatTokenAmount(NumofTokensToSell)} {Helpers.LocalizationResourceManager.Instance["General_00125"]}";
                 }
             }
         }
@@ -246,7 +246,7 @@ namespace QuabeTo.Apps.Investor.ViewModels
                 // Shows what stays after the sale, measured against the slider maximum. When the
                 // cap is below the tradable balance, this counts the cap rather than the whole
                 // wallet.
-                decimal numOfTokensLeft = _sliderMaxValue - (decimal)NumofTokensToSell;
+                decimal numOfTokensLeft = _sliderMaxValue - NumofTokensToSell;
                 // Below 2 uses the singular text, so a remainder of 0 or 1 reads in the singular.
                 if (numOfTokensLeft < 2)
                 {
@@ -514,7 +514,7 @@ namespace QuabeTo.Apps.Investor.ViewModels
                 Common.Entities.Models.TransactionFeeSelectionModel transactionFeeSelectionModel = new()
                 {
                     CurrencyId = 1,
-                    TxAmount = (decimal)NumofTokensToSell * TokenUnitSellPrice,
+                    TxAmount = NumofTokensToSell * TokenUnitSellPrice,
                     NumberOfTokens = NumofTokensToSell,
                     TransactionTypeCode = Common.Utils.Enums.InvestorTransactionTypeCode.SELL_TOKEN
                 };

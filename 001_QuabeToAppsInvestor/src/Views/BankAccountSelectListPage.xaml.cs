@@ -125,7 +125,7 @@ namespace QuabeTo.Apps.Investor.Views
 			vm.ShowBusyIndicator = true;
 
 			Controls.BankAccountViewControl bankAccountControl = (Controls.BankAccountViewControl)sender!;
-            BankAccountModel bankAccount = (BankAccountModel)bankAccountControl.DataItem;
+            BankAccountModel bankAccount = bankAccountControl.DataItem;
             CreateEditBankAccountPage editBankAccountPage = new CreateEditBankAccountPage(bankAccount);
             editBankAccountPage.Disappearing += EditBankAccountPage_Disappearing;
             await App.PushAsync(editBankAccountPage);

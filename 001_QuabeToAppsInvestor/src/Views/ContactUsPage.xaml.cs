@@ -129,7 +129,7 @@ namespace QuabeTo.Apps.Investor.Views
                 {
                     // The popup is dismissed only after the success alert is closed; on failure it
                     // stays open with the typed message and an error shown.
-                    await (Microsoft.Maui.Controls.Application.Current as Microsoft.Maui.Controls.Application).MainPage.DisplayAlert("", LocalizationResourceManager.Instance["SetupPage_01747"].ToString(), "Ok");
+                    await Microsoft.Maui.Controls.Application.Current.MainPage.DisplayAlert("", LocalizationResourceManager.Instance["SetupPage_01747"].ToString(), "Ok");
                     contactUsDialog.Dismiss();
                 }
                 else

@@ -67,16 +67,16 @@ public partial class CreateEditRecipientPage : ContentPage
 			// If the method is neither Email nor SMS, no contact field is checked and this stays
 			// null.
 			var emailHasErrors = null as System.Collections.IEnumerable;
-			if (((BaseRegistrationViewModel)vm.BaseRegistrationViewModel).PreferedSignUpMethod == NotificationPreferenceType.Email)
-				emailHasErrors = ((BaseRegistrationViewModel)vm.BaseRegistrationViewModel).ValidateProperty(nameof(BaseRegistrationViewModel.Email));
-			else if (((BaseRegistrationViewModel)vm.BaseRegistrationViewModel).PreferedSignUpMethod == NotificationPreferenceType.SMS)
-				emailHasErrors = ((BaseRegistrationViewModel)vm.BaseRegistrationViewModel).ValidateProperty(nameof(BaseRegistrationViewModel.PhoneNumber));
+			if (vm.BaseRegistrationViewModel.PreferedSignUpMethod == NotificationPreferenceType.Email)
+				emailHasErrors = vm.BaseRegistrationViewModel.ValidateProperty(nameof(BaseRegistrationViewModel.Email));
+			else if (vm.BaseRegistrationViewModel.PreferedSignUpMethod == NotificationPreferenceType.SMS)
+				emailHasErrors = vm.BaseRegistrationViewModel.ValidateProperty(nameof(BaseRegistrationViewModel.PhoneNumber));
 				
-			System.Collections.IEnumerable countryHasErrors = ((BaseRegistrationViewModel)vm.BaseRegistrationViewModel).ValidateProperty(nameof(BaseRegistrationViewModel.Country));
+			System.Collections.IEnumerable countryHasErrors = vm.BaseRegistrationViewModel.ValidateProperty(nameof(BaseRegistrationViewModel.Country));
 
-			System.Collections.IEnumerable firstNameHasErrors = ((BaseRegistrationViewModel)vm.BaseRegistrationViewModel).ValidateProperty(nameof(BaseRegistrationViewModel.FirstName));
+			System.Collections.IEnumerable firstNameHasErrors = vm.BaseRegistrationViewModel.ValidateProperty(nameof(BaseRegistrationViewModel.FirstName));
 
-			System.Collections.IEnumerable lastNameHasErrors = ((BaseRegistrationViewModel)vm.BaseRegistrationViewModel).ValidateProperty(nameof(BaseRegistrationViewModel.LastName));
+			System.Collections.IEnumerable lastNameHasErrors = vm.BaseRegistrationViewModel.ValidateProperty(nameof(BaseRegistrationViewModel.LastName));
 
 			// Any non-null result from ValidateProperty counts as an error, even an empty one.
 			if (countryHasErrors!=null || emailHasErrors!=null || firstNameHasErrors!=null || lastNameHasErrors!=null)
