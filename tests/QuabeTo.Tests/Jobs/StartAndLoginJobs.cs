@@ -239,7 +239,6 @@ public class StartAndLoginJobs
         await app.OnPage<HomePage>();
     }
 
-    /// <summary>Taps the shell's tab whose content has the route.</summary>
     /// <summary>"Forgot password", the user name, "confirm": the reset popup opens.</summary>
     private static async Task OpenPasswordResetAsync(AppSession app, string email)
     {

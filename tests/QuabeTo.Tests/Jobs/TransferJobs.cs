@@ -186,7 +186,6 @@ public class TransferJobs
         await app.Type(names[1], lastName);
     }
 
-    /// <summary>A tap on the view's tap gesture, as the phone's platform sends it.</summary>
     /// <summary>An e-mail address within the 40 characters that the recipient page takes.</summary>
     private static string ShortEmail() => $"r{Guid.NewGuid():N}"[..16] + "@example.com";
 
