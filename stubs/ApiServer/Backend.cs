@@ -1,6 +1,6 @@
 // Stand-in for the backend web API: its state, held in memory (accounts, tokens for sign-in,
 // addresses, cards, bank accounts, crypto wallets, recipients, cash, holdings, transactions),
-// and the helpers that turn it into the shared 002 models.
+// and the helpers that turn it into the shared QuabeTo.Common.Entities models.
 using Newtonsoft.Json;
 using QuabeTo.Common.Entities.Models;
 using QuabeTo.Common.Utils;

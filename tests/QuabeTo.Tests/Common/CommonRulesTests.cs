@@ -5,7 +5,7 @@ using static QuabeTo.Common.Utils.Enums;
 
 namespace QuabeTo.Tests.Common;
 
-/// <summary>The rules of 003 and the computed members of 002 that the app's jobs rest on.</summary>
+/// <summary>The rules of QuabeTo.Common.Utils and the computed members of QuabeTo.Common.Entities that the app's jobs rest on.</summary>
 public class CommonRulesTests
 {
     [Theory]
