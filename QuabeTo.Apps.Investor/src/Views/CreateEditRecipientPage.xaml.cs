@@ -66,11 +66,11 @@ public partial class CreateEditRecipientPage : ContentPage
 			
 			// If the method is neither Email nor SMS, no contact field is checked and this stays
 			// null.
-			var emailHasErrors = null as System.Collections.IEnumerable;
+			var userNameHasErrors = null as System.Collections.IEnumerable;
 			if (vm.BaseRegistrationViewModel.PreferedSignUpMethod == NotificationPreferenceType.Email)
-				emailHasErrors = vm.BaseRegistrationViewModel.ValidateProperty(nameof(BaseRegistrationViewModel.Email));
+				userNameHasErrors = vm.BaseRegistrationViewModel.ValidateProperty(nameof(BaseRegistrationViewModel.Email));
 			else if (vm.BaseRegistrationViewModel.PreferedSignUpMethod == NotificationPreferenceType.SMS)
-				emailHasErrors = vm.BaseRegistrationViewModel.ValidateProperty(nameof(BaseRegistrationViewModel.PhoneNumber));
+				userNameHasErrors = vm.BaseRegistrationViewModel.ValidateProperty(nameof(BaseRegistrationViewModel.PhoneNumber));
 				
 			System.Collections.IEnumerable countryHasErrors = vm.BaseRegistrationViewModel.ValidateProperty(nameof(BaseRegistrationViewModel.Country));
 
@@ -79,7 +79,7 @@ public partial class CreateEditRecipientPage : ContentPage
 			System.Collections.IEnumerable lastNameHasErrors = vm.BaseRegistrationViewModel.ValidateProperty(nameof(BaseRegistrationViewModel.LastName));
 
 			// Any non-null result from ValidateProperty counts as an error, even an empty one.
-			if (countryHasErrors!=null || emailHasErrors!=null || firstNameHasErrors!=null || lastNameHasErrors!=null)
+			if (countryHasErrors!=null || userNameHasErrors!=null || firstNameHasErrors!=null || lastNameHasErrors!=null)
             {
                 await Application.Current.MainPage.DisplayAlert("",LocalizationResourceManager.Instance["General_00103"].ToString(), "Ok");
             }
