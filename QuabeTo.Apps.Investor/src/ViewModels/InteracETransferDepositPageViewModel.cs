@@ -74,14 +74,13 @@ namespace QuabeTo.Apps.Investor.ViewModels
         }
 
         /// <summary>
-        /// Returns InProgress when the call throws or the response check fails, so a caller cannot
-        /// tell a failed request from a pending deposit by the status alone.
+        /// Returns FAILED when the call throws or the response check fails.
         /// </summary>
         public async Task<TransactionStatusCode> InitiateDepositAsync(decimal amount)
         {
             IsBusy = true;
             ShowBusyIndicator = true;
-            TransactionStatusCode transactionStatus = TransactionStatusCode.PENDING;
+            TransactionStatusCode transactionStatus = TransactionStatusCode.FAILED;
             try
             {
                 // The reference number sent is the one from the last successful load; if no load

@@ -74,14 +74,13 @@ namespace QuabeTo.Apps.Investor.ViewModels
         }
 
         /// <summary>
-        /// Falls back to InProgress on an exception or a failed response, the same value as a real
-        /// pending status.
+        /// Falls back to FAILED on an exception or a failed response.
         /// </summary>
         public async Task<TransactionStatusCode> InitiateDepositAsync(decimal amount)
         {
             IsBusy = true;
             ShowBusyIndicator = true;
-            TransactionStatusCode transactionStatus = TransactionStatusCode.PENDING;
+            TransactionStatusCode transactionStatus = TransactionStatusCode.FAILED;
             try
             {
                 // The reference number is the one generated during the last successful load, so

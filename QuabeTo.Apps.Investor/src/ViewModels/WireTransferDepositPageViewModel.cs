@@ -73,13 +73,13 @@ namespace QuabeTo.Apps.Investor.ViewModels
         }
 
         /// <summary>
-        /// Returns InProgress when the request throws or the response check fails.
+        /// Returns FAILED when the request throws or the response check fails.
         /// </summary>
         public async Task<TransactionStatusCode> InitiateDepositAsync(decimal amount)
         {
             IsBusy = true;
             ShowBusyIndicator = true;
-            TransactionStatusCode transactionStatus = TransactionStatusCode.PENDING;
+            TransactionStatusCode transactionStatus = TransactionStatusCode.FAILED;
             try
             {
                 // Uses the reference number from the last successful load; the payment type comes

@@ -100,6 +100,26 @@ public class DepositJobs
         Assert.Equal((0m, 5000m - 250m), (financials.InvestorCashOnHandModel.CashOnHand, financials.GetMaxTxAmount("ACC_FUNDS_DEP")));
     }
 
+    [Theory]
+    [InlineData(PaymentTypeCode.INTERACETRANSFER, typeof(InteracETransferDepositPage))]
+    [InlineData(PaymentTypeCode.WIRETRANSFER, typeof(WireTransferDepositPage))]
+    [InlineData(PaymentTypeCode.PAYPAL, typeof(PayPalDepositPage))]
+    public async Task ADepositByTransferThatNeverReachesTheBackendIsShownAsFailed(PaymentTypeCode code, Type page)
+    {
+        using var app = await AppSession.StartLoggedInAsync();
+        await ChooseMethodAsync(app, code);
+        await app.Phone.WaitUntil(() => page.IsInstanceOfType(app.Phone.CurrentPage));
+        await app.Phone.WaitForIdle();
+        await SetAmountAsync(app, 250);
+
+        // The session ends (the password changed on another device), so the deposit request fails.
+        await app.Api.UpdateUserPasswordAsync(new ChangeUserPasswordModel { CurrentPassword = BackendFixture.Password, NewPassword = "Changed#456" });
+        await app.Tap("General_00113");
+
+        Assert.Equal(AppSession.Text("General_00104"), app.LastAlert);
+        Assert.True(page.IsInstanceOfType(await app.Page()));
+    }
+
     [Fact]
     public async Task PayPalsLinkOpensInTheBrowser()
     {
