@@ -1230,8 +1230,7 @@ namespace QuabeTo.Apps.Investor.ViewModels
                             if (data.Address.State != null)
                             {
                                 var state = States.Where(c => c.Id == data.Address.State.Id).FirstOrDefault();
-                                if (state != null)
-                                    this.State = state;
+                                this.State = state ?? data.Address.State;
                             }
                             this.StreetAddress = data.Address.StreetAddress;
                             this.ZipCode = data.Address.ZipCode;

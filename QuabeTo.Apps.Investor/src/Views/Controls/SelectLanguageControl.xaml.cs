@@ -13,14 +13,18 @@ public partial class SelectLanguageControl : ContentView
         typeof(bool),
         typeof(SelectLanguageControl),
         false,
-        defaultBindingMode: BindingMode.TwoWay);
+        defaultBindingMode: BindingMode.TwoWay,
+        // A binding writes through SetValue and skips the setter, so its change runs the setter too.
+        propertyChanged: (bindable, oldValue, newValue) => ((SelectLanguageControl)bindable).IsDarkMode = (bool)newValue);
 
     public static readonly BindableProperty SelLanguageProperty = BindableProperty.Create(
         "SelLanguage",
         typeof(string),
         typeof(SelectLanguageControl),
         null,
-        defaultBindingMode: BindingMode.TwoWay);
+        defaultBindingMode: BindingMode.TwoWay,
+        // A binding writes through SetValue and skips the setter, so its change runs the setter too.
+        propertyChanged: (bindable, oldValue, newValue) => ((SelectLanguageControl)bindable).SelLanguage = (string)newValue);
 
     public event EventHandler OnLanguageSelected = delegate { };
 
